@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+
+namespace Lorrerex.Solution.Mobile.App.CustomRenderer
+{
+    /// <summary>
+    /// Subclass that a platform renderer can target.
+    /// </summary>
+    public class SearchBarWithoutCancelButton : SearchBar
+    {
+        public SearchBarWithoutCancelButton()
+        {
+        }
+    }
+}

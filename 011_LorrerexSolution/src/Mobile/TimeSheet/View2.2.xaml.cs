@@ -1,0 +1,754 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Threading.Tasks;
+using Lorrerex.Solution.Mobile.App.Converter;
+using Lorrerex.Solution.Mobile.App.CustomRenderer;
+using Lorrerex.Solution.Mobile.App.Helper;
+using Lorrerex.Solution.Mobile.App.Manager;
+using Lorrerex.Solution.Mobile.App.Resources;
+using Lorrerex.Solution.Mobile.Shared.Manager;
+using Lorrerex.Solution.Mobile.Shared.Model;
+using Lorrerex.Solution.Mobile.Shared.Repository;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Lorrerex.Solution.Mobile.TimeSheet
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class View2 : TimeSheetContentPage, INotifyPropertyChanged
+    {
+        AccountRepository aRep = new AccountRepository();
+
+        LoadingPopupPage loading = new LoadingPopupPage();
+
+        TimeSheetManager timeSheetManager = new TimeSheetManager();
+
+        StaffModel filterStaffModel = new StaffModel();
+
+        List<TimeSheetModel> listItems = new List<TimeSheetModel>();
+
+        List<TimeSheetModel> listAll = new List<TimeSheetModel>();
+
+        string result;
+
+        AbsoluteLayout alContent;
+        StackLayout stackContent;
+        DatePickerBorderless dpDate;
+        Label lblStatus;
+        StackLayout slData;
+        Button imgCheckAll;
+        Button btnView;
+        Label valPendingCount;
+        StackLayout slStatus;
+        Label valCount;
+        StackLayout slApprove;
+        Button btnApprove;
+        Button btnReject;
+        ListView lvTimeSheet;
+        Label valResult;
+
+        /// <summary>
+        /// Setting this raises PropertyChanged, so anything bound to Result updates.
+        /// </summary>
+        public string Result
+        {
+            get { return result; }
+            set
+            {
+                result = value;
+                OnPropertyChanged();
+            }
+        }
+
+        public View2()
+        {
+            try
+            {
+                InitializeComponent();
+
+                // LoadAllData is async void. Failures after its first await never reach the catch
+                // below, so LoadTimeSheetAsync handles its own.
+                LoadAllData();
+
+
+            }
+            catch(Exception ex)
+            {
+                // Only an exception with this exact message leads to the LMS dialog. It is shown
+                // on the main thread. Any other exception is swallowed.
+                if(ex.Message == "Not found for Service Url")
+                {
+                    Xamarin.Forms.Device.BeginInvokeOnMainThread(async () => {
+                        await AlertDialogHelper.LoadLMS();
+
+
+                    });
+                }
+            }
+         
+        }
+
+        async void LoadAllData()
+        {
+            await LoadTimeSheetAsync();
+        }
+
+        async Task LoadTimeSheetAsync()
+        {
+            var iam = new IamDrawerManager();
+            LogMobileManager logMobileManager = new LogMobileManager(iam.AccountModel.AccessToken);
+
+            try
+            {
+                // A page opened from a slip is read-only: the filters, the count bubble and the
+                // approve and reject buttons are hidden. The page under it is removed from the
+                // stack.
+                if(PageHelper.fromSlip)
+                {
+                    stackStatus.IsVisible = false;
+                    stackSearch.IsVisible = false;
+                    valPendingCount.IsVisible = false;  // reject tag
+                    btnApprove.IsVisible = false;
+                    btnReject.IsVisible = false;
+                    // Requires at least two pages on the navigation stack; otherwise index 1
+                    // throws, which ends in the catch below.
+                    Navigation.RemovePage(Navigation.NavigationStack[1]);
+                }
+                else
+                {
+                    valPendingCount.Text = lvTimeSheet.getReject().ToString();  // get reject rows
+                }
+
+                // The loading popup is pushed only once the account's activation date has passed.
+                if (DateTime.Now > aRep.getActivationDate(iam.AccountModel.AccessToken))
+                    await Navigation.PushModalAsync(loading, false);
+
+
+
+                if (PageHelper.fromSlip)
+                {
+                    dpDate.Date = InboxPage.date;
+                    await GetByDate();
+                }
+                else
+                {
+                    await LoadDateAsync();
+                }
+            }
+            catch
+            {
+                await logMobileManager.SaveLog(LogTransModel.LogSendFeedback, LogTransModel.StatusError, LogTransModel.GetTimesheetList + ' '
+                + Translation.ViewPendingDate);
+                await Shared.Shared.DisplayAlert(Translation.LabelError, Translation.ViewPendingDate, Translation.ButtonOK);
+            }
+        }
+
+        async Task LoadListViewAsync_with_filter()
+        {
+            var iam = new IamDrawerManager();
+            await Task.Factory.StartNew(async () => {
+                var items = await timeSheetManager.GetTimeSheetByDateAsync(iam.EmployeeID, dpDate.Date);
+
+                // Filtering applies only while the status label is hidden. It compares the
+                // status's string form with the label text.
+                if(!lblStatus.IsVisible)
+                {
+                    items.RemoveAll(x => x.TimeSheetStatus.ToString() != lblStatus.Text);
+                }
+
+                lvTimeSheet.ItemsSource = items;
+            }, new System.Threading.CancellationToken(), TaskCreationOptions.None, TaskScheduler.FromCurrentSynchronizationContext());
+        }
+
+        async Task LoadDateAsync()
+        {
+            await Task.Factory.StartNew(async () =>
+            {
+
+                TimeSheetModel model = new TimeSheetModel
+                {
+                    EmployeeID = new IamDrawerManager().AccountModel.AccessToken
+                };
+
+                listItems = await timeSheetManager.GetSearchDateFilter2(model);
+
+                // Expects at least one entry: listItems[0] throws on an empty list, and a null
+                // ObDisplayDate throws at the cast.
+                TimeSheetModel timeSheetModel = listItems[0];
+                DateTime min = (DateTime)timeSheetModel.ObDisplayDate;
+
+                foreach (TimeSheetModel item in listItems)
+                {
+                    DateTime pendingDate = (DateTime)item.ObDisplayDate;
+
+                    // This replaces min whenever the entry is later, so the loop ends holding the
+                    // latest date. For 3, 7 and 5 May it gives 7 May.
+                    if (DateTime.Compare(min, pendingDate) == -1)
+                    {
+                        min = pendingDate;
+                    }
+                }
+                // The picker's range runs from the computed date up to now, so dates outside it
+                // can't be picked.
+                dpDate.MinimumDate = min;
+                dpDate.MaximumDate = DateTime.Now;
+
+                // When the pending count is anything other than "00", the picker opens on today
+                // unless the computed date falls later in the year than today. The check compares
+                // day-of-year only, so the year plays no part.
+                if(valPendingCount.Text != "00") // check date only have Rejected and greater than today.
+                {
+                    if((min.DayOfYear - DateTime.Now.DayOfYear) <= 0)
+                    {
+                        dpDate.Date = DateTime.Now;
+                    }
+                    else
+                    {
+                        dpDate.Date = min;
+                    }
+                }
+                else
+                {
+                    dpDate.Date = min;
+                }
+
+
+            }, new System.Threading.CancellationToken(), TaskCreationOptions.None, TaskScheduler.FromCurrentSynchronizationContext());
+        }
+
+        async void dpDate_DateSelected(object sender, DateChangedEventArgs e)
+        {
+            await Task.Factory.StartNew(async () =>
+            {
+
+                TimeSheetModel model = new TimeSheetModel
+                {
+                    EmployeeID = new IamDrawerManager().AccountModel.AccessToken,
+                    ObDisplayDate = dpDate.Date
+                };
+
+                listItems = await timeSheetManager.GetSearchDateFilter2(model);
+
+                // Same scan as in LoadDateAsync; an empty result or a null date throws here too.
+                TimeSheetModel timeSheetModel = listItems[0];
+                DateTime min = (DateTime)timeSheetModel.ObDisplayDate;
+
+                foreach (TimeSheetModel item in listItems)
+                {
+                    DateTime pendingDate = (DateTime)item.ObDisplayDate;
+
+                    if (DateTime.Compare(min, pendingDate) == -1)
+                    {
+                        min = pendingDate;
+                    }
+                }
+
+                await GetByDate();
+
+                // Only the exact text "ADJUSTED FLEXITIME" opens the dialog in its true mode. Any
+                // other category, or null, opens it in false mode.
+                if (filterStaffModel.StaffCategoryDescription == "ADJUSTED FLEXITIME")
+                {
+                    await ShowTimeSheetDialogAsync(true);
+                }
+                else
+                {
+                    await ShowTimeSheetDialogAsync(false);
+                }
+
+
+            }, new System.Threading.CancellationToken(), TaskCreationOptions.None, TaskScheduler.FromCurrentSynchronizationContext());
+        }
+
+        void imgCheckAll_Clicked(object sender, EventArgs e)
+        {
+            if (lvTimeSheet.SelectAll())
+            {
+                // SelectAll's return decides the icon. The "Dark" setting uses the light images,
+                // and every other setting uses the dark ones.
+                imgCheckAll.Image = PageHelper.checkColor == "Dark" ? "checked_all_light.png" : "checked_all_dark.png";
+                OnPropertyChanged("imgCheckAll.Image");
+            }
+            else
+            {
+                imgCheckAll.Image = PageHelper.checkColor == "Dark" ? "checked_none_light.png" : "checked_none_dark.png";
+                OnPropertyChanged("imgCheckAll.Image");
+            }
+        }
+
+        async void GetByDateFromDB()
+        {
+            await Task.Factory.StartNew(async () => {
+
+                await GetByDate();
+
+            }, new System.Threading.CancellationToken(), TaskCreationOptions.None, TaskScheduler.FromCurrentSynchronizationContext());
+        }
+
+        async void btnView_Clicked(object sender, EventArgs e)
+        {
+            await GetByDate();
+        }
+
+        async void btnPending_Clicked(object sender, EventArgs e)
+        {
+            stackStatus.IsVisible = false;
+            await GetByDate();
+        }
+
+        async void btnStatus_Clicked(object sender, EventArgs e)
+        {
+            stackStatus.IsVisible = true;
+            await GetByDate();
+        }
+
+        async void btnApprove_Clicked(object sender, EventArgs e)
+        {
+            var result = await DisplayAlert(Translation.TitleApproveTimesheet, Translation.MsgApproveTimesheet, Translation.ButtonYes, Translation.ButtonNo);
+            if (result)
+            {
+                await Task.Factory.StartNew(async () =>
+                {
+                    await Approve();
+                }, new System.Threading.CancellationToken(), TaskCreationOptions.None, TaskScheduler.FromCurrentSynchronizationContext());
+            }
+        }
+
+        async void btnReject_Clicked(object sender, EventArgs e)
+        {
+            var result = await DisplayAlert(Translation.TitleRejectTimesheet, Translation.MsgRejectTimesheet, Translation.ButtonYes, Translation.ButtonNo);
+            if (result)
+            {
+                await Reject();
+            }
+        }
+
+        protected override async void OnDisappearing()
+        {
+            // The base handler runs first; the list is passed to the manager after it.
+            base.OnDisappearing();
+            await timeSheetManager.DisappearingAsync(lvTimeSheet);
+        }
+
+        async void lvTimesheet_Refreshing(object sender, EventArgs e)
+        {
+            // Pull-to-refresh reloads the date without the status filter that GetByDate applies.
+            // EndRefresh stops the spinner once the list is set.
+            lvTimeSheet.ItemsSource = await timeSheetManager.GetTimeSheetByDateAsync(new IamDrawerManager().EmployeeID, dpDate.Date);
+            lvTimeSheet.EndRefresh();
+        }
+
+        async Task LoadValueReject(EmbeddedUser embeddedUser)
+        {
+            valPendingCount.Text = lvTimeSheet.getReject().ToString();  // get reject rows
+
+            // Only the exact role "EmployeeType_Supervisor" shows the status bubble.
+            if (embeddedUser.AccessRoleType == "EmployeeType_Supervisor")
+            {   
+                slStatus.IsVisible = true;
+            }
+            else
+            {
+                slStatus.IsVisible = false;
+            }
+
+            await GetByDate();
+        }
+
+        async Task GetByDate()
+        {
+            try
+            {
+                var iam = new IamDrawerManager();
+                dpDate.Unfocus();
+                alContent.IsEnabled = false;
+
+                var result = await timeSheetManager.GetTimeSheetByDateAsync(iam.EmployeeID, dpDate.Date);
+
+                // An empty label or "All" keeps every row. "Pending" keeps status 0, "Approved"
+                // keeps 1, and any other text keeps 2.
+                if (!String.IsNullOrEmpty(lblStatus.Text) && lblStatus.Text != "All")
+                {
+                    int StatusInt;
+                    if (lblStatus.Text == "Pending")
+                    {
+                        StatusInt = 0;
+                    }
+                    else if (lblStatus.Text == "Approved")
+                    {
+                        StatusInt = 1;
+                    }
+                    else
+                    {
+                        StatusInt = 2;
+                    }
+                    result.RemoveAll(x => x.TimeSheetStatus != StatusInt);
+                }
+                lvTimeSheet.ItemsSource = result;
+
+                // The caller waits about 3.5 seconds here because ShowValResult ends with a delay.
+                await ShowValResult(result.Count, Translation.Record);
+
+            }
+            finally
+            {
+                alContent.IsEnabled = true;
+            }
+        }
+
+        async Task Approve()
+        {
+            alContent.IsEnabled = false;
+            try
+            {
+                var listSelectedItemServer = await timeSheetManager.GetSelectedTimeSheet(lvTimeSheet); //ServerItems
+                var iam = new IamDrawerManager();
+
+                var listAttObserver = await timeSheetManager.GetListObAttendanceID(listSelectedItemServer); //listObAttID
+                var result = await timeSheetManager.GetList_AttendanceID_StartDateTime_EndDateTime(listAttObserver);
+                // When nothing is selected the method returns with no server call. The finally
+                // block still re-enables the page and shows the result.
+                if (result.Count <= 0)
+                {
+                    return;
+                }
+
+                var resultMessage = await timeSheetManager.ObApproveAsync(result, iam.AccountModel.AccessToken); //resultMessage
+
+                // "OBSERVEREXTENDED" is treated as success and reloads the list. Any other reply
+                // is shown as the result text.
+                if (resultMessage == "OBSERVEREXTENDED")
+                {
+                    // Only the first selected entry's employee is checked, so the
+                    // special-flexitime rule is judged on that one employee.
+                    StaffModel staffModel = await timeSheetManager.GetStaffAccess(Convert.ToInt32(listSelectedItemServer[0].EmployeeID));
+
+                    if (staffModel.StaffCategoryDescription == "SPECIAL FLEXITIME")
+                    {
+                        List<TimeSheetModel> listSpecialFlexiApprove = await timeSheetManager.GetSpecialFlexiMarkIn(Convert.ToInt32(listSelectedItemServer[0].EmployeeID));
+                        // For this type ID the approval ends with an error alert before the
+                        // success text is set. The finally block still runs.
+                        if (listSpecialFlexiApprove[0].TimeSheetTypeID == 9104) // if MarkIn
+                        {
+                            await DisplayAlert(Translation.LabelError, Translation.MsgApprovalMarkout + Translation.MsgApprovalMarkout, Translation.ButtonOK);
+                            return;
+                        }
+                    }
+
+                    Result = Translation.ResultSuccess;
+                    await GetByDate();
+                }
+                else
+                {
+                    Result = Translation.ResultApproved;
+                    await ShowValResult(0, resultMessage);
+                }
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert("", ex.Message, Translation.ButtonOK);
+            }
+            finally
+            {
+                alContent.IsEnabled = true;
+                await ShowResult();
+            }
+        }
+
+        async Task Reject()
+        {
+            try
+            {
+                alContent.IsEnabled = false;
+
+                var listSelectedItemServer = await timeSheetManager.GetSelectedTimeSheet(lvTimeSheet); //ServerItems
+                var iam = new IamDrawerManager();
+
+                var listAttObserver = await timeSheetManager.GetListObAttendanceID(listSelectedItemServer); //listObAttID
+                var result = await timeSheetManager.GetList_AttendanceID_StartDateTime_EndDateTime(listAttObserver);
+                // Same selection pipeline as Approve: an empty selection leaves without calling
+                // the server.
+                if (result.Count <= 0)
+                {
+                    return;
+                }
+                else
+                {
+                    var resultMessage = await timeSheetManager.ObRejectAsync(result, iam.AccountModel.AccessToken);
+                    if (resultMessage == "OBSERVEREXTENDED")
+                    {
+                        Result = Translation.ResultSuccess;
+                        await GetByDate();
+                    }
+                    else
+                    {
+                        Result = Translation.ResultApproved;
+                        await ShowValResult(0, resultMessage);
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert("", ex.Message, Translation.ButtonOK);
+            }
+            finally
+            {
+                alContent.IsEnabled = true;
+                await ShowResult();
+            }
+        }
+
+        async Task ShowValResult(int count, string text)
+        {
+            try
+            {
+                // For count 3 and text "records" this gives "3 records". An empty text falls back
+                // to Translation.Record with no space before it.
+                valResult.Text = count + (!String.IsNullOrEmpty(text) ? ' ' + text : Translation.Record);
+
+                // The message and data area show only when the count is zero; any rows hide them
+                // both.
+                valResult.IsVisible = slData.IsVisible = count > 0 ? false : true;
+
+                await Task.CompletedTask;
+
+            }
+            finally
+            {
+                // Runs even if setting the text throws, so every caller always waits the full 3.5
+                // seconds.
+                await Task.Delay(3500);
+            }
+        }
+
+        async Task ShowResult()
+        {
+            try
+            {
+                valResult.Text = Result + (!String.IsNullOrEmpty(Result) ? ' ' + Result : Translation.Result);
+
+                valResult.IsVisible = slData.IsVisible = true;
+
+                await Task.CompletedTask;
+
+            }
+            finally
+            {
+                // A pending count of "00" hides the status strip before the message is shown.
+                if (valPendingCount.Text == "00")  // no reject record
+                {
+                    stackStatus.IsVisible = false;  //reject_tag
+                }
+
+                // The message stays up for 3.5 seconds and is then hidden along with the data
+                // area.
+                await Task.Delay(3500);
+
+                valResult.IsVisible = slData.IsVisible = false;
+            }
+        }
+
+        private void InitializeComponent()
+        {
+            var cnvInvertColWidth = new StatusToVisibility();
+            Resources = new ResourceDictionary
+            {
+                { "cnvIcon", new Converter.StringToIcon() },
+                { "cnvInvert", new StringToColor() },
+                { "cnvInvertString", new StringToString() },
+                { "cnvInvertColWidth", cnvInvertColWidth }
+            };
+
+            alContent = new AbsoluteLayout();
+
+            stackContent = new StackLayout { VerticalOptions = LayoutOptions.FillAndExpand };
+            AbsoluteLayout.SetLayoutBounds(stackContent, new Rectangle(0, 0, 1, 1));
+            AbsoluteLayout.SetLayoutFlags(stackContent, AbsoluteLayoutFlags.All);
+
+            var stackFilterMain = new StackLayout();
+            stackFilterMain.SetDynamicResource(VisualElement.StyleProperty, "stackFilterMain");
+
+            var stackFilter = new StackLayout();
+            stackFilter.SetDynamicResource(VisualElement.StyleProperty, "stackFilter");
+
+            var lblDate = new Label { Text = "Date:" };
+            lblDate.SetDynamicResource(VisualElement.StyleProperty, "labelFilter");
+            stackFilter.Children.Add(lblDate);
+
+            dpDate = new DatePickerBorderless();
+            dpDate.DateSelected += dpDate_DateSelected;
+            dpDate.SetDynamicResource(VisualElement.StyleProperty, "datePickerFilter");
+            stackFilter.Children.Add(dpDate);
+
+            lblStatus = new Label { Text = "All", IsVisible = false };
+            stackFilter.Children.Add(lblStatus);
+
+            stackFilterMain.Children.Add(stackFilter);
+            stackContent.Children.Add(stackFilterMain);
+
+            slData = new StackLayout();
+            slData.SetDynamicResource(VisualElement.StyleProperty, "stackData");
+
+            var stackButtonBar = new StackLayout();
+            stackButtonBar.SetDynamicResource(VisualElement.StyleProperty, "stackButtonBarMain");
+
+            var gridButtonBar = new Grid { Padding = new Thickness(15, 0, 10, 0) };
+            gridButtonBar.RowDefinitions.Add(new RowDefinition { Height = new GridLength(45) });
+
+            var colCheck = new ColumnDefinition();
+            colCheck.SetBinding(ColumnDefinition.WidthProperty, new Binding("CheckColWidth", converter: cnvInvertColWidth));
+            gridButtonBar.ColumnDefinitions.Add(colCheck);
+            gridButtonBar.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
+
+            var colInbox = new ColumnDefinition();
+            colInbox.SetBinding(ColumnDefinition.WidthProperty, new Binding("InboxColWidth", converter: cnvInvertColWidth));
+            gridButtonBar.ColumnDefinitions.Add(colInbox);
+
+            var colFilter = new ColumnDefinition();
+            colFilter.SetBinding(ColumnDefinition.WidthProperty, new Binding("FilterColWidth", converter: cnvInvertColWidth));
+            gridButtonBar.ColumnDefinitions.Add(colFilter);
+            gridButtonBar.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
+
+            imgCheckAll = new Button { Image = "checked_none.png" };
+            imgCheckAll.Clicked += imgCheckAll_Clicked;
+            imgCheckAll.SetDynamicResource(VisualElement.StyleProperty, "imageCheck");
+            Grid.SetColumn(imgCheckAll, 0);
+            gridButtonBar.Children.Add(imgCheckAll);
+
+            btnView = new Button();
+            Grid.SetColumn(btnView, 1);
+            btnView.Clicked += btnView_Clicked;
+            btnView.SetDynamicResource(VisualElement.StyleProperty, "ibtnButtonBar");
+            btnView.Image = "user.png";
+            gridButtonBar.Children.Add(btnView);
+
+            var stackPending = new StackLayout();
+            Grid.SetColumn(stackPending, 2);
+            stackPending.SetDynamicResource(VisualElement.StyleProperty, "stackBubbleButton");
+
+            var alPending = new AbsoluteLayout();
+
+            var btnPending = new Button { Image = "inbox.png" };
+            btnPending.Clicked += btnPending_Clicked;
+            btnPending.SetDynamicResource(VisualElement.StyleProperty, "ibtnButtonBar");
+            AbsoluteLayout.SetLayoutBounds(btnPending, new Rectangle(0.1, 0.7, 0.7, 0.7));
+            AbsoluteLayout.SetLayoutFlags(btnPending, AbsoluteLayoutFlags.All);
+            alPending.Children.Add(btnPending);
+
+            var framePending = new Frame();
+            framePending.SetDynamicResource(VisualElement.StyleProperty, "frameBubbleButton");
+            AbsoluteLayout.SetLayoutBounds(framePending, new Rectangle(0.65, 0.1, 0.5, 0.5));
+            AbsoluteLayout.SetLayoutFlags(framePending, AbsoluteLayoutFlags.All);
+            framePending.SetDynamicResource(VisualElement.BackgroundColorProperty, "bubbleNotifyColor");
+            framePending.SetDynamicResource(Frame.OutlineColorProperty, "bubbleNotifyColor");
+            alPending.Children.Add(framePending);
+
+            valPendingCount = new Label
+            {
+                Text = "0",
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                VerticalOptions = LayoutOptions.FillAndExpand
+            };
+            AbsoluteLayout.SetLayoutBounds(valPendingCount, new Rectangle(0.65, 0.1, 0.5, 0.5));
+            AbsoluteLayout.SetLayoutFlags(valPendingCount, AbsoluteLayoutFlags.All);
+            valPendingCount.SetDynamicResource(VisualElement.StyleProperty, "labelBubbleButton");
+            alPending.Children.Add(valPendingCount);
+
+            stackPending.Children.Add(alPending);
+            gridButtonBar.Children.Add(stackPending);
+
+            slStatus = new StackLayout();
+            slStatus.SetDynamicResource(VisualElement.StyleProperty, "stackBubbleButton");
+            Grid.SetColumn(slStatus, 3);
+
+            var alStatus = new AbsoluteLayout();
+
+            var btnStatus = new Button { Image = "filter2.png" };
+            btnStatus.Clicked += btnStatus_Clicked;
+            btnStatus.SetDynamicResource(VisualElement.StyleProperty, "ibtnButtonBar");
+            AbsoluteLayout.SetLayoutBounds(btnStatus, new Rectangle(0.1, 0.7, 0.7, 0.7));
+            AbsoluteLayout.SetLayoutFlags(btnStatus, AbsoluteLayoutFlags.All);
+            alStatus.Children.Add(btnStatus);
+
+            var frameStatus = new Frame();
+            frameStatus.SetDynamicResource(VisualElement.StyleProperty, "frameBubbleButton");
+            AbsoluteLayout.SetLayoutBounds(frameStatus, new Rectangle(0.65, 0.1, 0.5, 0.5));
+            AbsoluteLayout.SetLayoutFlags(frameStatus, AbsoluteLayoutFlags.All);
+            frameStatus.SetDynamicResource(VisualElement.BackgroundColorProperty, "bubbleNormalColor");
+            frameStatus.SetDynamicResource(Frame.OutlineColorProperty, "bubbleNormalColor");
+            alStatus.Children.Add(frameStatus);
+
+            valCount = new Label
+            {
+                Text = "0",
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                VerticalOptions = LayoutOptions.FillAndExpand
+            };
+            valCount.SetDynamicResource(VisualElement.StyleProperty, "labelBubbleButton");
+            AbsoluteLayout.SetLayoutBounds(valCount, new Rectangle(0.65, 0.1, 0.5, 0.5));
+            AbsoluteLayout.SetLayoutFlags(valCount, AbsoluteLayoutFlags.All);
+            alStatus.Children.Add(valCount);
+
+            slStatus.Children.Add(alStatus);
+            gridButtonBar.Children.Add(slStatus);
+
+            stackButtonBar.Children.Add(gridButtonBar);
+            slData.Children.Add(stackButtonBar);
+
+            var boxLine = new BoxView { Margin = new Thickness(0) };
+            boxLine.SetDynamicResource(VisualElement.StyleProperty, "boxLine");
+            slData.Children.Add(boxLine);
+
+            slApprove = new StackLayout { Orientation = StackOrientation.Horizontal, IsVisible = false };
+            slApprove.SetDynamicResource(VisualElement.StyleProperty, "stackConfirmAction");
+
+            btnApprove = new Button { Text = "APPROVE" };
+            btnApprove.Clicked += btnApprove_Clicked;
+            btnApprove.SetDynamicResource(VisualElement.StyleProperty, "buttonApprove");
+            slApprove.Children.Add(btnApprove);
+
+            btnReject = new Button { Text = "REJECT" };
+            btnReject.Clicked += btnReject_Clicked;
+            btnReject.SetDynamicResource(VisualElement.StyleProperty, "buttonReject");
+            slApprove.Children.Add(btnReject);
+
+            slData.Children.Add(slApprove);
+
+            var alData = new AbsoluteLayout();
+            alData.SetDynamicResource(VisualElement.StyleProperty, "alData");
+
+            lvTimeSheet = new ListView
+            {
+                IsPullToRefreshEnabled = true,
+                SeparatorVisibility = SeparatorVisibility.None,
+                HasUnevenRows = true,
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                VerticalOptions = LayoutOptions.FillAndExpand
+            };
+            AbsoluteLayout.SetLayoutBounds(lvTimeSheet, new Rectangle(0, 0, 1, 1));
+            AbsoluteLayout.SetLayoutFlags(lvTimeSheet, AbsoluteLayoutFlags.All);
+            lvTimeSheet.Refreshing += lvTimesheet_Refreshing;
+            lvTimeSheet.ItemTemplate = new DataTemplate(LoadDataTemplate);
+            alData.Children.Add(lvTimeSheet);
+
+            valResult = new Label
+            {
+                Text = " records not found.",
+                IsVisible = false,
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                VerticalOptions = LayoutOptions.StartAndExpand,
+                Margin = new Thickness(10)
+            };
+            AbsoluteLayout.SetLayoutBounds(valResult, new Rectangle(0.2, 0.4, 1, 1));
+            AbsoluteLayout.SetLayoutFlags(valResult, AbsoluteLayoutFlags.All);
+            alData.Children.Add(valResult);
+
+            slData.Children.Add(alData);
+            stackContent.Children.Add(slData);
+            alContent.Children.Add(stackContent);
+
+            Content = alContent;
+        }
+    }
+}

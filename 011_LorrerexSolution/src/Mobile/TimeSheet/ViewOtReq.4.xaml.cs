@@ -1,0 +1,43 @@
+using Newtonsoft.Json.Linq;
+using System;
+using System.ComponentModel;
+using Lorrerex.Solution.Mobile.App;
+using Lorrerex.Solution.Mobile.Shared;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Lorrerex.Solution.Mobile.TimeSheet
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class ViewOtReq : OtReqContentPage, INotifyPropertyChanged
+    {
+        public ViewOtReq()
+        {
+            InitializeComponent();
+
+            // Set before Title so the toolbar is set up first.
+            SetBackArrow();
+            this.Title = StaticConfig.TEXT_OT_REQUEST+ " " + "(View)";
+        }
+
+        public void lvOtReq_BindingContextChanged(object sender, EventArgs e)
+        {
+            try
+            {
+                // Runs each time a cell gets or reuses a data item, since RecycleElement rebinds
+                // cells. REQ_HRS must read "hh:mm": "00:00" hides the layout, while a value
+                // without a colon or a null item throws and is only logged.
+                OtReqApproveData current = ((sender as ViewCell).NameScope.FindByName("slCheck") as StackLayout).BindingContext as OtReqApproveData;
+                (((sender as ViewCell).Parent as ListView).Parent as StackLayout).IsVisible = !(current.REQ_HRS.Split(':')[0] == "00" && current.REQ_HRS.Split(':')[1] == "00");
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex.Message);
+            }
+        }
+
+        void imgCheck_Clicked(object sender, EventArgs e)
+        {
+        }
+    }
+}
