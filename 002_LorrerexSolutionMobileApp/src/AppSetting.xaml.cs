@@ -5,24 +5,17 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Lorrerex.Solution.Api.Request;
-using Lorrerex.Solution.Api.Extensions;
 using Lorrerex.Solution.Api.Response;
-using Lorrerex.Solution.Mobile.Shared.Extensions;
 using Lorrerex.Solution.Mobile.Shared.Items;
-using Lorrerex.Solution.Mobile.Shared.Settings;
-using Lorrerex.Solution.Mobile.Shared.Response;
-using Lorrerex.Solution.Mobile.Shared.Request;
-using Lorrerex.Solution.Mobile.App.Services;
 using Lorrerex.Solution.Mobile.App.Helpers;
 
 using Lorrerex.Solution.Api.Items;
-using Lorrerex.Solution.Mobile.Shared.Enum;
 using Lorrerex.Misc;
 
 namespace Lorrerex.Solution.Mobile.App
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class AppSetting : BaseContentPage
+    public partial class AppSettingPage : BaseContentPage
     {
         #region Init Variables
 
@@ -59,7 +52,7 @@ namespace Lorrerex.Solution.Mobile.App
                 OnPassCodePage = false;
             }
         }
-        public AppSetting()
+        public AppSettingPage()
         {
             InitializeComponent();
             IsFirstTime = true;
@@ -152,7 +145,7 @@ namespace Lorrerex.Solution.Mobile.App
                 OnPassCodePage = true;
                 // useFingerPrint passes on whether biometric is being turned on, not just the
                 // passcode.
-                Navigation.PushModalAsync(new PasscodePage(Mode:  PasscodeMode.Set, useFingerPrint:  optBioAuth.IsToggled));
+                Navigation.PushModalAsync(new PasscodePage(PasscodeMode.Set, optBioAuth.IsToggled));
             }
         }
 

@@ -97,7 +97,7 @@ namespace Lorrerex.Solution.Mobile.App
                     // Returning here leaves the whole method, so these settings pages also skip
                     // the loading overlay, the safe-area padding and the translated texts below,
                     // and they get no role item in the toolbar.
-                    if (GetType() == typeof(SettingMenu) || GetType() == typeof(ChangePeriod) || GetType() == typeof(ChangePassword) || GetType() == typeof(AppSetting))
+                    if (GetType() == typeof(SettingMenu) || GetType() == typeof(ChangePeriod) || GetType() == typeof(ChangePassword) || GetType() == typeof(AppSettingPage))
                     {
                         return;
                     }

@@ -32,7 +32,7 @@ namespace Lorrerex.Solution.Mobile.App
 
 				// SignIn is replaced only after the server accepts the change, so a failed request
 				// keeps the old period and token.
-				BaseApp.SignIn = new SignIn
+				BaseApp.SignIn = new Shared.Items.SignIn
 				{
 					EmpNo = BaseApp.SignIn.EmpNo,
 					Company = BaseApp.SignIn.Company,

@@ -2,8 +2,6 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using Lorrerex.Solution.Mobile.Shared.Pages;
-using Lorrerex.Solution.Mobile.Shared.Helpers;
 using Lorrerex.Solution.Api.Response;
 using Lorrerex.Solution.Mobile.App.Helpers;
 

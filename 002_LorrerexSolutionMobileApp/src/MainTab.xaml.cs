@@ -9,7 +9,6 @@ using Lorrerex.Solution.Mobile.App.CustomRenderer;
 using Newtonsoft.Json;
 using Lorrerex.Solution.Api.Request;
 using Lorrerex.Solution.Mobile.Shared;
-using ZXing.Net.Mobile.Forms;
 using System.Collections.Generic;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
@@ -96,7 +95,7 @@ namespace Lorrerex.Solution.Mobile.App
             {
                 // Selects the second tab, which is Dashboard in the XAML tab order; the flag is
                 // cleared so later appearances follow the deep link path instead.
-                TabIndex = 1;
+                CurrentPage = Children[1];
                 _showDashboard = false;
                 Console.WriteLine("Main Tab + ShowDashboard: here ~ [back from push notification]");
             }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Lorrerex.Solution.Api.Request;
 using Lorrerex.Solution.Api.Response;
-using Lorrerex.Solution.Api.Service;
 using Lorrerex.Solution.Mobile.App;
 using Lorrerex.Solution.Mobile.Controls;
 using Lorrerex.Solution.Mobile.PaySlip;

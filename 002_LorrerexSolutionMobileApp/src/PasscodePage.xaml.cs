@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Lorrerex.Solution.Mobile.App.Helpers;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Lorrerex.Solution.Mobile.Shared.Models;
 using Lorrerex.Solution.Mobile.App.CustomRenderer;
 
 namespace Lorrerex.Solution.Mobile.App

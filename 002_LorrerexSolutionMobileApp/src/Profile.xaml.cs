@@ -14,7 +14,6 @@ using Lorrerex.Solution.Api.Items;
 using Lorrerex.Solution.Api.Params;
 using Lorrerex.Solution.Api.Request;
 using Lorrerex.Solution.Api.Response;
-using Lorrerex.Solution.Api.Validators;
 using Lorrerex.Solution.Mobile.App.Helpers;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

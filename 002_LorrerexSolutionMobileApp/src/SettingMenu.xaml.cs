@@ -24,7 +24,7 @@ namespace Lorrerex.Solution.Mobile.App
             Menus = new List<SettingMenuItem>
             {
                 new SettingMenuItem { Key = "ChangePeriod", Text = "Change Period", Detail = "Change period to view/process specific records without Sign Out.", TargetType = typeof(ChangePeriod), Image = "calendar.png" },
-                new SettingMenuItem { Key = "AppSetting", Text = "App Settings", Detail = "Turn on Remember me, set up Passcode, Touch ID, log out and more.", TargetType = typeof(AppSetting), Image = "setting_app.png" }
+                new SettingMenuItem { Key = "AppSetting", Text = "App Settings", Detail = "Turn on Remember me, set up Passcode, Touch ID, log out and more.", TargetType = typeof(AppSettingPage), Image = "setting_app.png" }
             };
 
             // Must run after InitializeComponent, which creates lvSettingMenu; before it,
@@ -45,7 +45,7 @@ namespace Lorrerex.Solution.Mobile.App
 
         private void btnAppSetting_Clicked(object sender, System.EventArgs e)
         {
-            Navigation.PushModalAsync(new NavigationPage(new AppSetting { Title = "App Settings" }));
+            Navigation.PushModalAsync(new NavigationPage(new AppSettingPage { Title = "App Settings" }));
         }
     }
 }

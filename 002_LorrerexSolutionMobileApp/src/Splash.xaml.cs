@@ -6,7 +6,6 @@ using Lorrerex.Solution.Api.Request;
 using Lorrerex.Solution.Api.Response;
 using Lorrerex.Solution.Mobile.App.Helpers;
 using Lorrerex.Solution.Mobile.Shared;
-using Lorrerex.Solution.Mobile.Shared.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -10,6 +10,7 @@ using Lorrerex.Solution.Claim.Api.Request;
 using Lorrerex.Solution.Claim.Api.Response;
 using Lorrerex.Solution.Mobile.App;
 using Xamarin.Forms;
+using ActionRequest = Lorrerex.Solution.Claim.Api.Request.ActionRequest;
 
 namespace Lorrerex.Solution.Mobile.Claim {
 

@@ -25,6 +25,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
+using Index = Lorrerex.Solution.Mobile.App.Index;
 
 namespace Lorrerex.Solution.Mobile.Claim
 {

@@ -3,17 +3,14 @@ using System.Collections.ObjectModel;
 using System.Dynamic;
 using System.Linq;
 using Lorrerex.Solution.Mobile.App.Behaviors;
-using Lorrerex.Solution.Mobile.App.Common;
 using Lorrerex.Solution.Api.Items;
 using Lorrerex.Solution.Claim.Api.Items;
-using Lorrerex.Solution.Mobile.Shared.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Lorrerex.Misc;
 using Lorrerex.Solution.Mobile.App;
 using Lorrerex.Solution.Mobile.App.CustomRenderer;
 using System.Globalization;
-using Status = Lorrerex.Solution.Claim.Api.Items.Status;
 using iOS = Xamarin.Forms.PlatformConfiguration.iOS;
 using UpdateMode = Xamarin.Forms.PlatformConfiguration.iOSSpecific.UpdateMode;
 

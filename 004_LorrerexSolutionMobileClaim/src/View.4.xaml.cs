@@ -1,6 +1,5 @@
 namespace Lorrerex.Solution.Mobile.Claim
 {
-    using global::Lorrerex.Core;
     using global::Lorrerex.Solution.Claim.Api;
     using global::Lorrerex.Solution.Claim.Api.Request;
     using global::Lorrerex.Solution.Mobile.Claim.Converter;

@@ -16,6 +16,7 @@ using Lorrerex.Solution.Mobile.App.CustomRenderer;
 using Lorrerex.Solution.Mobile.Shared;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using MenuItem = Xamarin.Forms.MenuItem;
 
 namespace Lorrerex.Solution.Mobile.Claim
 {
@@ -114,6 +115,9 @@ namespace Lorrerex.Solution.Mobile.Claim
         private void Init(bool isInbox, string empNo, string status, Type previousPage)
         {
             InitializeComponent();
+            // The code-built templates replace View.xaml's (its group header is not a Cell).
+            lvClaim.GroupHeaderTemplate = new DataTemplate(new GroupHeaderTemplateLoader { root = this }.LoadDataTemplate);
+            lvClaim.ItemTemplate = new DataTemplate(new ClaimCellTemplate { root = this }.LoadDataTemplate);
             IsInbox = isInbox;
             EmpNo = empNo;
             Status = status;
@@ -192,7 +196,7 @@ namespace Lorrerex.Solution.Mobile.Claim
             {
                 imgCheck.Image = "checked.png";
                 // The guard keeps each trans number in the selection at most once.
-                if (!_selectedTransNos.Contain(lblId.Text)) _selectedTransNos.Add(lblId.Text);
+                if (!_selectedTransNos.Contains(lblId.Text)) _selectedTransNos.Add(lblId.Text);
             }
             else if (imgCheck.Image.ToTrim().Contain("checked.png"))
             {

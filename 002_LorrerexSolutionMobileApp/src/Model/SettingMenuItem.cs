@@ -9,8 +9,8 @@ namespace Lorrerex.Solution.Mobile.App.Model
     {
         public SettingMenuItem()
         {
-            // Entries open AppSetting unless the caller sets another type.
-            TargetType = typeof(AppSetting);
+            // Entries open AppSettingPage unless the caller sets another type.
+            TargetType = typeof(AppSettingPage);
         }
 
         public string Key { get; set; }

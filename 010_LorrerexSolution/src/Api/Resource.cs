@@ -1,5 +1,4 @@
 using Lorrerex.Solution.Api;
-using Lorrerex.Solution.Core;
 using Xamarin.Forms;
 
 namespace Lorrerex.Solution.Api

@@ -56,7 +56,7 @@ namespace Lorrerex.Solution.Mobile.EEA
                 {
                     if (!HidDDLreport)
                     {
-                        if (string.IsNullOrEmpty(((ItemType)ddlType.SelectedItem).Key))
+                        if (string.IsNullOrEmpty(((ItemType)ddlType.SelectedItem)?.Key))
                         {
                             await DisplayAlert("Alert", "Please Select Form Type", "OK");
                         }

@@ -14,7 +14,7 @@ namespace Lorrerex.Solution.Mobile.Hris
         public BaseContentPage()
         {
             // Signed-in users with no role are treated as "emp", so pages always see some role.
-            if (Shared.Api.BaseApp.SignIn.Current is object && string.IsNullOrEmpty(Shared.Api.BaseApp.SignIn.Current.Role)) { Shared.Api.BaseApp.SignIn.Current.Role = "emp"; }
+            if (BaseApp.SignIn.Current is object && string.IsNullOrEmpty(BaseApp.SignIn.Current.Role)) { BaseApp.SignIn.Current.Role = "emp"; }
         }
 
         /// <summary>
@@ -49,8 +49,8 @@ namespace Lorrerex.Solution.Mobile.Hris
             // stale.
             FestivalLoanActionRequest request = new FestivalLoanActionRequest
             {
-                AuthToken = Shared.Api.BaseApp.AuthToken,
-                Current = Shared.Api.BaseApp.SignIn.Current,
+                AuthToken = BaseApp.AuthToken,
+                Current = BaseApp.SignIn.Current,
                 ActionRequestItems = actionRequestitems,
                 Reason = reason
             };

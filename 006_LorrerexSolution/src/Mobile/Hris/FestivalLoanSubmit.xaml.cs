@@ -10,6 +10,7 @@ using Lorrerex.Solution.Mobile.App;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using MenuItem = Lorrerex.Solution.Api.Items.MenuItem;
+using Index = Lorrerex.Solution.Mobile.App.Index;
 
 
 namespace Lorrerex.Solution.Mobile.Hris

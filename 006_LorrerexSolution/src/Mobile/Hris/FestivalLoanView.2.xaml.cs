@@ -2,10 +2,6 @@ using System;
 using System.Collections.Generic;
 using Lorrerex.Solution.Mobile.App.Converter;
 using Lorrerex.Solution.Mobile.App.Model;
-using Lorrerex.Solution.Mobile.Shared.Model;
-using Lorrerex.Solution.Mobile.Shared.Model.MenuObject;
-using Lorrerex.Solution.Mobile.Shared.Service;
-using Lorrerex.Solution.Mobile.Shared.ViewModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
@@ -14,6 +10,12 @@ namespace Lorrerex.Solution.Mobile.Hris
 {
     public partial class FestivalLoanView : BaseContentPage
     {
+        AbsoluteLayout alContent;
+        StackLayout slHeader, slEmpMain, slFilter, slData, slTopBar, slFilterBtn, slApprove;
+        Label lblViewFestivalLoan, lblEmp, lblEmpName, lblEmpNo, valInboxCount, valResult;
+        Button btnEmp, btnSearch, imgCheckAll, ibtnFilter, btnApprove, btnReject;
+        ListView lvFestivalLoan;
+
         /// <summary>
         /// Builds the page in code; element names must stay assigned here because click and refresh
         /// handlers reference these fields.
@@ -209,23 +211,8 @@ namespace Lorrerex.Solution.Mobile.Hris
             lvFestivalLoan.HorizontalOptions = LayoutOptions.FillAndExpand;
             lvFestivalLoan.VerticalOptions = LayoutOptions.FillAndExpand;
 
-            var groupHeaderTemplate = new DataTemplate();
-            var groupHeaderLoader = new GroupHeaderTemplateLoader
-            {
-                parentValues = new object[] { groupHeaderTemplate, lvFestivalLoan, alData, slDataSub, slData, slMain, alContent, this },
-                root = this
-            };
-            ((IDataTemplate)groupHeaderTemplate).LoadTemplate = groupHeaderLoader.LoadDataTemplate;
-            lvFestivalLoan.GroupHeaderTemplate = groupHeaderTemplate;
-
-            var itemTemplate = new DataTemplate();
-            var itemLoader = new ItemTemplateLoader
-            {
-                parentValues = new object[] { itemTemplate, lvFestivalLoan, alData, slDataSub, slData, slMain, alContent, this },
-                root = this
-            };
-            ((IDataTemplate)itemTemplate).LoadTemplate = itemLoader.LoadDataTemplate;
-            lvFestivalLoan.ItemTemplate = itemTemplate;
+            lvFestivalLoan.GroupHeaderTemplate = CreateGroupHeaderTemplate();
+            lvFestivalLoan.ItemTemplate = new DataTemplate(CreateFestivalLoanCell);
 
             alData.Children.Add(lvFestivalLoan);
 
@@ -243,6 +230,250 @@ namespace Lorrerex.Solution.Mobile.Hris
             alContent.Children.Add(slMain);
 
             Content = alContent;
+
+            // The page's names, so that FindByName finds them (BaseContentPage looks up "alContent").
+            var nameScope = new NameScope();
+            NameScope.SetNameScope(this, nameScope);
+            foreach (var named in new (string Name, Element Element)[] {
+                (nameof(alContent), alContent), (nameof(slHeader), slHeader), (nameof(lblViewFestivalLoan), lblViewFestivalLoan),
+                (nameof(slEmpMain), slEmpMain), (nameof(lblEmp), lblEmp), (nameof(lblEmpName), lblEmpName), (nameof(lblEmpNo), lblEmpNo),
+                (nameof(btnEmp), btnEmp), (nameof(slFilter), slFilter), (nameof(btnSearch), btnSearch), (nameof(slData), slData),
+                (nameof(slTopBar), slTopBar), (nameof(imgCheckAll), imgCheckAll), (nameof(valInboxCount), valInboxCount),
+                (nameof(slFilterBtn), slFilterBtn), (nameof(ibtnFilter), ibtnFilter), (nameof(slApprove), slApprove),
+                (nameof(btnApprove), btnApprove), (nameof(btnReject), btnReject), (nameof(lvFestivalLoan), lvFestivalLoan),
+                (nameof(valResult), valResult) })
+            {
+                RegisterCellName(nameScope, named.Name, named.Element);
+            }
+        }
+
+        private static DataTemplate CreateGroupHeaderTemplate()
+        {
+            // The factory lambda runs once per group header, so each header gets its own
+            // StackLayout and Label and no view is shared between rows.
+            return new DataTemplate(() =>
+            {
+                var slGroup = new StackLayout();
+                // Dynamic resources let the header follow style changes made to the resource
+                // dictionary at runtime.
+                slGroup.SetDynamicResource(VisualElement.StyleProperty, "stackListGroup");
+
+                var lblTitle = new Label();
+                // Binds to a Title property on each group object.
+                lblTitle.SetBinding(Label.TextProperty, "Title");
+                lblTitle.SetDynamicResource(VisualElement.StyleProperty, "labelListGroup");
+
+                slGroup.Children.Add(lblTitle);
+
+                return new ViewCell { View = slGroup };
+            });
+        }
+
+        /// <summary>
+        /// Builds one row. The grid has five rows: four of 20 units each for the text lines, and a
+        /// last row of 10 units for the separator. The first column's width is bound per row, so
+        /// the check box column can be collapsed.
+        /// </summary>
+        private ViewCell CreateFestivalLoanCell()
+        {
+            var viewCell = new ViewCell();
+            var nameScope = new NameScope();
+            // Each cell gets its own name scope so that FindByName on one cell finds that cell's
+            // controls and not another row's, even though every cell uses the same names.
+            NameScope.SetNameScope(viewCell, nameScope);
+            viewCell.BindingContextChanged += lvFestivalLoan_OnBindingContextChanged;
+
+            var stackCell = new StackLayout();
+            stackCell.SetDynamicResource(VisualElement.StyleProperty, "stackListViewCell");
+
+            var grid = new Grid
+            {
+                VerticalOptions = LayoutOptions.FillAndExpand,
+                HorizontalOptions = LayoutOptions.FillAndExpand
+            };
+            grid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(20) });
+            grid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(20) });
+            grid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(20) });
+            grid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(20) });
+            grid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(10) });
+
+            var checkColumn = new ColumnDefinition();
+            // The width passes through the "cnvInvertColWidth" converter. If that key is missing,
+            // FindStaticResource returns null and the raw CheckDtlColWidth value is bound as it
+            // is.
+            checkColumn.SetBinding(ColumnDefinition.WidthProperty, new Binding("CheckDtlColWidth", converter: (IValueConverter)FindStaticResource("cnvInvertColWidth")));
+            grid.ColumnDefinitions.Add(checkColumn);
+            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
+            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
+
+            // Check box
+            var imgCheck = new Button();
+            // TwoWay lets an image set on the button flow back into the row's CheckBoxImageSource
+            // wherever the row object supports it.
+            imgCheck.SetBinding(Button.ImageProperty, "CheckBoxImageSource", BindingMode.TwoWay);
+            imgCheck.Clicked += imgCheck_Clicked;
+            imgCheck.SetBinding(VisualElement.IsVisibleProperty, "CheckBoxVisible");
+            imgCheck.SetDynamicResource(VisualElement.StyleProperty, "imageCheck");
+            RegisterCellName(nameScope, "imgCheck", imgCheck);
+
+            var stackCheck = new StackLayout { VerticalOptions = LayoutOptions.Center };
+            stackCheck.Children.Add(imgCheck);
+            grid.Children.Add(stackCheck);
+
+            // Employee number
+            var stackEmpNo = new StackLayout
+            {
+                Orientation = StackOrientation.Horizontal,
+                VerticalOptions = LayoutOptions.Center
+            };
+            Grid.SetRow(stackEmpNo, 0);
+            Grid.SetColumn(stackEmpNo, 1);
+
+            var lblEmpNoCaption = new Label { Text = "EmpNo : " };
+            lblEmpNoCaption.SetDynamicResource(VisualElement.StyleProperty, "labelListMain");
+            stackEmpNo.Children.Add(lblEmpNoCaption);
+
+            var lblEmpNo = new Label();
+            lblEmpNo.SetBinding(Label.TextProperty, "EmpNo");
+            lblEmpNo.SetDynamicResource(VisualElement.StyleProperty, "labelListMain");
+            RegisterCellName(nameScope, "lblEmpNo", lblEmpNo);
+            stackEmpNo.Children.Add(lblEmpNo);
+            grid.Children.Add(stackEmpNo);
+
+            // Employee name
+            var stackEmpName = new StackLayout
+            {
+                Orientation = StackOrientation.Horizontal,
+                VerticalOptions = LayoutOptions.Center
+            };
+            Grid.SetRow(stackEmpName, 1);
+            Grid.SetColumn(stackEmpName, 1);
+
+            var lblEmpName = new Label();
+            lblEmpName.SetBinding(Label.TextProperty, "EmpName");
+            lblEmpName.SetDynamicResource(VisualElement.StyleProperty, "labelListMain");
+            stackEmpName.Children.Add(lblEmpName);
+            grid.Children.Add(stackEmpName);
+
+            // Status badge
+            var stackStatus = new StackLayout { HorizontalOptions = LayoutOptions.End };
+            Grid.SetRow(stackStatus, 1);
+            Grid.SetColumn(stackStatus, 2);
+
+            var frameStatus = new Frame();
+            // The badge colour is derived from the status text through the "cnvInvert" converter,
+            // so a new status value needs a matching entry there.
+            frameStatus.SetBinding(VisualElement.BackgroundColorProperty, "StatusText", converter: (IValueConverter)FindStaticResource("cnvInvert"));
+            frameStatus.SetDynamicResource(VisualElement.StyleProperty, "frameListStatus");
+
+            var lblStatus = new Label();
+            lblStatus.SetBinding(Label.TextProperty, "StatusText");
+            lblStatus.SetDynamicResource(VisualElement.StyleProperty, "labelListStatus");
+            frameStatus.Content = lblStatus;
+
+            stackStatus.Children.Add(frameStatus);
+            grid.Children.Add(stackStatus);
+
+            // Allowance code and hidden record data
+            var stackAllowCode = new StackLayout
+            {
+                Orientation = StackOrientation.Horizontal,
+                VerticalOptions = LayoutOptions.Center
+            };
+            Grid.SetRow(stackAllowCode, 2);
+            Grid.SetColumn(stackAllowCode, 1);
+
+            var lblAllowCode = new Label();
+            lblAllowCode.SetBinding(Label.TextProperty, "AllowCode");
+            lblAllowCode.SetDynamicResource(VisualElement.StyleProperty, "labelListMain");
+            stackAllowCode.Children.Add(lblAllowCode);
+
+            // Action, RecordId and EStatus are hidden labels registered by name so the row's
+            // record data can be read from the cell's controls.
+            var lblAction = new Label { IsVisible = false };
+            lblAction.SetBinding(Label.TextProperty, "Action");
+            RegisterCellName(nameScope, "lblAction", lblAction);
+            stackAllowCode.Children.Add(lblAction);
+
+            var lblRecordId = new Label { IsVisible = false };
+            lblRecordId.SetBinding(Label.TextProperty, "RecordId");
+            RegisterCellName(nameScope, "lblRecordId", lblRecordId);
+            stackAllowCode.Children.Add(lblRecordId);
+
+            var lblEStatus = new Label { IsVisible = false };
+            lblEStatus.SetBinding(Label.TextProperty, "EStatus");
+            RegisterCellName(nameScope, "lblEStatus", lblEStatus);
+            stackAllowCode.Children.Add(lblEStatus);
+            grid.Children.Add(stackAllowCode);
+
+            // Total amount
+            var stackTotalAmount = new StackLayout
+            {
+                Orientation = StackOrientation.Horizontal,
+                VerticalOptions = LayoutOptions.Center
+            };
+            Grid.SetRow(stackTotalAmount, 3);
+            Grid.SetColumn(stackTotalAmount, 1);
+
+            var lblTotalAmountCaption = new Label { Text = "Total Amount: " };
+            lblTotalAmountCaption.SetDynamicResource(VisualElement.StyleProperty, "labelListSub");
+            stackTotalAmount.Children.Add(lblTotalAmountCaption);
+
+            var lblTotalAmount = new Label();
+            lblTotalAmount.SetBinding(Label.TextProperty, "TotalAmount");
+            lblTotalAmount.SetDynamicResource(VisualElement.StyleProperty, "labelListSub");
+            stackTotalAmount.Children.Add(lblTotalAmount);
+            grid.Children.Add(stackTotalAmount);
+
+            // Separator
+            var stackSeparator = new StackLayout { VerticalOptions = LayoutOptions.EndAndExpand };
+            Grid.SetRow(stackSeparator, 4);
+            // The separator spans all three columns so that the line runs under the check box
+            // column as well.
+            Grid.SetColumn(stackSeparator, 0);
+            Grid.SetColumnSpan(stackSeparator, 3);
+
+            var boxSeparator = new BoxView();
+            boxSeparator.SetDynamicResource(VisualElement.StyleProperty, "boxListSeperator");
+            stackSeparator.Children.Add(boxSeparator);
+            grid.Children.Add(stackSeparator);
+
+            stackCell.Children.Add(grid);
+            viewCell.View = stackCell;
+
+            return viewCell;
+        }
+
+        /// <summary>
+        /// Registers the control in the cell's name scope. StyleId is filled only when empty, so a
+        /// value that was set earlier is kept.
+        /// </summary>
+        private static void RegisterCellName(INameScope nameScope, string name, Element element)
+        {
+            nameScope.RegisterName(name, element);
+            if (element.StyleId == null)
+            {
+                element.StyleId = name;
+            }
+        }
+
+        /// <summary>
+        /// Looks first in the page's resources and then in the application's. It returns null when
+        /// neither holds the key.
+        /// </summary>
+        private object FindStaticResource(string key)
+        {
+            if (Resources != null && Resources.TryGetValue(key, out var value))
+            {
+                return value;
+            }
+
+            if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
+            {
+                return value;
+            }
+
+            return null;
         }
     }
 }

@@ -16,27 +16,5 @@ namespace Lorrerex.Solution.Mobile.Hris
         {
             InitializeComponent();
         }
-
-        private static DataTemplate CreateGroupHeaderTemplate()
-        {
-            // The factory lambda runs once per group header, so each header gets its own
-            // StackLayout and Label and no view is shared between rows.
-            return new DataTemplate(() =>
-            {
-                var slGroup = new StackLayout();
-                // Dynamic resources let the header follow style changes made to the resource
-                // dictionary at runtime.
-                slGroup.SetDynamicResource(VisualElement.StyleProperty, "stackListGroup");
-
-                var lblTitle = new Label();
-                // Binds to a Title property on each group object.
-                lblTitle.SetBinding(Label.TextProperty, "Title");
-                lblTitle.SetDynamicResource(VisualElement.StyleProperty, "labelListGroup");
-
-                slGroup.Children.Add(lblTitle);
-
-                return new ViewCell { View = slGroup };
-            });
-        }
     }
 }

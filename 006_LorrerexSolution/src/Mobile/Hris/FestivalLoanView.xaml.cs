@@ -279,9 +279,9 @@ namespace Lorrerex.Solution.Mobile.Hris
             this.IsLoading = true;
 
             var mi = ((MenuItem)sender);
-            var cs = mi.CommandParameter;
+            var cs = (FestivalLoanItem)mi.CommandParameter;
 
-            await this.DoAction("Approve", this.checkedItem, "");
+            await this.DoAction("Approve", new List<FestivalLoanActionRequestItem> { new FestivalLoanActionRequestItem { Action = cs.Action, EmpNo = cs.EmpNo, RecId = cs.RecordId, Status = cs.EStatus } }, "");
 
             await this.DisplayAlert("Alert", "Record approved.", "OK");
 
@@ -320,9 +320,9 @@ namespace Lorrerex.Solution.Mobile.Hris
             this.IsLoading = true;
 
             var mi = ((MenuItem)sender);
-            var cs = mi.CommandParameter;
+            var cs = (FestivalLoanItem)mi.CommandParameter;
 
-            await this.DoAction("Reject", this.checkedItem, "");
+            await this.DoAction("Reject", new List<FestivalLoanActionRequestItem> { new FestivalLoanActionRequestItem { Action = cs.Action, EmpNo = cs.EmpNo, RecId = cs.RecordId, Status = cs.EStatus } }, "");
 
             await this.DisplayAlert("Alert", "Record rejected.", "OK");
 

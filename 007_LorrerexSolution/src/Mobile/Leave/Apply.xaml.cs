@@ -366,7 +366,7 @@ namespace Lorrerex.Solution.Mobile.Leave
                 if (BaseApp.SignIn.Current.Role == "emp")
                     item.Status = "Pending";
 
-                MessagingCenter.Send<Index, Api.Items.MenuItem>(new Index(), "MenuItemTapped", item);
+                MessagingCenter.Send<App.Index, Api.Items.MenuItem>(new App.Index(), "MenuItemTapped", item);
             }
             else if (_page == typeof(View))
             {

@@ -7,12 +7,10 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Net.Http;
 using Lorrerex.Solution.Api.Items;
-using Lorrerex.Solution.Json;
 using Lorrerex.Solution.Leave.Api.Items;
 using Lorrerex.Solution.Leave.Api.Request;
 using Lorrerex.Solution.Mobile.App.CustomRenderer;
 using Lorrerex.Solution.Mobile.Shared;
-using Lorrerex.Solution.Mobile.Shared.Helpers;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -2,9 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Lorrerex.Solution.Leave.Api.Client;
 using Lorrerex.Solution.Leave.Api.Items;
-using Lorrerex.Solution.Leave.Api.Router;
 using Lorrerex.Solution.Mobile.App;
 
 namespace Lorrerex.Solution.Mobile.Leave

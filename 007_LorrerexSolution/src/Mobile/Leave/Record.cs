@@ -9,7 +9,6 @@ using Newtonsoft.Json;
 using Lorrerex.Solution.Leave.Api.Request;
 using Lorrerex.Solution.Leave.Api.Params;
 using Lorrerex.Solution.Leave.Api.Response;
-using Lorrerex.Solution.Mobile.App.Api.Params;
 using Lorrerex.Solution.Mobile.App;
 using Lorrerex.Misc;
 using Lorrerex.Solution.Api.Items;
@@ -150,7 +149,7 @@ namespace Lorrerex.Solution.Mobile.Leave
             // Approval buttons show only for a supervisor opening the record from the inbox, and
             // only while it is pending ("P") or is an approved ("A") record of type "C", the
             // cancellation request awaiting a decision.
-            slApprovalButtons.IsVisible = (_isInbox && Mobile.App.BaseApp.SignIn.Current.Role == "sup" && (_leave.Status == "P" || (_leave.Status == "A" && _leave.Type == "C")));
+            slApprovalButtons.IsVisible = (_isInbox && BaseApp.SignIn.Current.Role == "sup" && (_leave.Status == "P" || (_leave.Status == "A" && _leave.Type == "C")));
 
             // Opened from the calendar, the record is read-only even for a supervisor in the
             // inbox, so this check must run after the rule above.

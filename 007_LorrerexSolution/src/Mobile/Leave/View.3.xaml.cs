@@ -7,8 +7,22 @@ namespace Lorrerex.Solution.Mobile.Leave
 {
 	public partial class View : BaseContentPage
 	{
+		private static DataTemplate CreateGroupHeaderTemplate() {
+			return new DataTemplate(() => {
+				var groupLayout = new StackLayout();
+				groupLayout.SetDynamicResource(VisualElement.StyleProperty, "stackListGroup");
+				var groupTitle = new Label();
+				groupTitle.SetBinding(Label.TextProperty, "Title");
+				groupTitle.SetDynamicResource(VisualElement.StyleProperty, "labelListGroup");
+				groupLayout.Children.Add(groupTitle);
+				return new ViewCell { View = groupLayout };
+			});
+		}
+
 		private sealed partial class cr
 		{
+			internal View root;
+
 			/// <summary>
 			/// Builds one list row per call; the template owns a fresh ViewCell, NameScope and
 			/// control tree, so nothing is shared between rows.

@@ -13,7 +13,7 @@ using Lorrerex.Solution.Api.Response;
 using Lorrerex.Solution.Leave.Api.Items;
 using Lorrerex.Solution.Leave.Api.Response;
 using Lorrerex.Solution.Mobile.App;
-using Lorrerex.Solution.Mobile.Shared.Base;
+using MenuItem = Xamarin.Forms.MenuItem;
 
 namespace Lorrerex.Solution.Mobile.Leave
 {
@@ -67,6 +67,8 @@ namespace Lorrerex.Solution.Mobile.Leave
         private void Init(bool isInbox, string empNo, string status, Type previousPage)
         {
             InitializeComponent();
+            lvLeave.GroupHeaderTemplate = CreateGroupHeaderTemplate();
+            lvLeave.ItemTemplate = new DataTemplate(new cr { root = this }.LoadDataTemplate);
             IsInbox = isInbox;
             EmpNo = empNo;
             Status = status;

@@ -95,17 +95,5 @@ namespace Lorrerex.Solution.Mobile.Leave {
             lvLeave = Xamarin.Forms.NameScopeExtensions.FindByName<Xamarin.Forms.ListView>(this, "lvLeave");
             valResult = Xamarin.Forms.NameScopeExtensions.FindByName<Xamarin.Forms.Label>(this, "valResult");
         }
-        
-        private static DataTemplate CreateGroupHeaderTemplate() {
-            return new DataTemplate(() => {
-                var groupLayout = new StackLayout();
-                groupLayout.SetDynamicResource(VisualElement.StyleProperty, "stackListGroup");
-                var groupTitle = new Label();
-                groupTitle.SetBinding(Label.TextProperty, "Title");
-                groupTitle.SetDynamicResource(VisualElement.StyleProperty, "labelListGroup");
-                groupLayout.Children.Add(groupTitle);
-                return new ViewCell { View = groupLayout };
-            });
-        }
     }
 }

@@ -74,7 +74,8 @@ namespace Lorrerex.Solution.Mobile.PaySlip
             return true;
         }
 
-        async void btnDownload_Clicked(object sender, EventArgs e)
+        // Protected, so that the XAML loader also finds it on EEA's Download, a subclass of this page.
+        protected async void btnDownload_Clicked(object sender, EventArgs e)
         {
             // The permission is only checked here, never requested, so the user must grant storage
             // access elsewhere before saving.

@@ -8,13 +8,11 @@ using Xamarin.Forms.Xaml;
 
 using Lorrerex.Solution.Api.Request;
 using Lorrerex.Solution.Api.Response;
-using Lorrerex.Solution.Mobile.App.Common;
 
 
 namespace Lorrerex.Solution.Mobile.PaySlip
 { 
 	[XamlCompilation(XamlCompilationOptions.Compile)]
-	[XamlFilePath("TwoFA.xaml")]
 	public partial class TwoFA : BaseContentPage
 	{
         /// <summary>

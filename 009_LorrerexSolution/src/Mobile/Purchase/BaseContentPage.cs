@@ -1,3 +1,10 @@
+using System.Threading.Tasks;
+using Newtonsoft.Json;
+using Lorrerex.Solution.Api.Response;
+using Lorrerex.Solution.Purchase.Api.Items;
+using Lorrerex.Solution.Purchase.Api.Request;
+using Lorrerex.Solution.Purchase.Api.Response;
+
 namespace Lorrerex.Solution.Mobile.Purchase
 {
     /// <summary>
@@ -12,6 +19,22 @@ namespace Lorrerex.Solution.Mobile.Purchase
             {
                 BaseApp.SignIn.Current.Role = "emp";
             }
+        }
+
+        public async Task<BaseResponse> Resubmit(PurchaseItem itm)
+        {
+            PurchaseSubmitRequest req = new PurchaseSubmitRequest()
+            {
+                AuthToken=BaseApp.AuthToken,
+                Current=BaseApp.SignIn.Current,
+                item=itm
+            };
+            var result = await BaseService.GetContent("Purchase","PurchaseSubmit",req);
+            dynamic obj = JsonConvert.DeserializeObject(result);
+            // The reply is read as PurchaseViewResponse but returned as BaseResponse. The caller
+            // only looks at Result.
+            PurchaseViewResponse res = obj.ToObject<PurchaseViewResponse>();
+            return res;
         }
     }
 }

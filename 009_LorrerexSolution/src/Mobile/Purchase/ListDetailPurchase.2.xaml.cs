@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 using Newtonsoft.Json;
 using Lorrerex.Solution.Mobile.Shared;
@@ -9,7 +10,6 @@ using Lorrerex.Solution.Mobile.App.CustomRenderer;
 
 namespace Lorrerex.Solution.Mobile.Purchase
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ListDetailPurchase : BaseContentPage
     {
         private AbsoluteLayout alContent;
@@ -201,6 +201,21 @@ namespace Lorrerex.Solution.Mobile.Purchase
             alContent.Children.Add(slMain);
 
             Content = alContent;
+
+            // The page is built in code, so its names get a scope here for FindByName ("alContent").
+            INameScope nameScope = new NameScope();
+            NameScope.SetNameScope(this, nameScope);
+            foreach (var (name, element) in new (string, object)[] {
+                (nameof(alContent), alContent), (nameof(slHeader), slHeader), (nameof(lblViewPurchase), lblViewPurchase), (nameof(lblTransNo), lblTransNo),
+                (nameof(slLblJobGrade), slLblJobGrade), (nameof(lblJobGrade), lblJobGrade), (nameof(slLblRequestTypeCode), slLblRequestTypeCode), (nameof(lblEntTypeCode), lblEntTypeCode),
+                (nameof(slLblEligibleMtd), slLblEligibleMtd), (nameof(lblEligibleMtd), lblEligibleMtd), (nameof(slLblRequestType), slLblRequestType), (nameof(lblEntType), lblEntType),
+                (nameof(slLblCategory), slLblCategory), (nameof(lblCategory), lblCategory), (nameof(slDdlRequestType), slDdlRequestType), (nameof(ddlRequestType), ddlRequestType),
+                (nameof(slEntitlement), slEntitlement), (nameof(grEnt), grEnt), (nameof(slLast), slLast), (nameof(lblLast), lblLast),
+                (nameof(slEntitle), slEntitle), (nameof(lblEntitle), lblEntitle), (nameof(slFf), slFf), (nameof(lblFf), lblFf),
+                (nameof(slYtd), slYtd), (nameof(lblYtd), lblYtd), (nameof(slAD), slAD), (nameof(lblAD), lblAD),
+                (nameof(slBal), slBal), (nameof(lblBal), lblBal), (nameof(slData), slData), (nameof(lvListPurchase), lvListPurchase),
+                (nameof(slAddRow), slAddRow), (nameof(btnAddRow), btnAddRow), (nameof(slSubmit), slSubmit), (nameof(btnSubmit), btnSubmit) })
+                nameScope.RegisterName(name, element);
         }
 
         private static T Styled<T>(T element, string styleKey) where T : Element

@@ -6,17 +6,12 @@ using Lorrerex.Solution.Mobile.Shared;
 
 namespace Lorrerex.Solution.Mobile.Purchase
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ListDetailPurchase : BaseContentPage
 	{
-        public ListDetailPurchase ()
+        private object LoadListPurchaseItem()
 		{
-            // This must run before lvListPurchase is used, since the field is only set by the XAML
-            // load.
-            InitializeComponent();
             // The factory runs once for each cell the list creates, so every cell gets its own
             // controls. Nothing built here may be shared between rows.
-            lvListPurchase.ItemTemplate = new DataTemplate(() => {
                 {
                     // The fixed sizes give each row a height of 4 × 20 + 10 = 90 and a width of 2
                     // × 150 = 300, whatever the bound text is. Long values are clipped, not
@@ -170,7 +165,6 @@ namespace Lorrerex.Solution.Mobile.Purchase
                     cell.BindingContextChanged += lvListPurchase_OnBindingContextChanged;
                     return cell;
                 }
-            });
         }
 
         /// <summary>

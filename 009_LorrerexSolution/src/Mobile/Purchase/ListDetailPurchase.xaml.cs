@@ -15,6 +15,7 @@ using Lorrerex.Solution.Purchase.Api.Response;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using MenuItem = Xamarin.Forms.MenuItem;
+using Index = Lorrerex.Solution.Mobile.App.Index;
 
 namespace Lorrerex.Solution.Mobile.Purchase
 {
@@ -219,6 +220,41 @@ namespace Lorrerex.Solution.Mobile.Purchase
             var purchases = payload.ToObject<PurchaseViewListResponse>();
 
             return (PurchaseViewListResponse)purchases;
+        }
+
+        public async Task<PurchaseViewResponse> GetEmpPurchases(string transId)
+        {
+            var request = new PurchaseViewRequest
+            {
+                AuthToken = BaseApp.AuthToken,
+                Current = BaseApp.SignIn.Current,
+                transId = transId
+            };
+
+            var response = await BaseService.GetContent("Purchase", "GetEmpPurchase", request);
+
+            dynamic payload = JsonConvert.DeserializeObject(response);
+            var purchases = payload.ToObject<PurchaseViewResponse>();
+
+            return (PurchaseViewResponse)purchases;
+        }
+
+        public async Task<PurchaseEntitlementResponse> GetEntitlement(string requestType, string eligibleMtd)
+        {
+            var request = new PurchaseEntitlementRequest
+            {
+                AuthToken = BaseApp.AuthToken,
+                Current = BaseApp.SignIn.Current,
+                RequestType = requestType,
+                EligibleMtd = eligibleMtd
+            };
+
+            var response = await BaseService.GetContent("Purchase", "GetEntitlement", request);
+
+            dynamic payload = JsonConvert.DeserializeObject(response);
+            var entitlement = payload.ToObject<PurchaseEntitlementResponse>();
+
+            return (PurchaseEntitlementResponse)entitlement;
         }
 
 

@@ -19,6 +19,7 @@ using Lorrerex.Solution.Mobile.Shared;
 using Lorrerex.Solution.Api.Items;
 using Lorrerex.Solution.Api.Params;
 using Newtonsoft.Json;
+using MenuItem = Xamarin.Forms.MenuItem;
 #endregion Using
 
 namespace Lorrerex.Solution.Mobile.Purchase
@@ -323,7 +324,7 @@ namespace Lorrerex.Solution.Mobile.Purchase
                 IsLoading=false;
                 return;
             }
-            ListDetailPurchase dtl = new ListDetailPurchase(itm,typeof(View), "edit") { Title="ReSubmit" };
+            ListDetailPurchase dtl = new ListDetailPurchase(itm,typeof(ViewPurchase), "edit") { Title="ReSubmit" };
             await Navigation.PushAsync(dtl);
             IsLoading=false;
         }
@@ -370,23 +371,6 @@ namespace Lorrerex.Solution.Mobile.Purchase
             }
         }
         #endregion OnReSubmitTapped
-        #region Resubmit()
-        public async Task<BaseResponse> Resubmit(PurchaseItem itm)
-        {
-            PurchaseSubmitRequest req = new PurchaseSubmitRequest()
-            {
-                AuthToken=BaseApp.AuthToken,
-                Current=BaseApp.SignIn.Current,
-                item=itm
-            };
-            var result = await BaseService.GetContent("Purchase","PurchaseSubmit",req);
-            dynamic obj = JsonConvert.DeserializeObject(result);
-            // The reply is read as PurchaseViewResponse but returned as BaseResponse. The caller
-            // only looks at Result.
-            PurchaseViewResponse res = obj.ToObject<PurchaseViewResponse>();
-            return res;
-        }
-        #endregion Resubmit()
         #region OnWithdrawTapped
         async void OnWithdrawTapped(object sender,EventArgs e)
         {

@@ -1,4 +1,3 @@
-using Lorrerex.Solution.Core;
 
 namespace Lorrerex.Solution.Api.Params
 {

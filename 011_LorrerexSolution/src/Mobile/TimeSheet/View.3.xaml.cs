@@ -626,25 +626,6 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
                 ShowMessageError(ex);
             }
         }
-
-        /// <summary>
-        /// This builds the group header row, a styled label bound to each group's Title.
-        /// </summary>
-        private DataTemplate CreateStackListGroup()
-        {
-            return new DataTemplate(() =>
-            {
-                Label lblTitle = new Label();
-                lblTitle.SetBinding(Label.TextProperty, "Title");
-                lblTitle.SetDynamicResource(VisualElement.StyleProperty, "labelListGroup");
-
-                StackLayout stackGroup = new StackLayout();
-                stackGroup.SetDynamicResource(VisualElement.StyleProperty, "stackListGroup");
-                stackGroup.Children.Add(lblTitle);
-
-                return new ViewCell { View = stackGroup };
-            });
-        }
         #endregion
 
         #region INotifyPropertyChanged Members

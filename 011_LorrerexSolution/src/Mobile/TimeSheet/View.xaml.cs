@@ -76,6 +76,13 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
         private string _checkBoxColWidth = "*";
         private string _filterColWidth = "*";
 
+        private AbsoluteLayout alContent;
+        private StackLayout slFilter, slData, slStatus, slApprove;
+        private Label lblEmpName, lblEmpNo, lblStatus, valPendingCount, valCount, valResult;
+        private Button btnEmp, btnSearch, imgCheckAll, btnAdd, btnView2, btnFilter, btnApprove, btnReject;
+        private DatePickerBorderless dpFromDate, dpToDate;
+        private ListView lvTimeSheet;
+
         public View()
         {
             Init(false, "", null);
@@ -635,6 +642,307 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
 
             Navigation.PushAsync(j);
         }
- 
+
+        /// <summary>
+        /// This builds the group header row, a styled label bound to each group's Title.
+        /// </summary>
+        private DataTemplate CreateStackListGroup()
+        {
+            return new DataTemplate(() =>
+            {
+                Label lblTitle = new Label();
+                lblTitle.SetBinding(Label.TextProperty, "Title");
+                lblTitle.SetDynamicResource(VisualElement.StyleProperty, "labelListGroup");
+
+                StackLayout stackGroup = new StackLayout();
+                stackGroup.SetDynamicResource(VisualElement.StyleProperty, "stackListGroup");
+                stackGroup.Children.Add(lblTitle);
+
+                return new ViewCell { View = stackGroup };
+            });
+        }
+
+        /// <summary>
+        /// Builds in code what XAML would declare; converters are registered first because the
+        /// column-width bindings below use them.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            var cnvInvertColWidth = new Lorrerex.Solution.Mobile.App.Converter.StatusToVisibility();
+            Resources = new ResourceDictionary();
+            Resources.Add("cnvIcon", new Lorrerex.Solution.Mobile.TimeSheet.Converter.StringToIcon());
+            Resources.Add("cnvInvert", new Lorrerex.Solution.Mobile.App.Converter.StringToColor());
+            Resources.Add("cnvInvertString", new Lorrerex.Solution.Mobile.App.Converter.StringToString());
+            Resources.Add("cnvInvertColWidth", cnvInvertColWidth);
+
+            // Filter area
+            var stackFilterMain = new StackLayout();
+            stackFilterMain.SetDynamicResource(VisualElement.StyleProperty, "stackFilterMain");
+
+            var stackEmp = new StackLayout();
+            stackEmp.SetDynamicResource(VisualElement.StyleProperty, "stackFilter");
+
+            var lblEmpCaption = new Label { Text = "Emp:" };
+            lblEmpCaption.SetDynamicResource(VisualElement.StyleProperty, "labelFilter");
+            stackEmp.Children.Add(lblEmpCaption);
+
+            lblEmpName = new Label
+            {
+                Text = "",
+                HorizontalOptions = LayoutOptions.EndAndExpand,
+                HorizontalTextAlignment = TextAlignment.End,
+                VerticalOptions = LayoutOptions.Center
+            };
+            stackEmp.Children.Add(lblEmpName);
+
+            lblEmpNo = new Label { Text = "", IsVisible = false };
+            stackEmp.Children.Add(lblEmpNo);
+
+            btnEmp = new Button { IsVisible = false };
+            btnEmp.SetDynamicResource(VisualElement.StyleProperty, "ibtnInputControl");
+            btnEmp.HorizontalOptions = LayoutOptions.End;
+            btnEmp.Image = "next.png";
+            btnEmp.Clicked += btnEmp_Clicked;
+            stackEmp.Children.Add(btnEmp);
+            stackFilterMain.Children.Add(stackEmp);
+
+            slFilter = new StackLayout { IsVisible = false };
+            slFilter.SetDynamicResource(VisualElement.StyleProperty, "stackFilterAdvance");
+
+            var stackDate = new StackLayout();
+            stackDate.SetDynamicResource(VisualElement.StyleProperty, "stackFilter");
+
+            var lblDateCaption = new Label { Text = "Date Range:" };
+            lblDateCaption.SetDynamicResource(VisualElement.StyleProperty, "labelFilter");
+            stackDate.Children.Add(lblDateCaption);
+
+            dpFromDate = new DatePickerBorderless
+            {
+                HorizontalOptions = LayoutOptions.EndAndExpand,
+                VerticalOptions = LayoutOptions.CenterAndExpand
+            };
+            stackDate.Children.Add(dpFromDate);
+
+            stackDate.Children.Add(new Label { Text = " - ", VerticalOptions = LayoutOptions.Center });
+
+            dpToDate = new DatePickerBorderless
+            {
+                HorizontalOptions = LayoutOptions.End,
+                VerticalOptions = LayoutOptions.CenterAndExpand
+            };
+            stackDate.Children.Add(dpToDate);
+            slFilter.Children.Add(stackDate);
+
+            var stackSearch = new StackLayout();
+            stackSearch.SetDynamicResource(VisualElement.StyleProperty, "stackFilter");
+
+            lblStatus = new Label { Text = "All", IsVisible = false };
+            stackSearch.Children.Add(lblStatus);
+
+            btnSearch = new Button { Text = "Search" };
+            btnSearch.Clicked += btnSearch_Clicked;
+            btnSearch.HorizontalOptions = LayoutOptions.FillAndExpand;
+            stackSearch.Children.Add(btnSearch);
+            slFilter.Children.Add(stackSearch);
+            stackFilterMain.Children.Add(slFilter);
+
+            // Data area
+            slData = new StackLayout();
+            slData.SetDynamicResource(VisualElement.StyleProperty, "stackData");
+
+            var stackButtonBar = new StackLayout();
+            stackButtonBar.SetDynamicResource(VisualElement.StyleProperty, "stackButtonBarMain");
+
+            var gridButtonBar = new Grid { Padding = new Thickness(15, 0, 10, 0) };
+            gridButtonBar.RowDefinitions.Add(new RowDefinition { Height = 45 });
+
+            var colCheck = new ColumnDefinition();
+            colCheck.SetBinding(ColumnDefinition.WidthProperty, new Binding("CheckColWidth", converter: cnvInvertColWidth));
+            gridButtonBar.ColumnDefinitions.Add(colCheck);
+
+            var colAdd = new ColumnDefinition();
+            colAdd.SetBinding(ColumnDefinition.WidthProperty, new Binding("AddColWidth", converter: cnvInvertColWidth));
+            gridButtonBar.ColumnDefinitions.Add(colAdd);
+
+            gridButtonBar.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
+
+            var colInbox = new ColumnDefinition();
+            colInbox.SetBinding(ColumnDefinition.WidthProperty, new Binding("InboxColWidth", converter: cnvInvertColWidth));
+            gridButtonBar.ColumnDefinitions.Add(colInbox);
+
+            var colFilter = new ColumnDefinition();
+            colFilter.SetBinding(ColumnDefinition.WidthProperty, new Binding("FilterColWidth", converter: cnvInvertColWidth));
+            gridButtonBar.ColumnDefinitions.Add(colFilter);
+
+            gridButtonBar.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
+
+            imgCheckAll = new Button { Image = "checked_none.png" };
+            imgCheckAll.Clicked += imgCheckAll_Clicked;
+            imgCheckAll.SetDynamicResource(VisualElement.StyleProperty, "imageCheck");
+            Grid.SetColumn(imgCheckAll, 0);
+            gridButtonBar.Children.Add(imgCheckAll);
+
+            btnAdd = new Button { Image = "add.png" };
+            btnAdd.Clicked += btnAdd_Clicked;
+            btnAdd.SetDynamicResource(VisualElement.StyleProperty, "ibtnButtonBar");
+            Grid.SetColumn(btnAdd, 1);
+            btnAdd.IsVisible = false;
+            gridButtonBar.Children.Add(btnAdd);
+
+            btnView2 = new Button();
+            Grid.SetColumn(btnView2, 2);
+            btnView2.Clicked += btnView2_Clicked;
+            btnView2.SetDynamicResource(VisualElement.StyleProperty, "ibtnButtonBar");
+            btnView2.Image = "lv_annu.png";
+            gridButtonBar.Children.Add(btnView2);
+
+            var stackPending = new StackLayout();
+            Grid.SetColumn(stackPending, 3);
+            stackPending.SetDynamicResource(VisualElement.StyleProperty, "stackBubbleButton");
+
+            var alPending = new AbsoluteLayout();
+
+            var btnPending = new Button { Image = "task2.png" };
+            btnPending.Clicked += btnPending_Clicked;
+            btnPending.SetDynamicResource(VisualElement.StyleProperty, "ibtnButtonBar");
+            AbsoluteLayout.SetLayoutBounds(btnPending, new Rectangle(0.1, 0.7, 0.7, 0.7));
+            AbsoluteLayout.SetLayoutFlags(btnPending, AbsoluteLayoutFlags.All);
+            alPending.Children.Add(btnPending);
+
+            var framePending = new Frame();
+            framePending.SetDynamicResource(VisualElement.StyleProperty, "frameBubbleButton");
+            AbsoluteLayout.SetLayoutBounds(framePending, new Rectangle(0.65, 0.1, 0.5, 0.5));
+            AbsoluteLayout.SetLayoutFlags(framePending, AbsoluteLayoutFlags.All);
+            framePending.SetDynamicResource(VisualElement.BackgroundColorProperty, "bubbleNotifyColor");
+            framePending.SetDynamicResource(Frame.OutlineColorProperty, "bubbleNotifyColor");
+            alPending.Children.Add(framePending);
+
+            valPendingCount = new Label
+            {
+                Text = "0",
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                VerticalOptions = LayoutOptions.FillAndExpand
+            };
+            AbsoluteLayout.SetLayoutBounds(valPendingCount, new Rectangle(0.65, 0.1, 0.5, 0.5));
+            AbsoluteLayout.SetLayoutFlags(valPendingCount, AbsoluteLayoutFlags.All);
+            valPendingCount.SetDynamicResource(VisualElement.StyleProperty, "labelBubbleButton");
+            alPending.Children.Add(valPendingCount);
+            stackPending.Children.Add(alPending);
+            gridButtonBar.Children.Add(stackPending);
+
+            slStatus = new StackLayout();
+            slStatus.SetDynamicResource(VisualElement.StyleProperty, "stackBubbleButton");
+            Grid.SetColumn(slStatus, 4);
+
+            var alStatus = new AbsoluteLayout();
+
+            var btnStatus = new Button { Image = "filter2.png" };
+            btnStatus.Clicked += btnStatus_Clicked;
+            btnStatus.SetDynamicResource(VisualElement.StyleProperty, "ibtnButtonBar");
+            AbsoluteLayout.SetLayoutBounds(btnStatus, new Rectangle(0.1, 0.7, 0.7, 0.7));
+            AbsoluteLayout.SetLayoutFlags(btnStatus, AbsoluteLayoutFlags.All);
+            alStatus.Children.Add(btnStatus);
+
+            var frameStatus = new Frame();
+            frameStatus.SetDynamicResource(VisualElement.StyleProperty, "frameBubbleButton");
+            AbsoluteLayout.SetLayoutBounds(frameStatus, new Rectangle(0.65, 0.1, 0.5, 0.5));
+            AbsoluteLayout.SetLayoutFlags(frameStatus, AbsoluteLayoutFlags.All);
+            frameStatus.SetDynamicResource(VisualElement.BackgroundColorProperty, "bubbleNormalColor");
+            frameStatus.SetDynamicResource(Frame.OutlineColorProperty, "bubbleNormalColor");
+            alStatus.Children.Add(frameStatus);
+
+            valCount = new Label { Text = "0" };
+            valCount.SetDynamicResource(VisualElement.StyleProperty, "labelBubbleButton");
+            AbsoluteLayout.SetLayoutBounds(valCount, new Rectangle(0.65, 0.1, 0.5, 0.5));
+            AbsoluteLayout.SetLayoutFlags(valCount, AbsoluteLayoutFlags.All);
+            valCount.HorizontalOptions = LayoutOptions.FillAndExpand;
+            valCount.VerticalOptions = LayoutOptions.FillAndExpand;
+            alStatus.Children.Add(valCount);
+            slStatus.Children.Add(alStatus);
+            gridButtonBar.Children.Add(slStatus);
+
+            btnFilter = new Button();
+            Grid.SetColumn(btnFilter, 5);
+            btnFilter.Clicked += btnFilter_Clicked;
+            btnFilter.SetDynamicResource(VisualElement.StyleProperty, "ibtnButtonBar");
+            btnFilter.HorizontalOptions = LayoutOptions.EndAndExpand;
+            btnFilter.Image = "search.png";
+            gridButtonBar.Children.Add(btnFilter);
+
+            stackButtonBar.Children.Add(gridButtonBar);
+            slData.Children.Add(stackButtonBar);
+
+            var boxLine = new BoxView { Margin = new Thickness(0) };
+            boxLine.SetDynamicResource(VisualElement.StyleProperty, "boxLine");
+            slData.Children.Add(boxLine);
+
+            slApprove = new StackLayout { Orientation = StackOrientation.Horizontal, IsVisible = false };
+            slApprove.SetDynamicResource(VisualElement.StyleProperty, "stackConfirmAction");
+
+            btnApprove = new Button();
+            btnApprove.Clicked += btnApprove_Clicked;
+            btnApprove.Text = "APPROVE";
+            btnApprove.SetDynamicResource(VisualElement.StyleProperty, "buttonApprove");
+            slApprove.Children.Add(btnApprove);
+
+            btnReject = new Button();
+            btnReject.Clicked += btnReject_Clicked;
+            btnReject.Text = "REJECT";
+            btnReject.SetDynamicResource(VisualElement.StyleProperty, "buttonReject");
+            slApprove.Children.Add(btnReject);
+            slData.Children.Add(slApprove);
+
+            var alData = new AbsoluteLayout();
+            alData.SetDynamicResource(VisualElement.StyleProperty, "alData");
+
+            lvTimeSheet = new ListView();
+            AbsoluteLayout.SetLayoutBounds(lvTimeSheet, new Rectangle(0, 0, 1, 1));
+            AbsoluteLayout.SetLayoutFlags(lvTimeSheet, AbsoluteLayoutFlags.All);
+            lvTimeSheet.IsPullToRefreshEnabled = true;
+            lvTimeSheet.Refreshing += lvTimesheet_Refreshing;
+            lvTimeSheet.SeparatorVisibility = SeparatorVisibility.None;
+            lvTimeSheet.HasUnevenRows = true;
+            lvTimeSheet.IsGroupingEnabled = true;
+            lvTimeSheet.GroupShortNameBinding = new Binding("ShortTitle");
+            lvTimeSheet.HorizontalOptions = LayoutOptions.FillAndExpand;
+            lvTimeSheet.VerticalOptions = LayoutOptions.FillAndExpand;
+            lvTimeSheet.GroupHeaderTemplate = CreateStackListGroup();
+            lvTimeSheet.ItemTemplate = new DataTemplate(() => LoadDataTemplate(lvTimesheet_BindingContextChanged, imgCheck_Clicked));
+            alData.Children.Add(lvTimeSheet);
+
+            valResult = new Label
+            {
+                Text = " records not found.",
+                IsVisible = false,
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                VerticalOptions = LayoutOptions.StartAndExpand,
+                Margin = new Thickness(10)
+            };
+            AbsoluteLayout.SetLayoutBounds(valResult, new Rectangle(0.2, 0.4, 1, 1));
+            AbsoluteLayout.SetLayoutFlags(valResult, AbsoluteLayoutFlags.All);
+            alData.Children.Add(valResult);
+            slData.Children.Add(alData);
+
+            // Page content
+            var stackMain = new StackLayout { VerticalOptions = LayoutOptions.FillAndExpand };
+            AbsoluteLayout.SetLayoutBounds(stackMain, new Rectangle(0, 0, 1, 1));
+            AbsoluteLayout.SetLayoutFlags(stackMain, AbsoluteLayoutFlags.All);
+            stackMain.Children.Add(stackFilterMain);
+            stackMain.Children.Add(slData);
+
+            alContent = new AbsoluteLayout();
+            alContent.Children.Add(stackMain);
+
+            var nameScope = new Xamarin.Forms.Internals.NameScope();
+            Xamarin.Forms.Internals.NameScope.SetNameScope(this, nameScope);
+            foreach (var (name, element) in new (string, Element)[] { ("alContent", alContent), ("lblEmpName", lblEmpName), ("lblEmpNo", lblEmpNo),
+                ("btnEmp", btnEmp), ("slFilter", slFilter), ("dpFromDate", dpFromDate), ("dpToDate", dpToDate), ("lblStatus", lblStatus),
+                ("btnSearch", btnSearch), ("slData", slData), ("imgCheckAll", imgCheckAll), ("btnAdd", btnAdd), ("btnView2", btnView2),
+                ("valPendingCount", valPendingCount), ("slStatus", slStatus), ("valCount", valCount), ("btnFilter", btnFilter),
+                ("slApprove", slApprove), ("btnApprove", btnApprove), ("btnReject", btnReject), ("lvTimeSheet", lvTimeSheet), ("valResult", valResult) })
+                nameScope.RegisterName(name, element);
+
+            Content = alContent;
+        }
     }
 }

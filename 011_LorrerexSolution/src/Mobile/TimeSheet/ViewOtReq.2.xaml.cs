@@ -7,6 +7,13 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
 {
     public partial class ViewOtReq : OtReqContentPage, INotifyPropertyChanged
     {
+        private AbsoluteLayout alContent;
+        private StackLayout slFilter, slData, slStatus, slApprove;
+        private Label lblEmpName, lblEmpNo, lblStatus, valPendingCount, valCount, valResult;
+        private Button btnEmp, btnSearch, imgCheckAll, btnView2, btnFilter, btnApprove, btnReject;
+        private DatePickerBorderless dpFromDate, dpToDate;
+        private ListView lvOtReq;
+
         /// <summary>
         /// Builds the page in code; converters must be registered before bindings below reference
         /// them.
@@ -225,6 +232,8 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
             AbsoluteLayout.SetLayoutBounds(lvOtReq, new Rectangle(0, 0, 1, 1));
             AbsoluteLayout.SetLayoutFlags(lvOtReq, AbsoluteLayoutFlags.All);
             lvOtReq.Refreshing += lvOtReq_Refreshing;
+            lvOtReq.GroupHeaderTemplate = CreateListGroupTemplate();
+            lvOtReq.ItemTemplate = new DataTemplate(() => CreateOtReqCell(lvOtReq_BindingContextChanged, imgCheck_Clicked));
 
             valResult = new Label
             {
@@ -255,6 +264,15 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
 
             alContent = new AbsoluteLayout();
             alContent.Children.Add(stackMain);
+
+            var nameScope = new Xamarin.Forms.Internals.NameScope();
+            Xamarin.Forms.Internals.NameScope.SetNameScope(this, nameScope);
+            foreach (var (name, element) in new (string, Element)[] { ("alContent", alContent), ("lblEmpName", lblEmpName), ("lblEmpNo", lblEmpNo),
+                ("btnEmp", btnEmp), ("dpFromDate", dpFromDate), ("dpToDate", dpToDate), ("lblStatus", lblStatus), ("btnSearch", btnSearch),
+                ("slFilter", slFilter), ("imgCheckAll", imgCheckAll), ("btnView2", btnView2), ("valPendingCount", valPendingCount),
+                ("valCount", valCount), ("slStatus", slStatus), ("btnFilter", btnFilter), ("btnApprove", btnApprove), ("btnReject", btnReject),
+                ("slApprove", slApprove), ("lvOtReq", lvOtReq), ("valResult", valResult), ("slData", slData) })
+                nameScope.RegisterName(name, element);
 
             Content = alContent;
         }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Lorrerex.Solution.Api.Endpoint;
 using Lorrerex.Solution.Api.Items;
 using Lorrerex.Solution.Api.Params;
 using Lorrerex.Solution.Api.Response;
@@ -11,24 +10,11 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System.ComponentModel;
 using Lorrerex.Solution.Mobile.App.CustomRenderer;
-using Lorrerex.Solution.Mobile.App.Services;
 
 namespace Lorrerex.Solution.Mobile.TimeSheet
 {
-  [XamlCompilation(XamlCompilationOptions.Compile)]
   public partial class ViewOtReq : OtReqContentPage, INotifyPropertyChanged
   {
-    /// <summary>
-    /// Hides the PropertyChanged event inherited from the page, so a handler attached through a
-    /// ViewOtReq reference gets only what this class raises, not the base page's own notifications.
-    /// </summary>
-    public new event PropertyChangedEventHandler PropertyChanged;
-
-    void OnPropertyChanged(string propertyName)
-    {
-      PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
-    }
-
     protected override async void OnAppearing()
     {
       base.OnAppearing();
@@ -69,7 +55,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
       }
     }
 
-    protected override async Task OnEmpData()
+    public async Task BindEmp()
     {
       // Inbox mode keeps whatever employee labels are already shown.
       if (IsInbox) return;

@@ -39,5 +39,33 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
         void imgCheck_Clicked(object sender, EventArgs e)
         {
         }
+
+    /// <summary>
+    /// Hides the PropertyChanged event inherited from the page, so a handler attached through a
+    /// ViewOtReq reference gets only what this class raises, not the base page's own notifications.
+    /// </summary>
+    public new event PropertyChangedEventHandler PropertyChanged;
+
+    void OnPropertyChanged(string propertyName)
+    {
+      PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+    }
+
+        protected override async void OnAppearing()
+        {
+            if (EmpNo != "")
+            {
+                btnEmp.Text = EmpNo;
+                lblEmpName.Text = await new GetEmp().EmpName(EmpNo);
+            }
+            await BindData();
+        }
+        public async Task BindEmp()
+        {
+            await new GetEmp().EmpName(lblEmpNo.Text, (data) =>
+            {
+                lblEmpName.Text = data;
+            });
+        }
     }
 }

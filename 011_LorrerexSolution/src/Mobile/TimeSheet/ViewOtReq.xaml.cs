@@ -6,7 +6,6 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
     using System.ComponentModel;
     using System.Linq;
     using System.Threading.Tasks;
-    using Script.Misc;
     using Lorrerex.Solution.Mobile.App;
     using Lorrerex.Solution.Mobile.App.CustomRenderer;
     using Lorrerex.Solution.Mobile.Shared;
@@ -14,8 +13,6 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
     using Lorrerex.Solution.TimeSheet.Api.Params;
     using Lorrerex.Solution.TimeSheet.Api.Response;
     using MenuItem = Lorrerex.Solution.Api.Items.MenuItem;
-    using MM = Lorrerex.Solution.Mobile.App.MM;
-    using SignIn = BaseApp.SignIn;
     using Lorrerex.Misc;
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;
@@ -44,6 +41,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
 
         #endregion
         private string _showBtnAdd { get; set; }
+        private Lorrerex.Solution.Mobile.Shared.Items.SignIn SignIn => BaseApp.SignIn;
 
         public string CheckBoxColWidth
         {
@@ -112,15 +110,6 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
                 EndDate = DateTime.ParseExact(range[1].ToTrim(), "dd/MM/yyyy", null);
             }
             
-        }
-        protected override async void OnAppearing()
-        {
-            if (EmpNo != "")
-            {
-                btnEmp.Text = EmpNo;
-                lblEmpName.Text = await new GetEmp().EmpName(EmpNo);
-            }
-            await BindData();
         }
         /// <summary>
         /// Opens the tapped request. A null Id marks a request that is not saved yet. Selection is
@@ -347,7 +336,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
             if (result)
             {
                 var menu = new MenuItem { Role = SignIn.Current.Role, Tag = IsInbox ? "ApproveOTReq2" : "OTReq2", ItemName = "OT Req" };
-                MessagingCenter.Send(new App.Index(), "MenuItemTapped", menu);
+                MessagingCenter.Send(new Index(), "MenuItemTapped", menu);
             }
         }
         private async void btnPending_Clicked(object sender, EventArgs e)
@@ -505,13 +494,6 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
             valResult.IsVisible = _otReq.Count < 1;
             string status = !string.IsNullOrEmpty(lblStatus.Text) ? "(" + lblStatus.Text + ")" : lblStatus.Text;
             valResult.Text = string.Format("No record found. {0}", status);
-        }
-        public async Task BindEmp()
-        {
-            await new GetEmp().EmpName(lblEmpNo.Text, (data) =>
-            {
-                lblEmpName.Text = data;
-            });
         }
         /// <summary>
         /// Reloads the list from the inbox or the request source using the current filters. On a

@@ -18,233 +18,147 @@ namespace Lorrerex.Solution.Mobile.TimeSheet {
             BindingContext = this;
         }
 
-        /// <summary>
-        /// Resources are searched on this page first, then on the application. Returns null when
-        /// neither has the key, so a missing converter leaves its binding unconverted rather than
-        /// throwing.
-        /// </summary>
-        private object FindStaticResource (string key)
-        {
-            object value;
-            if (Resources != null && Resources.TryGetValue (key, out value))
-                return value;
-            if (Application.Current != null && Application.Current.Resources != null && Application.Current.Resources.TryGetValue (key, out value))
-                return value;
-            return null;
-        }
+		
+		protected async override void OnAppearing()
+		{
+			try
+			{
+				base.OnAppearing();
 
-        // Item template of the overtime request list
-        private ViewCell CreateOtReqCell ()
-        {
-            var cell = new ViewCell ();
-            // Each cell gets its own name scope, so the same names can be registered once per row
-            // without clashing with other rows or the page.
-            var nameScope = new Xamarin.Forms.Internals.NameScope ();
-            // The scope must be attached to the cell before names are registered into it further
-            // down.
-            Xamarin.Forms.Internals.NameScope.SetNameScope (cell, nameScope);
+				BaseApp.ShowBusyIndicator($"Loading, please wait.");
 
-            var stackCell = new StackLayout ();
-            stackCell.SetDynamicResource (VisualElement.StyleProperty, "stackListViewCell");
+				if (OnFirstLoad)
+					await BindData();
 
-            var grid = new Grid { VerticalOptions = LayoutOptions.EndAndExpand };
+				if (!IsInbox)
+				{
+					var task = await CheckTaskStatuses();
+					string header = "Confirmation";
+					string msg = "";
+					bool ok = false;
 
-            var rowEmpName = new RowDefinition ();
-            // The height of the name row comes from the item through a converter, so the row
-            // height can change per item rather than being fixed like the rows below it.
-            rowEmpName.SetBinding (RowDefinition.HeightProperty, new Binding ("EmpNameRowHeight", converter: (IValueConverter)FindStaticResource ("cnvInvertColWidth")));
-            grid.RowDefinitions.Add (rowEmpName);
-            grid.RowDefinitions.Add (new RowDefinition { Height = new GridLength (30) });
-            grid.RowDefinitions.Add (new RowDefinition { Height = new GridLength (34) });
-            grid.RowDefinitions.Add (new RowDefinition { Height = new GridLength (10) });
+					if (task.InProgress)
+					{
+						offlineTimer.Stop();
+						await BaseApp.ShowInfoAsync("Info", task.Message);
+					}
+					else if (task.Success)
+					{
+						offlineTimer.Stop();
+						string title = "";
+						string startDate = "";
+						string endDate = "";
+						string sts = "";
 
-            // The two fixed columns take 20 and 60 units. The rest is split 3:2, so 200 units left
-            // over give 120 to time and 80 to status.
-            grid.ColumnDefinitions.Add (new ColumnDefinition { Width = new GridLength (20) });
-            grid.ColumnDefinitions.Add (new ColumnDefinition { Width = new GridLength (60) });
-            grid.ColumnDefinitions.Add (new ColumnDefinition { Width = new GridLength (3, GridUnitType.Star) });
-            grid.ColumnDefinitions.Add (new ColumnDefinition { Width = new GridLength (2, GridUnitType.Star) });
+						// Each known task type supplies a title and its date range; an
+						// unrecognised Pointer type leaves title and dates empty but the task is
+						// still removed and reported.
+						if (task.Pointer is MangDayTask daytask)
+						{
+							title = (daytask.Type == "U") ? "MangDayBulk" : ((daytask.Type == "T") ? "MangDayTB" : "MangDay"); ;
+							startDate = daytask.Parameter.StartDate;
+							endDate = daytask.Parameter.EndDate;
+							sts = daytask.Parameter.Status;
+						}
+						else if (task.Pointer is MangAnnualTask anntask)
+						{
+							title = (anntask.Type == "T") ? "MangAnuTB" : "MangAnnual";
+							startDate = anntask.Parameter.StartDate;
+							endDate = anntask.Parameter.EndDate;
+							sts = anntask.Parameter.Status;
+						}
+						else if (task.Pointer is StepMangTask mgtask)
+						{
+							title = mgtask.Parameter.Type;
+							startDate = mgtask.Parameter.StartDate;
+							endDate = mgtask.Parameter.EndDate;
+							sts = "";
+						}
+						else if (task.Pointer is LateNoAbsTask latetask)
+						{
+							title = "LNA";
+							// LateNoAbsTask carries real dates, so they are formatted here; the
+							// other task types already hold them as strings.
+							startDate = latetask.Parameter.StartDate.ToString("dd-MM-yyyy");
+							endDate = latetask.Parameter.EndDate.ToString("dd-MM-yyyy");
+							sts = latetask.Parameter.Status;
+						}
+						else if (task.Pointer is SetTimeTask settask)
+						{
+							title = "STC";
+							startDate = settask.Parameter.StartDate;
+							endDate = settask.Parameter.EndDate;
+							sts = "";
+						}
+						else if (task.Pointer is MangOtTask ottask)
+						{
+							title = (ottask.Type == "U") ? "MangOTBulk" : ((ottask.Type == "T") ? "MangOTTB" : "MangOT");
+							startDate = ottask.Parameter.StartDate;
+							endDate = ottask.Parameter.EndDate;
+							sts = ottask.Parameter.Status;
+						}
+						else if (task.Pointer is UnPaidLeaveTask unpaidtask)
+						{
+							title = (unpaidtask.Type == "U") ? "UnPaidBulk" : ((unpaidtask.Type == "T") ? "UnPaidTB" : "UnPaid");
+							startDate = unpaidtask.Parameter.StartDate;
+							endDate = unpaidtask.Parameter.EndDate;
+							sts = unpaidtask.Parameter.Status;
+						}
 
-            // Check box
-            var slCheck = new StackLayout { VerticalOptions = LayoutOptions.Start };
-            Grid.SetRow (slCheck, 0);
-            Grid.SetColumn (slCheck, 0);
-            // The checkbox spans the name row and the time row so it stays at the top left whether
-            // or not the name row is shown.
-            Grid.SetRowSpan (slCheck, 2);
-            var imgCheck = new Button ();
-            imgCheck.SetBinding (Button.ImageProperty, new Binding ("CheckBoxImageSource", BindingMode.OneWay));
-            imgCheck.Clicked += imgCheck_Clicked;
-            imgCheck.SetBinding (VisualElement.IsVisibleProperty, new Binding ("CheckBoxVisible"));
-            imgCheck.SetDynamicResource (VisualElement.StyleProperty, "imageCheck");
-            Grid.SetColumn (imgCheck, 0);
-            slCheck.Children.Add (imgCheck);
-            grid.Children.Add (slCheck);
+						// header is always "Confirmation" at this point, so this branch runs for
+						// every successful task.
+						if (header == "Confirmation" || header == "Information")
+						{
+							// STC and LNA completions whose start date contains ".197" return
+							// here, before the task is removed and before ReOrder and BindCount
+							// run, so the busy indicator shown above stays up.
+							if ((title == "STC" || title == "LNA") && startDate.Contains(".197"))
+							{
+								return;
+							}
 
-            // Employee name
-            var stackEmpName = new StackLayout {
-                VerticalOptions = LayoutOptions.FillAndExpand,
-                Padding = new Thickness (5)
-            };
-            Grid.SetRow (stackEmpName, 0);
-            Grid.SetColumn (stackEmpName, 1);
-            Grid.SetColumnSpan (stackEmpName, 3);
-            var entryEmpName = new EntryBorderless { IsEnabled = false };
-            entryEmpName.SetBinding (Entry.TextProperty, new Binding ("EmpName"));
-            stackEmpName.Children.Add (entryEmpName);
-            grid.Children.Add (stackEmpName);
+							// The finished task is removed before its result is shown; if removal
+							// fails the method returns early, with the same skipped reorder and
+							// busy indicator as above.
+							if (!(await BaseApp.Task.RemoveAsync(task.Pointer)))
+							{
+								return;
+							}
 
-            // Date bubble
-            var stackBubble = new StackLayout {
-                HorizontalOptions = LayoutOptions.Center,
-                VerticalOptions = LayoutOptions.Center
-            };
-            Grid.SetRow (stackBubble, 1);
-            Grid.SetColumn (stackBubble, 1);
-            Grid.SetRowSpan (stackBubble, 2);
-            var absBubble = new AbsoluteLayout ();
+							string dateved = Convert.ToDateTime(task.ModifiedDate).ToString("dd/MM/yyyy HH:mm:ss");
+							msg = $"{title} request for date period {startDate} to {endDate} is successfully completed on {dateved}.";
 
-            var frameBubble = new Frame {
-                Margin = new Thickness (0),
-                Padding = new Thickness (0)
-            };
-            frameBubble.SetDynamicResource (VisualElement.StyleProperty, "frameBubble");
-            // Proportional bounds: the frame fills the bubble's full size, offset by 0.2 of the
-            // free space on each axis.
-            AbsoluteLayout.SetLayoutBounds (frameBubble, new Rectangle (0.2, 0.2, 1, 1));
-            AbsoluteLayout.SetLayoutFlags (frameBubble, AbsoluteLayoutFlags.All);
-            absBubble.Children.Add (frameBubble);
+							if (!string.IsNullOrEmpty(sts))
+							{
+								// Status codes map as P to Pending, A to Approved, R to Rejected;
+								// any other non-empty code reads as All.
+								msg += " With status of " + (sts == "P" ? "Pending." : (sts == "A" ? "Approved." : (sts == "R" ? "Rejected." : "All.")));
+							}
 
-            var lblTiming = new Label ();
-            // Only the day of the month is shown, two digits: a Date on the 5th shows "05".
-            lblTiming.SetBinding (Label.TextProperty, new Binding ("Date", stringFormat: "{0:dd}"));
-            lblTiming.SetDynamicResource (VisualElement.StyleProperty, "labelBubble");
-            AbsoluteLayout.SetLayoutBounds (lblTiming, new Rectangle (0.5, 0.25, 0.8, 0.8));
-            AbsoluteLayout.SetLayoutFlags (lblTiming, AbsoluteLayoutFlags.All);
-            absBubble.Children.Add (lblTiming);
+							await DisplayAlert(header, msg, "OK");
+							header = "";
+							title = "";
+							startDate = "";
+						}
+					}
+				}
 
-            var lblWeekDay = new Label ();
-            lblWeekDay.SetBinding (Label.TextProperty, new Binding ("WeekDay"));
-            lblWeekDay.SetDynamicResource (VisualElement.StyleProperty, "labelBubbleSub");
-            AbsoluteLayout.SetLayoutBounds (lblWeekDay, new Rectangle (0.5, 0.8, 0.5, 0.5));
-            AbsoluteLayout.SetLayoutFlags (lblWeekDay, AbsoluteLayoutFlags.All);
-            absBubble.Children.Add (lblWeekDay);
+				BaseApp.HideBusyIndicator();
+				BaseApp.ShowBusyIndicator($"Loading, please wait..");
 
-            stackBubble.Children.Add (absBubble);
-            grid.Children.Add (stackBubble);
+				ReOrder(this.EmpNo, OnFirstLoad);
 
-            // Time
-            var stackTime = new StackLayout { Orientation = StackOrientation.Horizontal };
-            Grid.SetRow (stackTime, 1);
-            Grid.SetColumn (stackTime, 2);
-            // This label is hidden but carries the item Id in the visual tree, and it is
-            // registered by name below.
-            var lblId = new Label { IsVisible = false };
-            lblId.SetBinding (Label.TextProperty, new Binding ("Id"));
-            stackTime.Children.Add (lblId);
-            var lblTimeText = new Label ();
-            lblTimeText.SetBinding (Label.TextProperty, new Binding ("TimeText"));
-            stackTime.Children.Add (lblTimeText);
-            // This label has fixed text and is hidden; it is registered by name below.
-            var lblCheckLv = new Label { Text = "LV", IsVisible = false };
-            stackTime.Children.Add (lblCheckLv);
-            grid.Children.Add (stackTime);
+				BindCount();
 
-            // Status
-            var stackStatus = new StackLayout { HorizontalOptions = LayoutOptions.End };
-            Grid.SetRow (stackStatus, 1);
-            Grid.SetColumn (stackStatus, 3);
-            var frameStatus = new Frame ();
-            frameStatus.SetBinding (VisualElement.BackgroundColorProperty, new Binding ("Status", converter: (IValueConverter)FindStaticResource ("cnvInvert")));
-            frameStatus.SetDynamicResource (VisualElement.StyleProperty, "frameListStatus");
-            var lblStatus = new Label ();
-            lblStatus.SetBinding (Label.TextProperty, new Binding ("Status"));
-            lblStatus.SetDynamicResource (VisualElement.StyleProperty, "labelListStatus");
-            frameStatus.Content = lblStatus;
-            stackStatus.Children.Add (frameStatus);
-            grid.Children.Add (stackStatus);
+				if (OnFirstLoad)
+					OnFirstLoad = false;
 
-            // Hours
-            var stackHours = new StackLayout {
-                Orientation = StackOrientation.Horizontal,
-                VerticalOptions = LayoutOptions.Center
-            };
-            Grid.SetRow (stackHours, 2);
-            Grid.SetColumn (stackHours, 2);
-            Grid.SetColumnSpan (stackHours, 2);
-
-            // The hidden labels' Text is passed as converter parameters to the icon bindings, so
-            // the texts must stay as they are.
-            var lblREQ_HRS = new Label {
-                Text = "REQ_HRS",
-                IsVisible = false,
-                VerticalTextAlignment = TextAlignment.Center
-            };
-            var lblBK_HRS = new Label {
-                Text = "BK_HRS",
-                IsVisible = false,
-                VerticalTextAlignment = TextAlignment.Center
-            };
-
-            var imgOvertime = new Image {
-                Source = ImageSource.FromFile ("hour_overtime.png"),
-                MinimumHeightRequest = 20,
-                HeightRequest = 20
-            };
-            // Both icons bind to the same HourText. Only the converter parameter, the label
-            // holding "REQ_HRS" here, tells them apart.
-            imgOvertime.SetBinding (VisualElement.IsVisibleProperty, new Binding ("HourText", converter: (IValueConverter)FindStaticResource ("cnvIcon"), converterParameter: lblREQ_HRS));
-            stackHours.Children.Add (imgOvertime);
-            stackHours.Children.Add (lblREQ_HRS);
-
-            var imgNormal = new Image {
-                Source = ImageSource.FromFile ("hour_normal.png"),
-                MinimumHeightRequest = 20,
-                HeightRequest = 20
-            };
-            // This binding gets the "BK_HRS" label as its parameter, against the same HourText.
-            imgNormal.SetBinding (VisualElement.IsVisibleProperty, new Binding ("HourText", converter: (IValueConverter)FindStaticResource ("cnvIcon"), converterParameter: lblBK_HRS));
-            stackHours.Children.Add (imgNormal);
-            stackHours.Children.Add (lblBK_HRS);
-            grid.Children.Add (stackHours);
-
-            // Separator
-            var stackSeperator = new StackLayout { VerticalOptions = LayoutOptions.EndAndExpand };
-            Grid.SetRow (stackSeperator, 3);
-            Grid.SetColumn (stackSeperator, 0);
-            Grid.SetColumnSpan (stackSeperator, 4);
-            var boxSeperator = new BoxView ();
-            boxSeperator.SetDynamicResource (VisualElement.StyleProperty, "boxListSeperator");
-            stackSeperator.Children.Add (boxSeperator);
-            grid.Children.Add (stackSeperator);
-
-            stackCell.Children.Add (grid);
-
-            // Names are registered by hand so these elements can be found by name within the cell,
-            // as with names declared in XAML.
-            var scope = (Xamarin.Forms.Internals.INameScope)nameScope;
-            scope.RegisterName ("slCheck", slCheck);
-            // StyleId is set only when it is still null, so an existing value is kept.
-            if (slCheck.StyleId == null) slCheck.StyleId = "slCheck";
-            scope.RegisterName ("imgCheck", imgCheck);
-            if (imgCheck.StyleId == null) imgCheck.StyleId = "imgCheck";
-            scope.RegisterName ("lblTiming", lblTiming);
-            if (lblTiming.StyleId == null) lblTiming.StyleId = "lblTiming";
-            scope.RegisterName ("lblId", lblId);
-            if (lblId.StyleId == null) lblId.StyleId = "lblId";
-            scope.RegisterName ("lblCheckLv", lblCheckLv);
-            if (lblCheckLv.StyleId == null) lblCheckLv.StyleId = "lblCheckLv";
-            scope.RegisterName ("lblREQ_HRS", lblREQ_HRS);
-            if (lblREQ_HRS.StyleId == null) lblREQ_HRS.StyleId = "lblREQ_HRS";
-            scope.RegisterName ("lblBK_HRS", lblBK_HRS);
-            if (lblBK_HRS.StyleId == null) lblBK_HRS.StyleId = "lblBK_HRS";
-
-            // The handler runs whenever a row is given or changes its item, including when a cell
-            // is reused for another item.
-            cell.BindingContextChanged += lvOtReq_BindingContextChanged;
-            // The view is assigned last, after names and handlers are set up on the finished tree.
-            cell.View = stackCell;
-            return cell;
-        }
+				BaseApp.HideBusyIndicator();
+			}
+			catch (Exception ex)
+			{
+				await BaseApp.ShowInfoAsync(ex.Message, "Error");
+			}
+		}
     }
 }

@@ -5,19 +5,15 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Lorrerex.Solution.Api.Params;
-using Lorrerex.Solution.Api.Entity;
 using Lorrerex.Solution.Api.Items;
 using Lorrerex.Solution.Api.Response;
 using Lorrerex.Solution.Api.Request;
 using Lorrerex.Solution.Mobile.App;
-using Lorrerex.Solution.Resources;
-using Lorrerex.Solution.TimeSheet.Api.Entity;
 using Lorrerex.Solution.TimeSheet.Api.Params;
 using Lorrerex.Solution.TimeSheet.Api.Request;
 using Lorrerex.Solution.TimeSheet.Api.Response;
 using Lorrerex.Solution.TimeSheet.Api.Items;
 using Lorrerex.Misc;
-using Lorrerex.Encrypt;
 using System.ComponentModel;
 using Plugin.Geolocator;
 using Plugin.Media.Abstractions;
@@ -42,6 +38,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
         private void Init(bool isInBox, string empNo, Type page)
         {
             InitializeComponent();
+            lvWeeklySheet.ItemTemplate = new DataTemplate(LoadWeeklySheetTemplate);
             IsInbox = isInBox;
             EmpNo = empNo;
             PreviousPage = page;
@@ -339,5 +336,137 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
             return response.ToObject<Lorrerex.Solution.TimeSheet.Api.Response.WeeklySheetResponse>();
         }
 
+        /// <summary>
+        /// Looks up a resource on the page first, then in the application resources, and returns
+        /// null when neither has the key, so callers using "as IValueConverter" end up with no
+        /// converter instead of an exception.
+        /// </summary>
+        private object FindStaticResource(string key)
+        {
+            object value;
+            if (this.Resources != null && this.Resources.TryGetValue(key, out value))
+            {
+                return value;
+            }
+            if (Application.Current != null && Application.Current.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
+            {
+                return value;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Builds one row per day in code instead of XAML. Grid rows are the optional employee
+        /// name, the date with the status, the hour icons and a 10-unit separator gap.
+        /// </summary>
+        private object LoadWeeklySheetTemplate()
+        {
+            ViewCell cell = new ViewCell();
+            cell.BindingContextChanged += this.lvWeeklySheet_BindingContextChanged;
+
+            StackLayout stackCell = new StackLayout();
+            stackCell.SetDynamicResource(VisualElement.StyleProperty, "stackListViewCell");
+
+            Grid grid = new Grid();
+            grid.VerticalOptions = LayoutOptions.EndAndExpand;
+
+            RowDefinition rowEmpName = new RowDefinition();
+            // The height of the first row comes from the item's EmpNameRowHeight through the
+            // cnvInvertColWidth converter, so the name row can collapse when the binding says so.
+            rowEmpName.SetBinding(RowDefinition.HeightProperty, new Binding("EmpNameRowHeight", converter: FindStaticResource("cnvInvertColWidth") as IValueConverter));
+            grid.RowDefinitions.Add(rowEmpName);
+            grid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(25) });
+            grid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(25) });
+            grid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(10) });
+            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(76) });
+            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(3, GridUnitType.Star) });
+            grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(2, GridUnitType.Star) });
+
+            // Date row
+            StackLayout slMultiSelect = new StackLayout { StyleId = "slMultiSelect", Orientation = StackOrientation.Horizontal };
+            Grid.SetRow(slMultiSelect, 1);
+            Grid.SetColumnSpan(slMultiSelect, 3);
+            Grid.SetColumn(slMultiSelect, 0);
+            Label lblId = new Label { StyleId = "lblId", IsVisible = false };
+            lblId.SetBinding(Label.TextProperty, new Binding("Id"));
+            slMultiSelect.Children.Add(lblId);
+            StackLayout stackDate = new StackLayout { Orientation = StackOrientation.Horizontal };
+            Label lblDate = new Label();
+            lblDate.SetBinding(Label.TextProperty, new Binding("DateText"));
+            stackDate.Children.Add(lblDate);
+            slMultiSelect.Children.Add(stackDate);
+            grid.Children.Add(slMultiSelect);
+
+            // Status badge
+            StackLayout stackStatus = new StackLayout
+            {
+                Margin = new Thickness(0, 0, -20, 0),
+                HorizontalOptions = LayoutOptions.End
+            };
+            Grid.SetRow(stackStatus, 1);
+            Grid.SetColumn(stackStatus, 2);
+            Frame frameStatus = new Frame();
+            frameStatus.SetBinding(VisualElement.BackgroundColorProperty, new Binding("Status", converter: FindStaticResource("cnvInvert") as IValueConverter));
+            frameStatus.SetDynamicResource(VisualElement.StyleProperty, "frameListStatus");
+            Label lblStatus = new Label();
+            lblStatus.SetBinding(Label.TextProperty, new Binding("Status"));
+            lblStatus.SetDynamicResource(VisualElement.StyleProperty, "labelListStatus");
+            frameStatus.Content = lblStatus;
+            stackStatus.Children.Add(frameStatus);
+            grid.Children.Add(stackStatus);
+
+            // Hour icons
+            StackLayout stackHours = new StackLayout
+            {
+                Orientation = StackOrientation.Horizontal,
+                VerticalOptions = LayoutOptions.Center
+            };
+            Grid.SetRow(stackHours, 2);
+            Grid.SetColumn(stackHours, 0);
+            Grid.SetColumnSpan(stackHours, 2);
+
+            IValueConverter cnvIcon = FindStaticResource("cnvIcon") as IValueConverter;
+
+            // These hidden labels are passed as converter parameters so that cnvIcon can tell
+            // which hour kind each image stands for; they are never shown as bound here.
+            Label lblNM = new Label { StyleId = "lblNM", Text = "NM", IsVisible = false, VerticalTextAlignment = TextAlignment.Center };
+            Label lblLT = new Label { StyleId = "lblLT", Text = "LT", IsVisible = false, VerticalTextAlignment = TextAlignment.Center };
+            Label lblOT = new Label { StyleId = "lblOT", Text = "OT", IsVisible = false, VerticalTextAlignment = TextAlignment.Center };
+
+            Image imgNormal = new Image { Source = ImageSource.FromFile("hour_normal.png"), MinimumHeightRequest = 20, HeightRequest = 20 };
+            // Each image binds to the same HourText and is told apart only by the label passed in,
+            // so all three hour icons depend on a single string.
+            imgNormal.SetBinding(VisualElement.IsVisibleProperty, new Binding("HourText", converter: cnvIcon, converterParameter: lblNM));
+            stackHours.Children.Add(imgNormal);
+            stackHours.Children.Add(lblNM);
+
+            Image imgLate = new Image { Source = ImageSource.FromFile("hour_late.png"), MinimumHeightRequest = 20, HeightRequest = 20 };
+            imgLate.SetBinding(VisualElement.IsVisibleProperty, new Binding("HourText", converter: cnvIcon, converterParameter: lblLT));
+            stackHours.Children.Add(imgLate);
+            stackHours.Children.Add(lblLT);
+
+            Image imgOvertime = new Image { Source = ImageSource.FromFile("hour_overtime.png"), MinimumHeightRequest = 20, HeightRequest = 20 };
+            imgOvertime.SetBinding(VisualElement.IsVisibleProperty, new Binding("HourText", converter: cnvIcon, converterParameter: lblOT));
+            stackHours.Children.Add(imgOvertime);
+            stackHours.Children.Add(lblOT);
+
+            grid.Children.Add(stackHours);
+
+            // Separator
+            StackLayout stackSeparator = new StackLayout { VerticalOptions = LayoutOptions.EndAndExpand };
+            Grid.SetRow(stackSeparator, 3);
+            Grid.SetColumn(stackSeparator, 0);
+            // The span of 4 is larger than the three defined columns; the grid clamps it, so the
+            // separator covers the full row width.
+            Grid.SetColumnSpan(stackSeparator, 4);
+            BoxView boxSeparator = new BoxView();
+            boxSeparator.SetDynamicResource(VisualElement.StyleProperty, "boxListSeperator");
+            stackSeparator.Children.Add(boxSeparator);
+            grid.Children.Add(stackSeparator);
+
+            stackCell.Children.Add(grid);
+            cell.View = stackCell;
+            return cell;
+        }
     }
 }

@@ -1,5 +1,3 @@
-using Lorrerex.Solution.Core;
-
 namespace Lorrerex.Solution.TimeSheet.Api.Items
 {
     /// <summary>

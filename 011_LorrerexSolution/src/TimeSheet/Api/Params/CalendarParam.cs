@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Lorrerex.Solution.Api.Core;
 using Lorrerex.Solution.Shared.Params;
 using Lorrerex.Solution.TimeSheet.Api.Core;
 

@@ -1,4 +1,3 @@
-using Lorrerex.Solution.Api.Core;
 using Lorrerex.Solution.TimeSheet.Api.Core;
 using System;
 using System.Collections.Generic;

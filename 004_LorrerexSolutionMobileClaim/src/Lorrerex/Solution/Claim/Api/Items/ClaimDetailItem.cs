@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using Lorrerex.Misc.Attributes;
 using Lorrerex.Solution.Api.Items;
-using Lorrerex.Solution.App;
 
 namespace Lorrerex.Solution.Claim.Api.Items {
     /// <summary>

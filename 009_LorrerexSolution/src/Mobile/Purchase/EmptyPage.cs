@@ -1,0 +1,9 @@
+namespace Lorrerex.Solution.Mobile.Purchase
+{
+    /// <summary>
+    /// The "Coming Soon" page, for menu items of this module that have no page yet.
+    /// </summary>
+    public class EmptyPage : Leave.EmptyPage
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Lorrerex.Solution.Api.Request
+{
+    public class PushMessageRequest : BaseRequest
+    {
+    }
+}

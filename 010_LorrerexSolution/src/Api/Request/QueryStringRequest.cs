@@ -1,0 +1,7 @@
+namespace Lorrerex.Solution.Api.Request
+{
+    public class QueryStringRequest : BaseRequest
+    {
+        public string QueryString { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Lorrerex.Solution.Api.Response
+{
+    public class DownloadResponse : BaseResponse
+    {
+        public string Url { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Lorrerex.Solution.Api.Response
+{
+    public class PushMessageResponse : BaseResponse
+    {
+    }
+}

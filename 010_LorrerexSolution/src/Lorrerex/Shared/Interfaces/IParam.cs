@@ -1,0 +1,9 @@
+namespace Lorrerex.Shared.Interfaces
+{
+    /// <summary>
+    /// Marks a query parameter bag.
+    /// </summary>
+    public interface IParam
+    {
+    }
+}
