@@ -219,7 +219,7 @@ namespace Lorrerex.Solution.Mobile.App
                         }
                         else if (selectedMenu.Tag.Contains("ApproveTimeSheet"))
                         {
-                            var tsView = new TimeSheet.View(true) { Title = menuName };
+                            var tsView = new TimeSheet.View(true, null) { Title = menuName };
                             Detail = new NavigationPage(tsView);
                         }
                         else if (selectedMenu.Tag.Contains("TimeSheet2"))
@@ -234,7 +234,7 @@ namespace Lorrerex.Solution.Mobile.App
                         }
                         else if (selectedMenu.Tag.Contains("ApproveOTReq"))
                         {
-                            var tsView = new TimeSheet.ViewOtReq(true) { Title = menuName };
+                            var tsView = new TimeSheet.ViewOtReq(true, null) { Title = menuName };
                             Detail = new NavigationPage(tsView);
                         }
                         else if (selectedMenu.Tag.Contains("OTReq2"))

@@ -11,7 +11,7 @@ namespace Lorrerex.Solution.Mobile.Shared
         /// <summary>
         /// True when the text holds a character outside ASCII.
         /// </summary>
-        public static bool IsUnicode(string text)
+        public static bool IsUnicode(this string text)
         {
             return text != null && text.Any(c => c > 127);
         }
@@ -19,7 +19,7 @@ namespace Lorrerex.Solution.Mobile.Shared
         /// <summary>
         /// True when the text holds an emoji or another pictograph.
         /// </summary>
-        public static bool ContainEmoji(string text)
+        public static bool ContainEmoji(this string text)
         {
             if (string.IsNullOrEmpty(text)) return false;
             for (int i = 0; i < text.Length; i++)

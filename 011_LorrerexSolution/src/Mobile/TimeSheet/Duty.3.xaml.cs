@@ -74,21 +74,6 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
         }
         public Plugin.Media.Abstractions.MediaFile _mediaFile = null;
 
-        private ViewCell CreateCalendarCell()
-        {
-            Label titleLabel = new Label();
-            titleLabel.SetBinding(Label.TextProperty, "Title");
-            titleLabel.SetDynamicResource(Label.StyleProperty, "labelListGroup");
-
-            StackLayout stackListGroup = new StackLayout
-            {
-                Children = {titleLabel}
-            };
-            stackListGroup.SetDynamicResource(StackLayout.StyleProperty, "stackListGroup");
-
-            return new ViewCell { View = stackListGroup };
-        }
-
         public void ChangeShift_Clicked(object sender, EventArgs e)
         {
             StackLayout layout = (StackLayout)((ViewCell)((MenuItem)sender).BindingContext).View;

@@ -219,7 +219,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
                 MenuItem menu = new MenuItem { Role = BaseApp.SignIn.Current.Role, Tag = "DutyRoster2", ItemName = "Duty Roster" };
                 // Mode switching is done by the menu handler that listens for this message, not by
                 // this page.
-                MessagingCenter.Send<Index, MenuItem>(new Index(), "MenuItemTapped", menu);
+                MessagingCenter.Send<Lorrerex.Solution.Mobile.App.Index, MenuItem>(new Lorrerex.Solution.Mobile.App.Index(), "MenuItemTapped", menu);
             }
         }
 
@@ -263,7 +263,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
             if (string.IsNullOrEmpty(EmpNo)) return;
             try
             {
-                var response = await GetWorkGroup(EmpNo);
+                var response = await GetWorkGroup(EmpNo, "");
                 this.ddlWorkGroup.ItemsSource = response.Picker.Options;
                 this.ddlWorkGroup.SelectedIndex = response.Picker.SelectedIndex;
             }
@@ -280,7 +280,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
             if (string.IsNullOrEmpty(WorkGroup)) return;
             try
             {
-                var response = await GetShift(EmpNo, null, WorkGroup);
+                var response = await GetShift(EmpNo, null, WorkGroup, "");
                 this.ddlShift.ItemsSource = response.Picker.Options;
                 this.ddlShift.SelectedIndex = response.Picker.SelectedIndex;
             }

@@ -10,6 +10,8 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
     {
         private sealed partial class ah
         {
+            internal Duty2 root;
+
             /// <summary>
             /// Builds one list cell in code. Each call returns a fresh ViewCell with its own name
             /// scope, so every row gets its own controls and names.

@@ -7,7 +7,6 @@ using Lorrerex.Misc;
 using Lorrerex.Solution.Api.Items;
 using Lorrerex.Solution.Api.Request;
 using Lorrerex.Solution.Api.Response;
-using Lorrerex.Solution.Mobile.App.BaseApp;
 using Lorrerex.Solution.TimeSheet.Api.Items;
 using Lorrerex.Solution.TimeSheet.Api.Params;
 using Lorrerex.Solution.TimeSheet.Api.Response;
@@ -41,6 +40,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
         public Duty2()
         {
             InitializeComponent();
+            lvCalendar.ItemTemplate = new DataTemplate(new ah { root = this }.LoadDataTemplate);
             OnFirstLoad = true;
         }
 
@@ -292,7 +292,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
             BindingContext = this;
 
             // Only the "sup" and "hr" roles see the select-all control.
-            imgCheckAll.IsVisible = (SignIn.Current.Role == "sup" || SignIn.Current.Role == "hr");
+            imgCheckAll.IsVisible = (BaseApp.SignIn.Current.Role == "sup" || BaseApp.SignIn.Current.Role == "hr");
         }
 
         public async Task BindData()

@@ -14,8 +14,6 @@ using Lorrerex.Solution.Api.Request;
 using Lorrerex.Solution.Api.Response;
 using Lorrerex.Solution.Mobile.App.Helpers;
 using Lorrerex.Solution.Mobile.App.Interfaces;
-using Lorrerex.Solution.Shared.Response;
-using Lorrerex.Solution.Mobile.TimeSheet.Service;
 using Lorrerex.Solution.TimeSheet.Api.Items;
 using Lorrerex.Solution.TimeSheet.Api.Params;
 using Lorrerex.Solution.TimeSheet.Api.Request;

@@ -149,7 +149,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
                 }
 
                 // submit record
-                _request.ScanItem.ImageId = resImg.Id;
+                _request.ScanItem.ImageId = resImg.Id?.ToString();
                 var res = await Scan(_request);
                 var result = res.Result;
                 if (!result.Ok)

@@ -376,7 +376,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
             if(result)
             {
                 var menu = new Api.Items.MenuItem() { Role = BaseApp.SignIn.Current.Role, Tag = "TimeSheet2", ItemName = "TimeSheet" };
-                MessagingCenter.Send<Index, Api.Items.MenuItem>(new Index(), "MenuItemTapped", menu);
+                MessagingCenter.Send<Lorrerex.Solution.Mobile.App.Index, Api.Items.MenuItem>(new Lorrerex.Solution.Mobile.App.Index(), "MenuItemTapped", menu);
             }
         }
 
@@ -933,7 +933,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
             alContent = new AbsoluteLayout();
             alContent.Children.Add(stackMain);
 
-            var nameScope = new Xamarin.Forms.Internals.NameScope();
+            Xamarin.Forms.Internals.INameScope nameScope = new Xamarin.Forms.Internals.NameScope();
             Xamarin.Forms.Internals.NameScope.SetNameScope(this, nameScope);
             foreach (var (name, element) in new (string, Element)[] { ("alContent", alContent), ("lblEmpName", lblEmpName), ("lblEmpNo", lblEmpNo),
                 ("btnEmp", btnEmp), ("slFilter", slFilter), ("dpFromDate", dpFromDate), ("dpToDate", dpToDate), ("lblStatus", lblStatus),

@@ -9,7 +9,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Lorrerex.Solution.Mobile.TimeSheet
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class View2 : TimeSheetContentPage, INotifyPropertyChanged
     {
         AbsoluteLayout alContent;
@@ -227,7 +226,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
             stackContent.Children.Add(slData);
             alContent.Children.Add(stackContent);
 
-            var nameScope = new NameScope();
+            INameScope nameScope = new NameScope();
             NameScope.SetNameScope(this, nameScope);
             foreach (var (name, element) in new (string, Element)[] { ("alContent", alContent), ("stackContent", stackContent), ("dpDate", dpDate),
                 ("lblStatus", lblStatus), ("slData", slData), ("imgCheckAll", imgCheckAll), ("btnView", btnView), ("valPendingCount", valPendingCount),

@@ -16,7 +16,6 @@ using Lorrerex.Solution.TimeSheet.Api.Params;
 using Lorrerex.Solution.TimeSheet.Api.Request;
 using Lorrerex.Solution.TimeSheet.Api.Response;
 using Lorrerex.Solution.Mobile.App;
-using Lorrerex.Solution.Mobile.App.Models;
 
 namespace Lorrerex.Solution.Mobile.TimeSheet
 {
@@ -97,7 +96,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
 
                 // Passes the signed-in role with the "MenuItemTapped" message, so the switch to
                 // employee mode keeps the same user role.
-                MessagingCenter.Send(new Index(), "MenuItemTapped", menu);
+                MessagingCenter.Send(new Lorrerex.Solution.Mobile.App.Index(), "MenuItemTapped", menu);
             }
         }
 

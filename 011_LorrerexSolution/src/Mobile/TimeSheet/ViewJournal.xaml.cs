@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
 using Lorrerex.Misc;
-using Lorrerex.Solution.Mobile.Shared.Behavior;
 using Lorrerex.Solution.TimeSheet.Api.Items;
 using Lorrerex.Solution.TimeSheet.Api.Params;
 using Lorrerex.Solution.TimeSheet.Api.Response;

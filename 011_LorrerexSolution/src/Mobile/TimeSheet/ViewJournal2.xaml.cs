@@ -7,8 +7,6 @@ using System.Threading.Tasks;
 using Lorrerex.Misc;
 using Lorrerex.Solution.Api.Items;
 using Lorrerex.Solution.Api.Params;
-using Lorrerex.Solution.Api.TCPGateway;
-using Lorrerex.Solution.Common;
 using Lorrerex.Solution.TimeSheet.Api.Items;
 using Lorrerex.Solution.TimeSheet.Api.Params;
 using Lorrerex.Solution.TimeSheet.Api.Response;

@@ -265,7 +265,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
             alContent = new AbsoluteLayout();
             alContent.Children.Add(stackMain);
 
-            var nameScope = new Xamarin.Forms.Internals.NameScope();
+            Xamarin.Forms.Internals.INameScope nameScope = new Xamarin.Forms.Internals.NameScope();
             Xamarin.Forms.Internals.NameScope.SetNameScope(this, nameScope);
             foreach (var (name, element) in new (string, Element)[] { ("alContent", alContent), ("lblEmpName", lblEmpName), ("lblEmpNo", lblEmpNo),
                 ("btnEmp", btnEmp), ("dpFromDate", dpFromDate), ("dpToDate", dpToDate), ("lblStatus", lblStatus), ("btnSearch", btnSearch),

@@ -336,7 +336,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
             if (result)
             {
                 var menu = new MenuItem { Role = SignIn.Current.Role, Tag = IsInbox ? "ApproveOTReq2" : "OTReq2", ItemName = "OT Req" };
-                MessagingCenter.Send(new Index(), "MenuItemTapped", menu);
+                MessagingCenter.Send(new Lorrerex.Solution.Mobile.App.Index(), "MenuItemTapped", menu);
             }
         }
         private async void btnPending_Clicked(object sender, EventArgs e)

@@ -272,7 +272,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
       slMain.Children.Add ( slData );
       alContent.Children.Add ( slMain );
 
-      var nameScope = new Xamarin.Forms.Internals.NameScope ();
+      Xamarin.Forms.Internals.INameScope nameScope = new Xamarin.Forms.Internals.NameScope ();
       Xamarin.Forms.Internals.NameScope.SetNameScope ( this, nameScope );
       foreach ( var (name, element) in new (string, Element)[] { ("alContent", alContent), ("dpDate", dpDate), ("lblStatus", lblStatus), ("slData", slData),
         ("imgCheckAll", imgCheckAll), ("btnView2", btnView2), ("valPendingCount", valPendingCount), ("slStatus", slStatus), ("valCount", valCount),

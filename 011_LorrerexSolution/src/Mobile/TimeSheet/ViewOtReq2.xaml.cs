@@ -305,7 +305,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
 					Tag = "OTReq",
 					ItemName = "OT Req"
 				};
-				MessagingCenter.Send<Index, Lorrerex.Solution.Api.Items.MenuItem>(new Index(), "MenuItemTapped", menu);
+				MessagingCenter.Send<Lorrerex.Solution.Mobile.App.Index, Lorrerex.Solution.Api.Items.MenuItem>(new Lorrerex.Solution.Mobile.App.Index(), "MenuItemTapped", menu);
 			}
 		}
 

@@ -13,6 +13,13 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
 {
 	public partial class ViewWeek2 : TimeSheetContentPage, INotifyPropertyChanged
     {
+        private AbsoluteLayout alContent;
+        private StackLayout slData, slStatus;
+        private Label lblStatus, valPendingCount, valCount, valResult;
+        private Button btnViewWeek;
+        private Lorrerex.Solution.Mobile.App.CustomRenderer.PickerBorderless dpPeriod;
+        private ListView lvWeeklySheet;
+
         /// <summary>
         /// Builds the page in code; bindings resolve against the page, so it must expose
         /// CheckColWidth, InboxColWidth and FilterColWidth.
@@ -192,7 +199,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
             AbsoluteLayout.SetLayoutBounds(lvWeeklySheet, new Rectangle(0d, 0d, 1d, 1d));
             AbsoluteLayout.SetLayoutFlags(lvWeeklySheet, AbsoluteLayoutFlags.All);
             lvWeeklySheet.Refreshing += lvWeeklySheet_Refreshing;
-            var weeklySheetTemplate = new WeeklySheetItemTemplate { root = this };
+            var weeklySheetTemplate = new WeeklySheetCellTemplate { root = this };
             lvWeeklySheet.ItemTemplate = new DataTemplate(weeklySheetTemplate.LoadDataTemplate);
             alData.Children.Add(lvWeeklySheet);
 
@@ -211,6 +218,13 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
             slData.Children.Add(alData);
             stackMain.Children.Add(slData);
             alContent.Children.Add(stackMain);
+
+            Xamarin.Forms.Internals.INameScope nameScope = new Xamarin.Forms.Internals.NameScope();
+            Xamarin.Forms.Internals.NameScope.SetNameScope(this, nameScope);
+            foreach (var (name, element) in new (string, Element)[] { ("alContent", alContent), ("dpPeriod", dpPeriod), ("lblStatus", lblStatus),
+                ("slData", slData), ("btnViewWeek", btnViewWeek), ("valPendingCount", valPendingCount), ("slStatus", slStatus),
+                ("valCount", valCount), ("lvWeeklySheet", lvWeeklySheet), ("valResult", valResult) })
+                nameScope.RegisterName(name, element);
 
             Content = alContent;
         }

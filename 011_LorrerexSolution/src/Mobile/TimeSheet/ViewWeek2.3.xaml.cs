@@ -9,6 +9,8 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
     {
         private sealed partial class WeeklySheetCellTemplate
         {
+            internal ViewWeek2 root;
+
             /// <summary>
             /// Builds one list row per call; every control is bound to the item's properties, so a
             /// fresh tree is needed for each cell rather than shared controls.
@@ -181,22 +183,6 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
 
                 return null;
             }
-        }
-
-        /// <summary>
-        /// Fires when a recycled or new cell receives data. Cells being cleared get a null context,
-        /// and those are ignored so the page only handles real items.
-        /// </summary>
-        public void lvWeeklySheet_BindingContextChanged(object sender, EventArgs e)
-        {
-            var selectedItem = (ViewCell)sender;
-
-            if (selectedItem.BindingContext == null)
-            {
-                return;
-            }
-
-            this.onLVWeekHourSheetBindingContextChanged(selectedItem.BindingContext);
         }
     }
 }

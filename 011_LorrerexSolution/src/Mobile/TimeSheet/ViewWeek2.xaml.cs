@@ -17,7 +17,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
 	[XamlCompilation (XamlCompilationOptions.Compile)]
 	public partial class ViewWeek2 : TimeSheetContentPage
 	{
-		public ObservableCollection<TimeSheet.Api.Items.WeeklySheetItem> _weeklySheet = new ObservableCollection<TimeSheet.Api.Items.WeeklySheetItem>();
+		public ObservableCollection<Solution.TimeSheet.Api.Items.WeeklySheetItem> _weeklySheet = new ObservableCollection<Solution.TimeSheet.Api.Items.WeeklySheetItem>();
 
 		public ViewWeek2 ()
 		{
@@ -57,11 +57,11 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
 
 		void ItemSelected (object sender, SelectedItemChangedEventArgs e)
 		{		
-			var item = e.SelectedItem as TimeSheet.Api.Items.WeeklySheetItem;
+			var item = e.SelectedItem as Solution.TimeSheet.Api.Items.WeeklySheetItem;
 
 			if (item != null) {
                 OnDetails = true;
-				ViewMy view = new ViewMy (GetType(), item.DateText);
+				View view = new View (GetType(), item.DateText);
 				Navigation.PushAsync (view);
 			}
             // Clearing the selection lets the same row be tapped again. The event this raises has
@@ -77,7 +77,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
 				return;
 
 			var viewCell = (ViewCell)sender;
-			var mnu = (TimeSheet.Api.Items.WeeklySheetItem)viewCell.BindingContext;
+			var mnu = (Solution.TimeSheet.Api.Items.WeeklySheetItem)viewCell.BindingContext;
 			if (mnu == null)
 				return;
 
@@ -178,9 +178,9 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
 		public async Task BindData ()
 		{
 			try {
-				var prm = new TimeSheet.Api.Params.WeeklySheetParam () {
-					OrderBy = TimeSheet.Api.Params.WeeklySheetParam.OrderBys.Period_EmpNo,
-					Query = new TimeSheet.Api.Params.WeeklySheetParam.Querys () {
+				var prm = new Solution.TimeSheet.Api.Params.WeeklySheetParam () {
+					OrderBy = Solution.TimeSheet.Api.Params.WeeklySheetParam.OrderBys.Period_EmpNo,
+					Query = new Solution.TimeSheet.Api.Params.WeeklySheetParam.Querys () {
 						Period = dpPeriod.SelectedItem.ToTrim ()
 					}
 				};
@@ -201,14 +201,14 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
 
 		}
 
-		public async Task<TimeSheet.Api.Response.WeeklySheetResponse> GetPeriods() {
+		public async Task<Solution.TimeSheet.Api.Response.WeeklySheetResponse> GetPeriods() {
 			var request = new Solution.Api.Request.BaseRequest () {
 				AuthToken = BaseApp.AuthToken,
 				Current = BaseApp.SignIn.Current
 			};
 
 			var json = await BaseService.GetContent ("WeeklySheet", "GetPeriods", request);
-			dynamic response = ((dynamic)JsonConvert.DeserializeObject(json)).ToObject<TimeSheet.Api.Response.WeeklySheetResponse>();
+			dynamic response = ((dynamic)JsonConvert.DeserializeObject(json)).ToObject<Solution.TimeSheet.Api.Response.WeeklySheetResponse>();
 			return response;
 		}
 
