@@ -51,6 +51,7 @@ namespace Stubs.Server
             {
                 result = new { Result = new { Status = 0, refusal.Message } };
             }
+            if (Environment.GetEnvironmentVariable("STUB_TRACE") == "1") Console.WriteLine($"{controller}/{action} -> {JsonConvert.SerializeObject(result)}");
             context.Response.ContentType = "application/json";
             await context.Response.WriteAsync(JsonConvert.SerializeObject(result));
         }

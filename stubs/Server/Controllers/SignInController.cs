@@ -57,19 +57,21 @@ namespace Stubs.Server.Controllers
         }
 
         /// <summary>
-        /// Moves the session to another period under a new token.
+        /// A new token for another period; the old one stays valid, as a signed token would.
         /// </summary>
         public BaseResponse ChangePeriod(ChangePeriodRequest request)
         {
             Session session = Auth(request);
-            Store.Sessions.Remove(session.Token);
             return Ok(new BaseResponse { AuthToken = Open(session.Emp, request.Period, session.Language).Token });
         }
 
+        /// <summary>
+        /// A new token for another language; the old one stays valid.
+        /// </summary>
         public BaseResponse ChangeLanguage(BaseRequest request)
         {
-            Auth(request).Language = request.Current?.Language;
-            return Ok();
+            Session session = Auth(request);
+            return Ok(new BaseResponse { AuthToken = Open(session.Emp, new PeriodItem(session.Period), request.Current?.Language).Token });
         }
 
         private Session Open(Employee emp, PeriodItem period, string language)
