@@ -15,8 +15,9 @@ namespace Stubs.Server
         {
             var builder = WebApplication.CreateBuilder(args);
             builder.Logging.SetMinimumLevel(LogLevel.Warning);
-            var app = builder.Build();
             var store = new Store(Path.Combine(AppContext.BaseDirectory, "Seed"));
+            builder.Services.AddSingleton(store);
+            var app = builder.Build();
             app.Map("/api/{controller}/{action}", context => Dispatch(context, store));
             app.MapGet("/files/{name}", context => Results.File(store.FilePath((string)context.Request.RouteValues["name"])).ExecuteAsync(context));
             return app;
