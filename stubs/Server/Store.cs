@@ -66,7 +66,27 @@ namespace Stubs.Server
             Languages = seed["Languages"].ToObject<List<LanguageItem>>();
             Vocabularies = seed["Vocabularies"].ToObject<List<Vocabulary>>();
             AllowedTypes = seed["AllowedTypes"].ToObject<List<string>>();
+            InitLeave();
+            InitClaim();
+            InitPurchase();
+            InitPaySlip();
+            InitEEA();
+            InitHris();
+            InitTimeSheet();
+            InitOtReq();
         }
+
+        /// <summary>
+        /// Each module's part of the store loads its own seed file here.
+        /// </summary>
+        partial void InitLeave();
+        partial void InitClaim();
+        partial void InitPurchase();
+        partial void InitPaySlip();
+        partial void InitEEA();
+        partial void InitHris();
+        partial void InitTimeSheet();
+        partial void InitOtReq();
 
         public string Version { get; }
         public Dictionary<string, string> Config { get; }
