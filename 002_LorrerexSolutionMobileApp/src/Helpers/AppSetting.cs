@@ -88,8 +88,8 @@ namespace Lorrerex.Solution.Mobile.App.Helpers
 
         public static int PasscodeAttemptCount
         {
-            // Starts at 3 when the key has never been written.
-            get => Setting.GetValueOrDefault(_passcodeAttemptCount, 3);
+            // Starts at 0 when the key has never been written.
+            get => Setting.GetValueOrDefault(_passcodeAttemptCount, 0);
             set => Setting.AddOrUpdateValue(_passcodeAttemptCount, value);
         }
 
