@@ -18,6 +18,14 @@ namespace Stubs.Server
             var store = new Store(Path.Combine(AppContext.BaseDirectory, "Seed"));
             builder.Services.AddSingleton(store);
             var app = builder.Build();
+            // A doubled slash after the host ("//files/x", where a page puts "/" after a URL that
+            // already ends in one) is served as a web server serves it.
+            app.Use((context, next) =>
+            {
+                if (context.Request.Path.Value?.StartsWith("//") == true) context.Request.Path = context.Request.Path.Value.Substring(1);
+                return next();
+            });
+            app.UseRouting();
             app.Map("/api/{controller}/{action}", context => Dispatch(context, store));
             app.MapGet("/files/{name}", context => Results.File(store.FilePath((string)context.Request.RouteValues["name"])).ExecuteAsync(context));
             return app;

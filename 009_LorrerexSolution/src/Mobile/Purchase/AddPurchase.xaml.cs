@@ -13,6 +13,7 @@ using Lorrerex.Solution.Purchase.Api.Response;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Actions = Lorrerex.Solution.Purchase.Resource.Actions;
+using Message = Lorrerex.Solution.Purchase.Resource.Message;
 
 namespace Lorrerex.Solution.Mobile.Purchase
 {
@@ -102,7 +103,7 @@ namespace Lorrerex.Solution.Mobile.Purchase
         {
             if (txtQuantity.Text.ToInt() <= 0)
             {
-                await DisplayAlert("Alert", string.Format(Api.Resource.Message.Alert.RequireInput, "Quantity"), "OK");
+                await DisplayAlert("Alert", Message.InputQuantity, "OK");
                 return;
             }
 
