@@ -87,10 +87,10 @@ namespace Lorrerex.Solution.Claim.Api.Items {
                     return;
 
                 _selectedItem = value;
-                OnPropertyChanged(nameof(SelectedItem));
-                // Runs after the SelectedItem notification, so listeners see that change first;
-                // clearing the selection sets Value to null.
+                // Value follows before the SelectedItem notification, so listeners already read
+                // the new value; clearing the selection sets Value to null.
                 Value = _selectedItem?.Value;
+                OnPropertyChanged(nameof(SelectedItem));
             }
         }
         public ObservableCollection<OptionItem> Codes { get; set; } // Should be filled DDL options

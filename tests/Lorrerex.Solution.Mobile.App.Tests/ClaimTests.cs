@@ -1,0 +1,290 @@
+using System.Globalization;
+using Lorrerex.Solution.Claim.Api.Items;
+using Stubs.Server;
+using Xamarin.Forms;
+using Xunit;
+
+namespace Lorrerex.Solution.Mobile.App.Tests
+{
+    /// <summary>
+    /// Claim: E001 Alice claims, her supervisor E002 Bob (two-factor sign-in) approves. Seed in
+    /// stubs/Server/Seed/claim.json: Alice's drafts CLM00003 and CLM00009, pending CLM00002,
+    /// approved CLM00001 and CLM00005 (Optical, all used up), rejected CLM00004, last year's
+    /// CLM00006; pending for Bob also CLM00007 (Chandra) and CLM00010 (Dina).
+    /// </summary>
+    public class ClaimTests : AppTest
+    {
+        private const int ViewClaim = 0, SubmitClaim = 1, Entitlement = 2, ApproveClaim = 3;
+
+        [Fact]
+        public void ViewClaimsByStatusCodeAndYearAndOpenOneInRecord()
+        {
+            SignIn("E001", "alice123");
+            OpenMenu("Claim", ViewClaim);
+            Assert.Contains("# Medical", Screen);
+            Assert.Contains("Travel | Draft | CLM00003 | 45.50 {DELETE, EDIT}", Screen);
+            Assert.DoesNotContain("CLM00006", Screen);
+
+            Do("tap btnFilterStatus", "answer Approved");
+            Assert.Contains("CLM00001", Screen);
+            Assert.DoesNotContain("CLM00002", Screen);
+            Do("tap btnPending");
+            Assert.Contains("Medical | Pending | CLM00002", Screen);
+            Assert.DoesNotContain("CLM00001", Screen);
+
+            string lastYear = (DateTime.Today.Year - 1).ToString();
+            Do("tap btnFilterStatus", "answer All", "tap btnFilter", "pick ddlClaimCode Medical", $"pick ddlPeriodYear {lastYear}", "tap btnSearch");
+            Assert.Contains("Medical | Approved | CLM00006 | 200.00", Screen);
+            Assert.Contains("valCount: \"1\"", Screen);
+
+            Do("row lvClaim 0");
+            Assert.Contains("Record \"Record\"", Screen);
+            Assert.Contains("Sub Claim | Outpatient", Screen);
+            Assert.Contains("Clinic | Klinik Harmoni", Screen);
+            Assert.Equal("Approved", Phone.OnUi(() => Phone.Find<Label>("valStatus").Text));
+        }
+
+        [Fact]
+        public void DeleteOneDraftAndEditTheOther()
+        {
+            SignIn("E001", "alice123");
+            OpenMenu("Claim", ViewClaim);
+
+            Do($"swipe lvClaim {Row("CLM00003")} DELETE");
+            Assert.Contains("alert \"Alert\": 1 claim(s) deleted.", Screen);
+            Do("answer ok");
+            Assert.DoesNotContain("CLM00003", Screen);
+            Assert.DoesNotContain(Store.Claims, c => c.TransNo == "CLM00003");
+
+            Do($"swipe lvClaim {Row("CLM00009")} EDIT");
+            Assert.Contains("Submit \"Edit\"", Screen);
+            Assert.Contains("lblTransNo: \"CLM00009\"", Screen);
+            Assert.Contains("ddlClaimCode: <Travel>", Screen);
+            Assert.Equal("Ipoh plant", Field("Destination").Value);
+        }
+
+        [Fact]
+        public void SubmitAClaimWithAnAttachment()
+        {
+            string receipt = Path.Combine(DataFolder, "receipt.pdf");
+            SignIn("E001", "alice123");
+            File.WriteAllText(receipt, "receipt");
+            OpenMenu("Claim", SubmitClaim);
+            string transNo = Phone.OnUi(() => Phone.Find<Label>("lblTransNo").Text);
+
+            Do("pick ddlClaimCode Medical");
+            Assert.Contains("lblBalance: \"1,380.00\"", Screen);
+            Assert.Contains("lblPending: \"80.00\"", Screen);
+            Fill("Sub Claim", "Outpatient");
+            Fill("Medical Date", DateTime.Today.ToString("yyyy-MM-dd"));
+            Fill("Clinic", "Klinik Sentosa");
+            Fill("Visit Time", "14:30");
+            Fill("Receipt Amount", "150");
+            Do("tap UPLOAD", $"file {receipt}", "tap Upload Attachment", "answer ok", "tap Confirm", "answer ok");
+            Do("tap SAVE AS DRAFT");
+            Assert.Contains("alert \"Alert\": Record has been saved.", Screen);
+            Do("answer ok");
+
+            ClaimRecord kept = Store.Claims.Single(c => c.TransNo == transNo);
+            Assert.Equal("D", kept.Status);
+            Assert.Equal("14:30", Store.Field(kept.Details[0], "VISIT_TIME").Value);
+            Assert.True(File.Exists(Store.FilePath(Store.Field(kept.Details[0], "RECEIPT").Value)));
+
+            Do("tap SUBMIT", "tap Completed");
+            Assert.Contains("View \"View Claim\"", Screen);
+            Assert.Contains($"Medical | Pending | {transNo} | 150.00", Screen);
+            Assert.Equal("P", kept.Status);
+            Assert.Empty(Phone.Errors);
+        }
+
+        [Fact]
+        public void SupervisorApprovesAndRejectsFromTheInboxAndFromRecord()
+        {
+            SignInBob();
+            Do("tab Dashboard");
+            Assert.Contains("3 claim(s) to approve | sup", Screen);
+            Do("tab Modules");
+            OpenMenu("Claim", ApproveClaim);
+            Assert.Contains("Alice Tan | ", Screen);
+            Assert.Contains("Chandra Kumar | ", Screen);
+            Assert.Contains("Dina Rahman | ", Screen);
+
+            Do("tap imgCheck@0", "tap btnApprove");
+            Assert.Contains("alert \"Alert\": Record approved.", Screen);
+            Do("answer ok", "swipe lvClaim 0 REJECT", "type txtReason Not a business trip", "tap btnAction");
+            Assert.Contains("alert \"Alert\": 1 claim(s) rejected.", Screen);
+            Do("answer ok", "row lvClaim 0", "tap btnApprove", "answer ok");
+            Assert.Contains("(no rows)", Screen);
+
+            Assert.Equal("A", Claim("CLM00002").Status);
+            Assert.Equal("R", Claim("CLM00007").Status);
+            Assert.Equal("Not a business trip", Claim("CLM00007").ReasonRejection);
+            Assert.Equal("A", Claim("CLM00010").Status);
+
+            Do("tab Logout", "tap btnSignOut", "answer Confirm");
+            SignIn("E001", "alice123");
+            OpenMenu("Claim", ViewClaim);
+            Assert.Contains("Medical | Approved | CLM00002", Screen);
+        }
+
+        [Fact]
+        public void EntitlementFollowsAnApprovedClaim()
+        {
+            SignIn("E001", "alice123");
+            OpenMenu("Claim", Entitlement);
+            Assert.Contains("Medical | Ent | Apr | Bal | Pnd | 1,500.00 | 120 | 1380 | 80", Screen);
+            Assert.Contains("Optical | Ent | Apr | Bal | Pnd | 300.00 | 300 | 0 | 0", Screen);
+
+            Claim("CLM00002").Status = "A";   // Bob approves it (the approve test does that through the app)
+            Do("menu open", $"row lvMenu {ViewClaim}", "menu open", $"row lvMenu {Entitlement}");
+            Assert.Contains("Medical | Ent | Apr | Bal | Pnd | 1,500.00 | 200 | 1300 | 0", Screen);
+        }
+
+        [Fact]
+        public void SavingWithAMandatoryFieldEmptyShowsTheAppsPrompt()
+        {
+            SignIn("E001", "alice123");
+            OpenMenu("Claim", SubmitClaim);
+            Do("pick ddlClaimCode Medical", "tap SAVE AS DRAFT");
+            Assert.Contains("alert \"Alert\": Sub Claim is required.", Screen);
+
+            Do("answer ok");
+            Fill("Sub Claim", "Dental");
+            Fill("Medical Date", DateTime.Today.ToString("yyyy-MM-dd"));
+            Fill("Clinic", "Smile Dental");
+            Fill("Receipt Amount", "80");
+            Do("tap SAVE AS DRAFT");
+            Assert.Contains("alert \"Alert\": Teeth Treated is required.", Screen);
+            Assert.Equal(10, Store.Claims.Count);
+        }
+
+        [Fact]
+        public void SubCodeShowsItsFieldsAndHidesTheOthers()
+        {
+            SignIn("E001", "alice123");
+            OpenMenu("Claim", SubmitClaim);
+            Do("pick ddlClaimCode Medical");
+            Fill("Sub Claim", "Outpatient");
+            Fill("Visit Time", "09:00");
+            Assert.Equal(("Visit Time *", true), (Field("Visit Time").Label, Field("Visit Time").Enabled));
+            Assert.False(Field("Teeth Treated").Enabled);
+
+            Fill("Sub Claim", "Dental");
+            Assert.Equal(("Teeth Treated *", true), (Field("Teeth Treated").Label, Field("Teeth Treated").Enabled));
+            Assert.Equal(("Visit Time", false, null), (Field("Visit Time").Label, Field("Visit Time").Enabled, Field("Visit Time").Value));
+
+            Fill("Sub Claim", "Outpatient");
+            Assert.True(Field("Visit Time").Enabled);
+            Assert.False(Field("Teeth Treated").Enabled);
+        }
+
+        [Fact]
+        public void GstComesFromTheReceiptAmountAndTheRateFromCurrencyAndDate()
+        {
+            SignIn("E001", "alice123");
+            OpenMenu("Claim", SubmitClaim);
+            Do("pick ddlClaimCode Medical");
+            Fill("Receipt Amount", "150");
+            Assert.Equal("8.49", Field("GST Amount").Value);   // Round(150 * 6 / 106, 2)
+            Fill("Receipt Amount", "106");
+            Assert.Equal("6.00", Field("GST Amount").Value);
+
+            Assert.Equal("1.0000", Field("Exchange Rate").Value);
+            Fill("Medical Date", DateTime.Today.ToString("yyyy-MM-dd"));
+            Fill("Currency", "USD - US Dollar");
+            Assert.Equal("4.7000", Field("Exchange Rate").Value);
+            Fill("Currency", "SGD - Singapore Dollar");
+            Assert.Equal("3.4500", Field("Exchange Rate").Value);
+            Fill("Medical Date", DateTime.Today.AddDays(-60).ToString("yyyy-MM-dd"));
+            Assert.Equal("3.3000", Field("Exchange Rate").Value);
+        }
+
+        [Fact]
+        public void ACodeWithNoBalanceLeftIsRefused()
+        {
+            SignIn("E001", "alice123");
+            OpenMenu("Claim", SubmitClaim);
+            Do("pick ddlClaimCode Optical");
+            Assert.Contains("alert \"Alert\": There is no balance left for Optical.", Screen);
+            Do("answer ok");
+            Assert.Contains("ddlClaimCode: <Optical> of Medical | Travel | Optical\n", Screen.Replace("\r", ""));
+        }
+
+        // ---- helpers ----
+
+        private ClaimRecord Claim(string transNo) => Store.Claims.Single(c => c.TransNo == transNo);
+
+        /// <summary>
+        /// The number of the list row that shows the claim.
+        /// </summary>
+        private int Row(string transNo)
+        {
+            string line = Screen.Split('\n').Single(l => l.Contains($" | {transNo} | "));
+            return int.Parse(line.Trim().Substring(1, line.Trim().IndexOf(']') - 1));
+        }
+
+        /// <summary>
+        /// Bob signs in through the TwoFA page with the code the server keeps for his session.
+        /// </summary>
+        private void SignInBob()
+        {
+            SignIn("E002", "bob123");
+            Assert.Contains("page: TwoFA", Screen.Replace("[modal] ", ""));
+            string otp = Store.Sessions.Values.Single(s => s.Emp.EmpNo == "E002" && s.Otp != null).Otp;
+            for (int i = 0; i < 6; i++) Do($"type txt{i + 1} {otp[i]}");
+            Do("tap btnLogin");
+        }
+
+        /// <summary>
+        /// Submit builds one editor a field in code, with no name the host could reach: a field is
+        /// found by its label, and worked as the host works a named control (focus, change,
+        /// unfocus).
+        /// </summary>
+        private void Fill(string label, string value)
+        {
+            Phone.OnUi(() =>
+            {
+                var (_, editor) = Editor(label);
+                Assert.True(editor.IsEnabled, label + " is disabled");
+                editor.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
+                switch (editor)
+                {
+                    case Picker picker: picker.SelectedIndex = picker.Items.IndexOf(value); break;
+                    case DatePicker date: date.Date = DateTime.ParseExact(value, "yyyy-MM-dd", CultureInfo.InvariantCulture); break;
+                    case TimePicker time: time.Time = TimeSpan.Parse(value, CultureInfo.InvariantCulture); break;
+                    case Entry entry: entry.Text = value; break;
+                }
+                editor.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
+                return true;
+            });
+            Do("show");
+        }
+
+        /// <summary>
+        /// A field as shown: its label (with " *" when required), its value and whether it can be changed.
+        /// </summary>
+        private (string Label, string Value, bool Enabled) Field(string label)
+        {
+            return Phone.OnUi(() =>
+            {
+                var (template, editor) = Editor(label);
+                return (((Label)((StackLayout)template.Content).Children[0]).Text, ((ClaimDetailItem)template.BindingContext).Value, editor.IsEnabled);
+            });
+        }
+
+        private (ContentView template, View editor) Editor(string label)
+        {
+            ContentView template = Descendants(Phone.VisiblePage).OfType<ContentView>()
+                .Single(v => v.BindingContext is ClaimDetailItem item && item.Label == label && v.GetType().Name == "SubmitTemplate");
+            return (template, ((StackLayout)template.Content).Children[1]);
+        }
+
+        private static IEnumerable<Element> Descendants(Element element)
+        {
+            yield return element;
+            foreach (Element child in ((IElementController)element).LogicalChildren.ToList())
+                foreach (Element inner in Descendants(child))
+                    yield return inner;
+        }
+    }
+}
