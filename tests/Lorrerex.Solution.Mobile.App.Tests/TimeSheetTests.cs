@@ -1,0 +1,359 @@
+using System.Net.Http;
+using Lorrerex.Solution.TimeSheet.Api.Items;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+using Xunit;
+
+namespace Lorrerex.Solution.Mobile.App.Tests
+{
+    /// <summary>
+    /// TimeSheet (menus Clock In/Out, TimeSheet; supervisor: Approve TimeSheet, TimeSheet by date).
+    /// Offices: LRX-HQ (HQ, 1 Raffles Place) and LRX-JURONG. E001 Alice (DAY shift 09:00–18:00)
+    /// asks for a temperature on In and has no camera; E004 Dina picks a job and takes a photo.
+    /// Seeded timesheets of E001: today in 08:45 with no out, yesterday 08:58–18:00, two days ago
+    /// 09:20–18:00 (pending), three days ago rejected, four days ago 08:55–19:30 approved; E003 and
+    /// E004 have pending days too, all under E002 Bob.
+    /// </summary>
+    public class TimeSheetTests : AppTest
+    {
+        private const int ClockInOut = 0, TimeSheet = 1, ApproveTimeSheet = 5, TimeSheetByDate = 6;
+
+        [Fact]
+        public void ClockInOnTheOfficeWifiShowsTheScanInTodaysJournal()
+        {
+            SignIn("E001", "alice123");
+            Do("ssid LRX-HQ", "gps 1.2841 103.8515");
+            OpenMenu("TimeSheet", ClockInOut);
+            Assert.Contains("lblLocation: \"Lorrerex HQ, 1 Raffles Place\"", Screen);
+            Assert.Contains("ddlInOut: <In> of In | Out | Lunch Out | Lunch In", Screen);
+
+            Do("pick ddlEmpTemp1 36", "pick ddlEmpTemp2 8", "tap btnSubmit");
+            Assert.Contains("dialog: alert \"Success\": Record submitted.", Screen);
+            Do("answer ok");
+
+            JournalItem scan = Store.Journals.Last();
+            Assert.Equal(("E001", "In", "LRX-HQ", "Lorrerex HQ, 1 Raffles Place"), (scan.EmpNo, scan.InOut, scan.WifiId, scan.Location));
+            Assert.Contains("> ViewJournal2", Screen);
+            Assert.Contains($"lblCurrentDate: \"{DateTime.Today:dd/MM/yyyy}\"", Screen);
+            Assert.Contains("[0] Alice Tan | ", Screen);
+            Assert.Contains($"In:{scan.DateTime:HH:mm}", Screen);
+            Assert.Contains("In:08:45", Screen);
+        }
+
+        [Fact]
+        public void ClockInWithTheCameraUploadsThePhotoAndTheJournalShowsIt()
+        {
+            SignIn("E004", "dina123");
+            Do("gps 1.3079 103.707");
+            OpenMenu("TimeSheet", ClockInOut);
+            Assert.Contains("lblLocation: \"1.3079, 103.707\"", Screen);
+            Do("pick ddlJobNo J200 Plant Works");
+            Assert.Contains("ddlSubCategory: <Please Select> of Please Select | Inspection | Maintenance", Screen);
+            Do("pick ddlSubCategory Inspection", "tap btnSubmit");
+            Assert.Contains("ScanCamera", Screen);
+            Assert.Contains("lblJobNo: \"J200\"", Screen);
+            Assert.Contains("lblSubCategory: \"INS\"", Screen);
+
+            byte[] picture = Picture();
+            Do($"photo {Path.Combine(DataFolder, "selfie.png")}", "tap btnTakePhoto", "tap btnSubmit");
+            Assert.Contains("dialog: alert \"Success\": Record submitted.", Screen);
+            Do("answer ok");
+            JournalItem scan = Store.Journals.Last();
+            Assert.Equal(("E004", "In", "J200"), (scan.EmpNo, scan.InOut, scan.JobNo));
+            Assert.NotNull(scan.ImageId);
+            Assert.Contains("[0] Dina Rahman | ", Screen);
+            Assert.Contains($"In:{scan.DateTime:HH:mm}", Screen);
+
+            Do("row lvJournal 0");
+            Assert.Contains("> ViewJournal\n", Screen);
+            Assert.Contains("lblEmpName: \"Dina Rahman\"", Screen);
+            Assert.Contains($"] {scan.DateTime:HH:mm} | In", Screen);
+            Assert.Contains("] 08:40 | In", Screen);
+
+            int newestFirst = Store.Journals.Count(j => j.EmpNo == "E004" && j.DateTime > scan.DateTime);
+            TapInRow("lvJournalTime", newestFirst);
+            Assert.Contains("ViewJournalImage", Screen);
+            Image photo = Phone.Find<Image>("imgPhoto");
+            string url = Phone.OnUi(() => ((UriImageSource)photo.Source).Uri.ToString());
+            Assert.Equal(picture, new HttpClient().GetByteArrayAsync(url).Result);
+        }
+
+        [Fact]
+        public void TimeSheetListFiltersByDateStatusAndPendingAndSwitchesToDateMode()
+        {
+            SignIn("E001", "alice123");
+            OpenMenu("TimeSheet", TimeSheet);
+            Assert.Contains("View \"TimeSheet (Emp)\"", Screen);
+            Assert.Contains($"# {DateTime.Today:MMMM yyyy}", Screen);
+            Assert.Contains($"[0] Alice Tan | {DateTime.Today:dd} | {DateTime.Today:ddd} | 08:45 - --:-- | Pending", Screen);
+            Assert.DoesNotContain("imgCheckAll", Screen);
+            Assert.DoesNotContain("{APPROVE", Screen);
+
+            LastWeek();
+            Assert.Contains("valCount: \"5\"", Screen);
+            Assert.Contains("valPendingCount: \"3\"", Screen);
+            Assert.Contains("| 09:20 - 18:00 | Pending | 8.67 | -0.33", Screen);
+
+            TapImage("filter2.png");
+            Assert.Contains("dialog: actions \"Filter by Status\"", Screen);
+            Do("answer Approved");
+            Assert.Contains("[0] Alice Tan | ", Screen);
+            Assert.Contains("| 08:55 - 19:30 | Approved | 9 | +1.5", Screen);
+            Assert.DoesNotContain("[1] ", Screen);
+
+            TapImage("task2.png");
+            Assert.Contains("valCount: \"3\"", Screen);
+            Assert.DoesNotContain("Approved", Screen);
+            Assert.DoesNotContain("Rejected", Screen);
+
+            Do("tap btnView2", "answer Confirm");
+            Assert.Contains("View2 \"TimeSheet (Date)\"", Screen);
+            Assert.Contains("[0] Alice Tan | ", Screen);
+            Assert.Contains("| 08:45 - --:-- | Pending", Screen);
+            Do($"date dpDate {DateTime.Today.AddDays(-1):yyyy-MM-dd}");
+            Assert.Contains("| 08:58 - 18:00 | Pending | 9", Screen);
+            Assert.DoesNotContain("[1] ", Screen);
+
+            Do("tap btnView", "answer Confirm");
+            Assert.Contains("View \"TimeSheet (Emp)\"", Screen);
+            LastWeek();
+            Do("row lvTimeSheet 4");
+            Assert.Contains("> Record", Screen);
+            Assert.DoesNotContain("Save", ButtonTexts());
+            Page record = Phone.VisiblePage;
+            Assert.Empty(Phone.OnUi(() => Under(record).OfType<Entry>().ToList()));
+        }
+
+        [Fact]
+        public void AdjustingTimesAndAttachingAFileInRecordChangesTheTimesheet()
+        {
+            SignIn("E001", "alice123");
+            OpenMenu("TimeSheet", TimeSheet);
+            Do("row lvTimeSheet 0");
+            Assert.Contains("NavigationPage > Record", Screen);
+            Assert.Equal("08:45", Field("txtValuetimein"));
+            Assert.Equal("", Field("txtValuetimeout"));
+
+            TypeInto("txtValuetimeout", "1830");
+            TypeInto("txtValueempremark", "Forgot to clock out");
+            Picture();
+            Do($"file {Path.Combine(DataFolder, "mc.png")}", "tap UPLOAD", "tap Upload Attachment", "answer ok", "tap Confirm");
+            Assert.Contains("dialog: alert \"Success\": Attachment has been uploaded.", Screen);
+            Do("answer ok", "tap Save");
+            Assert.Contains("dialog: alert \"Alert\": Record saved.", Screen);
+            Do("answer ok");
+
+            Assert.Contains("View \"TimeSheet (Emp)\"", Screen);
+            Assert.Contains("[0] Alice Tan | ", Screen);
+            Assert.Contains("| 08:45 - 18:30 | Pending | 9 | +0.5", Screen);
+            TimeSheetItem row = Store.TimeSheets.Single(t => t.EmpNo == "E001" && t.Date == DateTime.Today);
+            Assert.Equal((new TimeSpan(18, 30, 0), "Forgot to clock out", "NM(9) OT(0.5)"), (row.TimeOut.Value, row.EmpRemark, row.HourText));
+            Assert.EndsWith("_mc.png", Store.TimeSheetFiles[row.Id.Value]);
+        }
+
+        [Fact]
+        public void SupervisorTicksApprovesRejectsWithAReasonAndSwipes()
+        {
+            SignInBob();
+            OpenMenu("TimeSheet", ApproveTimeSheet);
+            Assert.Contains("View \"Approve TimeSheet\"", Screen);
+            Assert.Contains("[0] Alice Tan | ", Screen);
+            Assert.Contains("| 08:45 - --:-- | Pending {APPROVE, REJECT}", Screen);
+            Assert.Contains("[1] Chandra Kumar | ", Screen);
+            Assert.DoesNotContain("btnApprove", Screen);
+
+            Do("swipe lvTimeSheet 2 REJECT", "type txtReason Out time missing", "tap btnAction");
+            Assert.Contains("dialog: alert \"Alert\": 1 record(s) rejected.", Screen);
+            Do("answer ok", "swipe lvTimeSheet 1 APPROVE");
+            Assert.Contains("dialog: alert \"Alert\": Record approved.", Screen);
+            Do("answer ok");
+            Assert.DoesNotContain("Chandra Kumar | " + DateTime.Today.ToString("dd"), Screen);
+            Assert.DoesNotContain("Dina Rahman | " + DateTime.Today.ToString("dd"), Screen);
+
+            Do("tap imgCheck@0");
+            Assert.Contains("btnApprove: (APPROVE)", Screen);
+            Do("tap btnApprove");
+            Assert.Contains("dialog: alert \"Alert\": Record approved.", Screen);
+            Do("answer ok");
+            Assert.DoesNotContain("Alice Tan | " + DateTime.Today.ToString("dd"), Screen);
+            Assert.DoesNotContain("btnApprove", Screen);
+
+            var today = Store.TimeSheets.Where(t => t.Date == DateTime.Today).ToDictionary(t => t.EmpNo);
+            Assert.Equal("Approved", today["E001"].Status);
+            Assert.Equal("Approved", today["E003"].Status);
+            Assert.Equal(("Rejected", "Out time missing"), (today["E004"].Status, today["E004"].SupRemark));
+
+            Do("menu open", $"row lvMenu {TimeSheetByDate}");
+            Assert.Contains("View2 \"TimeSheet (Date)\"", Screen);
+            Assert.Contains("| 08:45 - --:-- | Approved {Reject}", Screen);
+            Assert.Contains("| 08:40 - --:-- | Rejected {Approve}", Screen);
+
+            Do("tab Logout", "tap btnSignOut", "answer Confirm");
+            SignIn("E001", "alice123");
+            OpenMenu("TimeSheet", TimeSheet);
+            Assert.Contains("| 08:45 - --:-- | Approved", Screen);
+        }
+
+        [Fact]
+        public void AWifiThatIsNotTheOfficesLetsNoScanThrough()
+        {
+            SignIn("E001", "alice123");
+            Do("ssid CoffeeShop", "gps 1.2841 103.8515");
+            OpenMenu("TimeSheet", ClockInOut);
+            Assert.Contains("lblLocation: \"No Location\"", Screen);
+            Assert.DoesNotContain("btnSubmit", Screen);
+
+            Do("ssid", "menu open", $"row lvMenu {TimeSheet}", "tap btnAdd");
+            Assert.Contains("> Scan", Screen);
+            Assert.Contains("lblLocation: \"1.2841, 103.8515\"", Screen);
+            Assert.Contains("btnSubmit: (SUBMIT)", Screen);
+        }
+
+        [Fact]
+        public void ClockInAsksForWhatItsTokensRequire()
+        {
+            int scans = Store.Journals.Count;
+            SignIn("E001", "alice123");
+            Do("gps 1.2841 103.8515");
+            OpenMenu("TimeSheet", ClockInOut);
+            Do("tap btnSubmit");
+            Assert.Contains("dialog: alert \"Error\": Please input temperature.", Screen);
+            Do("answer ok", "pick ddlInOut Out");
+            Assert.DoesNotContain("ddlEmpTemp1", Screen);
+
+            Do("tab Logout", "tap btnSignOut", "answer Confirm");
+            SignIn("E004", "dina123");
+            OpenMenu("TimeSheet", ClockInOut);
+            Do("tap btnSubmit");
+            Assert.Contains("dialog: alert \"Error\": Please select Job No.", Screen);
+            Do("answer ok", "pick ddlInOut Out");
+            Assert.DoesNotContain("ddlJobNo", Screen);
+            Assert.Equal(scans, Store.Journals.Count);
+        }
+
+        [Fact]
+        public void RecordMasksTheTimesAndRequiresTheRemark()
+        {
+            SignIn("E001", "alice123");
+            OpenMenu("TimeSheet", TimeSheet);
+            LastWeek();
+            Do("row lvTimeSheet 2");
+            Assert.Contains("Save", ButtonTexts());
+            TypeInto("txtValuetimein", "0915");
+            Assert.Equal("09:15", Field("txtValuetimein"));
+            TypeInto("txtValuetimeout", "25");
+            Assert.Equal("", Field("txtValuetimeout"));
+            TypeInto("txtValuetimeout", "1760");
+            Assert.Equal("", Field("txtValuetimeout"));
+
+            Do("tap Save");
+            Assert.Contains("dialog: alert \"Alert\": Remark is required.", Screen);
+            Do("answer ok");
+            Assert.Equal(new TimeSpan(9, 20, 0), Store.TimeSheets.Single(t => t.EmpNo == "E001" && t.Date == DateTime.Today.AddDays(-2)).TimeIn);
+        }
+
+        [Fact]
+        public void TheDateFilterRefusesAnInvertedOrOverlongRange()
+        {
+            SignIn("E001", "alice123");
+            OpenMenu("TimeSheet", TimeSheet);
+            Do("tap btnFilter", $"date dpFromDate {DateTime.Today:yyyy-MM-dd}", $"date dpToDate {DateTime.Today.AddDays(-1):yyyy-MM-dd}", "tap btnSearch");
+            Assert.Contains("dialog: alert \"Alert\": Invalid Date range.", Screen);
+            Do("answer ok", $"date dpFromDate {DateTime.Today.AddYears(-1):yyyy-MM-dd}", $"date dpToDate {DateTime.Today:yyyy-MM-dd}", "tap btnSearch");
+            Assert.Contains("dialog: alert \"Alert\": Date range must within a year.", Screen);
+            Do("answer ok", $"date dpFromDate {DateTime.Today.AddYears(-1).AddDays(1):yyyy-MM-dd}", "tap btnSearch");
+            Assert.DoesNotContain("dialog:", Screen);
+            Assert.Contains("valCount: \"5\"", Screen);
+        }
+
+        /// <summary>The list's filter set to the last seven days, as the user sets it.</summary>
+        private void LastWeek()
+        {
+            Do("tap btnFilter", $"date dpFromDate {DateTime.Today.AddDays(-7):yyyy-MM-dd}", $"date dpToDate {DateTime.Today:yyyy-MM-dd}", "tap btnSearch");
+        }
+
+        /// <summary>The texts of the buttons on the visible page.</summary>
+        private List<string> ButtonTexts()
+        {
+            Page page = Phone.VisiblePage;
+            return Phone.OnUi(() => Under(page).OfType<Button>().Where(b => b.IsVisible).Select(b => b.Text).ToList());
+        }
+
+        /// <summary>Bob signs in with his one-time code.</summary>
+        private void SignInBob()
+        {
+            SignIn("E002", "bob123");
+            string otp = Store.Sessions.Values.Last(s => s.Emp.EmpNo == "E002" && s.Otp != null).Otp;
+            for (int i = 0; i < 6; i++) Do($"type txt{i + 1} {otp[i]}");
+            Do("tap btnLogin");
+        }
+
+        /// <summary>A small PNG in the data folder, as selfie.png and mc.png; its bytes.</summary>
+        private byte[] Picture()
+        {
+            byte[] png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mP8z8DwHwAFBQIAX8jx0gAAAABJRU5ErkJggg==");
+            File.WriteAllBytes(Path.Combine(DataFolder, "selfie.png"), png);
+            File.WriteAllBytes(Path.Combine(DataFolder, "mc.png"), png);
+            return png;
+        }
+
+        /// <summary>
+        /// The text of an Entry that Record builds in code (it has a ClassId, no x:Name).
+        /// </summary>
+        private string Field(string classId)
+        {
+            Page page = Phone.VisiblePage;
+            return Phone.OnUi(() => Under(page).OfType<Entry>().Single(e => e.ClassId == classId).Text ?? "");
+        }
+
+        /// <summary>
+        /// Types into such an Entry key by key, as the keyboard does (Record masks the times as
+        /// they are typed).
+        /// </summary>
+        private void TypeInto(string classId, string keys)
+        {
+            Page page = Phone.VisiblePage;
+            Phone.OnUi(() =>
+            {
+                Entry entry = Under(page).OfType<Entry>().Single(e => e.ClassId == classId);
+                entry.Text = "";
+                foreach (char key in keys) entry.Text += key;
+                return 0;
+            });
+            Do("show");
+        }
+
+        /// <summary>Taps the shown button that has only this icon (the list pages' Pending and status buttons).</summary>
+        private void TapImage(string file)
+        {
+            Page page = Phone.VisiblePage;
+            Phone.OnUi(() =>
+            {
+                Under(page).OfType<Button>().Single(b => b.IsVisible && (b.ImageSource as FileImageSource)?.File == file).SendClicked();
+                return 0;
+            });
+            Do("show");
+        }
+
+        /// <summary>Taps the button inside a list row (ViewJournal's next arrow).</summary>
+        private void TapInRow(string list, int row)
+        {
+            ListView view = Phone.Find<ListView>(list);
+            Phone.OnUi(() =>
+            {
+                var cell = (ViewCell)((ITemplatedItemsView<Cell>)view).TemplatedItems[row];
+                Under(cell.View).OfType<Button>().Single().SendClicked();
+                return 0;
+            });
+            Do("show");
+        }
+
+        private static IEnumerable<Element> Under(Element element)
+        {
+            yield return element;
+            foreach (Element child in ((IElementController)element).LogicalChildren.ToList())
+                if (!(child is Page))
+                    foreach (Element inner in Under(child)) yield return inner;
+        }
+    }
+}
