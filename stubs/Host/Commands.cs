@@ -30,6 +30,7 @@ refresh NAME              pull a ListView down to refresh
 tab INDEX|TITLE           choose a tab
 menu open|close           open or close the side menu
 back                      the phone's back button
+up                        the back arrow in the navigation bar
 answer TEXT|ok|cancel     answer the open dialog
 sleep | resume            send the app to the background and back
 photo [PATH]              the picture camera/gallery give (none: the user cancels)
@@ -175,6 +176,12 @@ quit                      leave the app (it goes to the background, its properti
                 }
                 case "back":
                     return Back();
+                case "up":
+                {
+                    var nav = PrimaryPath().OfType<NavigationPage>().LastOrDefault(n => n.StackDepth > 1) ?? throw new CommandException("no back arrow on screen");
+                    nav.PopAsync();
+                    return null;
+                }
                 case "answer":
                     return Answer(rest);
                 case "sleep":

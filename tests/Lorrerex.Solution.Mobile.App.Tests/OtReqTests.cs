@@ -1,0 +1,185 @@
+using Stubs.Server;
+using Xamarin.Forms;
+using Xunit;
+
+namespace Lorrerex.Solution.Mobile.App.Tests
+{
+    /// <summary>
+    /// Overtime requests (TimeSheet menus: entry officer E001 Alice's OT Request; supervisor E002
+    /// Bob's Approve OT Request; HR E004 Dina's OT Request by date and Approve OT Request). Each
+    /// duty day of an employee is a row, with its request or blank. Seeded (days from today): E001
+    /// pending −3 (18:00–20:00), approved −6, rejected −8; E003 pending −2 and E004 pending −1, all
+    /// waiting for Bob; E002 pending −2 (18:00–21:00), waiting for HR Dina.
+    /// </summary>
+    public class OtReqTests : AppTest
+    {
+        private const int EntryOtRequest = 5, SupApproveOtRequest = 7, SupOtRequest = 8, HrOtRequest = 5, HrApproveOtRequest = 7;
+
+        [Fact]
+        public void EntryOfficerSubmitsARequestWithdrawsAnotherAndSwitchesToDateMode()
+        {
+            SignIn("E001", "alice123");
+            OpenMenu("TimeSheet", EntryOtRequest);
+            Assert.Contains("> ViewOtReq \"OT Request\"", Screen);
+            LastDays(3);
+            Assert.Contains($"[0] [Alice Tan] | {Day(-3):dd} | 18:00 - 20:00 | Pending | 2 | 0", Screen);
+            Assert.Contains($"[3] [Alice Tan] | {Day(0):dd} | DAY 09:00 - 18:00\n", Screen);
+
+            Do("row lvOtReq 3");
+            Assert.Contains("> RecordOtReq", Screen);
+            Assert.Equal(Day(0).ToString("dd/MM/yyyy"), LabelText("lblValuedate"));
+            TypeInto("txtValuetimein", "18:00");
+            TypeInto("txtValuetimeout", "21:00");
+            TypeInto("txtValueremark", "Stock take");
+            Do("tap Submit");
+            Assert.Contains("dialog: alert \"Alert\": Record submitted.", Screen);
+            Do("answer ok");
+            Assert.Contains($"[3] [Alice Tan] | {Day(0):dd} | 18:00 - 21:00 | Pending | 3 | 0", Screen);
+            OtReqRecord made = Store.OtReqs.Last();
+            Assert.Equal(("E001", Day(0), 3.0, 0.0, "Stock take", "P", "E002"), (made.EmpNo, made.Date, made.ReqHrs, made.BreakHrs, made.Remark, made.Status, made.CurrentApprover));
+
+            Do("row lvOtReq 0", "tap Withdraw");
+            Assert.Contains("dialog: alert \"Alert\": Record withdrawn.", Screen);
+            Do("answer ok");
+            Assert.Contains($"[0] [Alice Tan] | {Day(-3):dd} | 18:00 - 20:00 | Withdraw | 2 | 0", Screen);
+            Assert.Equal("W", Store.OtReqs.Single(r => r.EmpNo == "E001" && r.Date == Day(-3)).Status);
+
+            Do("tap btnView2", "answer Confirm", $"date dpDate {Day(0):yyyy-MM-dd}");
+            Assert.Contains("> ViewOtReq2", Screen);
+            Assert.Contains($"[0] [Alice Tan] | {Day(0):dd} | 18:00 - 21:00 | Pending | 3 | 0", Screen);
+        }
+
+        [Fact]
+        public void SupervisorApprovesOneRequestAndRejectsAnotherAndTheDateListShowsThem()
+        {
+            SignInBob();
+            OpenMenu("TimeSheet", SupApproveOtRequest);
+            LastDays(7);
+            Assert.Contains($"[0] [Alice Tan] | {Day(-3):dd} | 18:00 - 20:00 | Pending | 2 | 0 {{APPROVE, REJECT}}", Screen);
+            Assert.Contains($"[1] [Chandra Kumar] | {Day(-2):dd} | 18:00 - 21:00 | Pending | 3 | 0 {{APPROVE, REJECT}}", Screen);
+            Assert.Contains($"[2] [Dina Rahman] | {Day(-1):dd}", Screen);
+
+            Do("swipe lvOtReq 0 APPROVE");
+            Assert.Contains("dialog: alert \"Alert\": Record approved.", Screen);
+            Do("answer ok", "swipe lvOtReq 0 REJECT", "type txtReason No budget left", "tap btnAction");
+            Assert.Contains("dialog: alert \"Alert\": Record rejected.", Screen);
+            Do("answer ok");
+            Assert.Contains($"[0] [Dina Rahman] | {Day(-1):dd}", Screen);
+            Assert.DoesNotContain("[1]", Screen);
+
+            Do("menu open", $"row lvMenu {SupOtRequest}", $"date dpDate {Day(-3):yyyy-MM-dd}");
+            Assert.Contains($"[Alice Tan] | {Day(-3):dd} | 18:00 - 20:00 | Approved", Screen);
+            Do($"date dpDate {Day(-2):yyyy-MM-dd}");
+            Assert.Contains($"[Chandra Kumar] | {Day(-2):dd} | 18:00 - 21:00 | Rejected", Screen);
+            OtReqRecord rejected = Store.OtReqs.Single(r => r.EmpNo == "E003" && r.Date == Day(-2));
+            Assert.Equal(("R", "No budget left", "E002"), (rejected.Status, rejected.SupRemark, rejected.ApprovedBy));
+        }
+
+        [Fact]
+        public void HrDeletesARequestFromHerInboxAndTheDateListShowsItDeleted()
+        {
+            SignIn("E004", "dina123");
+            OpenMenu("TimeSheet", HrApproveOtRequest);
+            LastDays(7);
+            Assert.Contains($"[0] [Bob Lim] | {Day(-2):dd} | 18:00 - 21:00 | Pending | 3 | 0 {{DELETE, APPROVE, REJECT}}", Screen);
+
+            Do("swipe lvOtReq 0 DELETE");
+            Assert.Contains("dialog: alert \"Alert\": Record deleted.", Screen);
+            Do("answer ok");
+            Assert.Contains("(no rows)", Screen);
+
+            Do("menu open", $"row lvMenu {HrOtRequest}", $"date dpDate {Day(-2):yyyy-MM-dd}");
+            Assert.Contains($"[Bob Lim] | {Day(-2):dd} | 18:00 - 21:00 | Deleted", Screen);
+            Assert.Equal("D", Store.OtReqs.Single(r => r.EmpNo == "E002").Status);
+        }
+
+        [Fact]
+        public void ARequestWithoutAReasonGetsTheAppsPromptAndOneWithoutTimesIsRefused()
+        {
+            SignIn("E001", "alice123");
+            OpenMenu("TimeSheet", EntryOtRequest);
+            LastDays(3);
+            int before = Store.OtReqs.Count;
+
+            Do("row lvOtReq 3");
+            TypeInto("txtValuetimein", "18:00");
+            TypeInto("txtValuetimeout", "21:00");
+            Do("tap Submit");
+            Assert.Contains("dialog: alert \"Alert\": Remark is required.", Screen);
+
+            Do("answer ok");
+            TypeInto("txtValueremark", "Stock take");
+            TypeInto("txtValuetimeout", "");
+            Do("tap Submit");
+            Assert.Contains("dialog: alert \"Alert\": Time in and time out are required.", Screen);
+            Do("answer ok");
+            Assert.Contains("> RecordOtReq", Screen);
+            Assert.Equal(before, Store.OtReqs.Count);
+        }
+
+        [Fact]
+        public void HoursRunPastMidnightAndLeaveOutTheBreakOfALongSpan()
+        {
+            SignIn("E001", "alice123");
+            OpenMenu("TimeSheet", EntryOtRequest);
+            LastDays(3);
+
+            Do("row lvOtReq 3");
+            TypeInto("txtValuetimein", "21:00");
+            TypeInto("txtValuetimeout", "2:30");
+            TypeInto("txtValueremark", "Night migration");
+            Do("tap Submit", "answer ok");
+
+            Assert.Contains($"[3] [Alice Tan] | {Day(0):dd} | 21:00 - 02:30 | Pending | 5 | 0.5", Screen);
+            OtReqRecord made = Store.OtReqs.Last();
+            Assert.Equal((5.0, 0.5), (made.ReqHrs, made.BreakHrs));
+        }
+
+        private static DateTime Day(int days) => DateTime.Today.AddDays(days);
+
+        /// <summary>The list's filter set from some days ago to today, as the user sets it.</summary>
+        private void LastDays(int days)
+        {
+            Do("tap btnFilter", $"date dpFromDate {Day(-days):yyyy-MM-dd}", $"date dpToDate {Day(0):yyyy-MM-dd}", "tap btnSearch");
+        }
+
+        private void SignInBob()
+        {
+            SignIn("E002", "bob123");
+            string otp = Store.Sessions.Values.Last(s => s.Emp.EmpNo == "E002" && s.Otp != null).Otp;
+            for (int i = 0; i < 6; i++) Do($"type txt{i + 1} {otp[i]}");
+            Do("tap btnLogin");
+        }
+
+        /// <summary>
+        /// Types key by key into an Entry that RecordOtReq builds in code (it has a ClassId, no x:Name).
+        /// </summary>
+        private void TypeInto(string classId, string keys)
+        {
+            Page page = Phone.VisiblePage;
+            Phone.OnUi(() =>
+            {
+                Entry entry = Under(page).OfType<Entry>().Single(e => e.ClassId == classId);
+                entry.Text = "";
+                foreach (char key in keys) entry.Text += key;
+                return 0;
+            });
+            Do("show");
+        }
+
+        /// <summary>The text of a label RecordOtReq builds in code.</summary>
+        private string LabelText(string classId)
+        {
+            Page page = Phone.VisiblePage;
+            return Phone.OnUi(() => Under(page).OfType<Label>().Single(l => l.ClassId == classId).Text);
+        }
+
+        private static IEnumerable<Element> Under(Element element)
+        {
+            yield return element;
+            foreach (Element child in ((IElementController)element).LogicalChildren.ToList())
+                if (!(child is Page))
+                    foreach (Element inner in Under(child)) yield return inner;
+        }
+    }
+}
