@@ -5,6 +5,7 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
 using Stubs;
 using Stubs.Server;
+using Xamarin.Forms;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -64,6 +65,61 @@ namespace Lorrerex.Solution.Mobile.App.Tests
         {
             if (Screen.Contains("page: Splash")) Do($"type txtServer {ApiUrl}", "tap btnSave");
             return Do("type txtCompany LRX", $"type txtEmpNo {empNo}", $"type txtPassword {password}", "tap Login");
+        }
+
+        /// <summary>
+        /// The one-time code the server keeps for the employee's last session, standing in for
+        /// the text message.
+        /// </summary>
+        protected string Otp(string empNo)
+        {
+            return Store.Sessions.Values.Last(s => s.Emp.EmpNo == empNo && s.Otp != null).Otp;
+        }
+
+        /// <summary>
+        /// Types a six-digit code into TwoFA's boxes, one digit a box.
+        /// </summary>
+        protected void TypeCode(string code)
+        {
+            for (int i = 0; i < 6; i++) Do($"type txt{i + 1} {code[i]}");
+        }
+
+        /// <summary>
+        /// Bob, the supervisor, signs in through TwoFA with his code.
+        /// </summary>
+        protected string SignInBob()
+        {
+            SignIn("E002", "bob123");
+            TypeCode(Otp("E002"));
+            return Do("tap btnLogin");
+        }
+
+        /// <summary>
+        /// Types key by key, as the keyboard does, into an Entry that the page builds in code
+        /// (it has a ClassId, no x:Name).
+        /// </summary>
+        protected void TypeInto(string classId, string keys)
+        {
+            Page page = Phone.VisiblePage;
+            Phone.OnUi(() =>
+            {
+                Entry entry = Under(page).OfType<Entry>().Single(e => e.ClassId == classId);
+                entry.Text = "";
+                foreach (char key in keys) entry.Text += key;
+                return 0;
+            });
+            Do("show");
+        }
+
+        /// <summary>
+        /// The element and all it holds, not entering other pages.
+        /// </summary>
+        protected static IEnumerable<Element> Under(Element element)
+        {
+            yield return element;
+            foreach (Element child in ((IElementController)element).LogicalChildren.ToList())
+                if (!(child is Page))
+                    foreach (Element inner in Under(child)) yield return inner;
         }
 
         /// <summary>

@@ -224,18 +224,6 @@ namespace Lorrerex.Solution.Mobile.App.Tests
         }
 
         /// <summary>
-        /// Bob signs in through the TwoFA page with the code the server keeps for his session.
-        /// </summary>
-        private void SignInBob()
-        {
-            SignIn("E002", "bob123");
-            Assert.Contains("page: TwoFA", Screen.Replace("[modal] ", ""));
-            string otp = Store.Sessions.Values.Single(s => s.Emp.EmpNo == "E002" && s.Otp != null).Otp;
-            for (int i = 0; i < 6; i++) Do($"type txt{i + 1} {otp[i]}");
-            Do("tap btnLogin");
-        }
-
-        /// <summary>
         /// Submit builds one editor a field in code, with no name the host could reach: a field is
         /// found by its label, and worked as the host works a named control (focus, change,
         /// unfocus).
@@ -274,17 +262,9 @@ namespace Lorrerex.Solution.Mobile.App.Tests
 
         private (ContentView template, View editor) Editor(string label)
         {
-            ContentView template = Descendants(Phone.VisiblePage).OfType<ContentView>()
+            ContentView template = Under(Phone.VisiblePage).OfType<ContentView>()
                 .Single(v => v.BindingContext is ClaimDetailItem item && item.Label == label && v.GetType().Name == "SubmitTemplate");
             return (template, ((StackLayout)template.Content).Children[1]);
-        }
-
-        private static IEnumerable<Element> Descendants(Element element)
-        {
-            yield return element;
-            foreach (Element child in ((IElementController)element).LogicalChildren.ToList())
-                foreach (Element inner in Descendants(child))
-                    yield return inner;
         }
     }
 }

@@ -251,17 +251,5 @@ namespace Lorrerex.Solution.Mobile.App.Tests
                 }).ToList();
             });
         }
-
-        /// <summary>
-        /// Bob signs in through the TwoFA page with the code the server keeps for his session.
-        /// </summary>
-        private void SignInBob()
-        {
-            SignIn("E002", "bob123");
-            Assert.Contains("page: TwoFA", Screen.Replace("[modal] ", ""));
-            string otp = Store.Sessions.Values.Single(s => s.Emp.EmpNo == "E002" && s.Otp != null).Otp;
-            for (int i = 0; i < 6; i++) Do($"type txt{i + 1} {otp[i]}");
-            Do("tap btnLogin");
-        }
     }
 }

@@ -143,43 +143,11 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             Do("tap btnFilter", $"date dpFromDate {Day(-days):yyyy-MM-dd}", $"date dpToDate {Day(0):yyyy-MM-dd}", "tap btnSearch");
         }
 
-        private void SignInBob()
-        {
-            SignIn("E002", "bob123");
-            string otp = Store.Sessions.Values.Last(s => s.Emp.EmpNo == "E002" && s.Otp != null).Otp;
-            for (int i = 0; i < 6; i++) Do($"type txt{i + 1} {otp[i]}");
-            Do("tap btnLogin");
-        }
-
-        /// <summary>
-        /// Types key by key into an Entry that RecordOtReq builds in code (it has a ClassId, no x:Name).
-        /// </summary>
-        private void TypeInto(string classId, string keys)
-        {
-            Page page = Phone.VisiblePage;
-            Phone.OnUi(() =>
-            {
-                Entry entry = Under(page).OfType<Entry>().Single(e => e.ClassId == classId);
-                entry.Text = "";
-                foreach (char key in keys) entry.Text += key;
-                return 0;
-            });
-            Do("show");
-        }
-
         /// <summary>The text of a label RecordOtReq builds in code.</summary>
         private string LabelText(string classId)
         {
             Page page = Phone.VisiblePage;
             return Phone.OnUi(() => Under(page).OfType<Label>().Single(l => l.ClassId == classId).Text);
-        }
-
-        private static IEnumerable<Element> Under(Element element)
-        {
-            yield return element;
-            foreach (Element child in ((IElementController)element).LogicalChildren.ToList())
-                if (!(child is Page))
-                    foreach (Element inner in Under(child)) yield return inner;
         }
     }
 }

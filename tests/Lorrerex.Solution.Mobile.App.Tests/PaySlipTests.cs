@@ -29,9 +29,7 @@ namespace Lorrerex.Solution.Mobile.App.Tests
         [Fact]
         public void SupervisorWithTwoFactorSignInEntersTheCodeBeforeTheSlip()
         {
-            SignIn("E002", "bob123");
-            TypeCode(Otp("E002"));
-            Do("tap btnLogin");
+            SignInBob();
             OpenMenu("PaySlip", 0);
 
             Do("type txtPassword bob-e", "tap btnPreview");
@@ -56,16 +54,6 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             Do("answer ok");
             Assert.Contains("View \"View Payslip\"", Screen);
             Assert.Empty(Directory.GetFiles(Phone.DownloadFolder));
-        }
-
-        private string Otp(string empNo)
-        {
-            return Store.Sessions.Values.Last(s => s.Emp.EmpNo == empNo && s.Otp != null).Otp;
-        }
-
-        private void TypeCode(string code)
-        {
-            for (int i = 0; i < 6; i++) Do($"type txt{i + 1} {code[i]}");
         }
     }
 }

@@ -75,15 +75,5 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             SignIn("E001", "secret9");
             Assert.Contains("page: MainTab > Index \"Modules\"", Screen);
         }
-
-        private string Otp(string empNo)
-        {
-            return Store.Sessions.Values.Last(s => s.Emp.EmpNo == empNo && s.Otp != null).Otp;
-        }
-
-        private void TypeCode(string code)
-        {
-            for (int i = 0; i < 6; i++) Do($"type txt{i + 1} {code[i]}");
-        }
     }
 }

@@ -279,15 +279,6 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             return Phone.OnUi(() => Under(page).OfType<Button>().Where(b => b.IsVisible).Select(b => b.Text).ToList());
         }
 
-        /// <summary>Bob signs in with his one-time code.</summary>
-        private void SignInBob()
-        {
-            SignIn("E002", "bob123");
-            string otp = Store.Sessions.Values.Last(s => s.Emp.EmpNo == "E002" && s.Otp != null).Otp;
-            for (int i = 0; i < 6; i++) Do($"type txt{i + 1} {otp[i]}");
-            Do("tap btnLogin");
-        }
-
         /// <summary>A small PNG in the data folder, as selfie.png and mc.png; its bytes.</summary>
         private byte[] Picture()
         {
@@ -304,23 +295,6 @@ namespace Lorrerex.Solution.Mobile.App.Tests
         {
             Page page = Phone.VisiblePage;
             return Phone.OnUi(() => Under(page).OfType<Entry>().Single(e => e.ClassId == classId).Text ?? "");
-        }
-
-        /// <summary>
-        /// Types into such an Entry key by key, as the keyboard does (Record masks the times as
-        /// they are typed).
-        /// </summary>
-        private void TypeInto(string classId, string keys)
-        {
-            Page page = Phone.VisiblePage;
-            Phone.OnUi(() =>
-            {
-                Entry entry = Under(page).OfType<Entry>().Single(e => e.ClassId == classId);
-                entry.Text = "";
-                foreach (char key in keys) entry.Text += key;
-                return 0;
-            });
-            Do("show");
         }
 
         /// <summary>Taps the shown button that has only this icon (the list pages' Pending and status buttons).</summary>
@@ -346,14 +320,6 @@ namespace Lorrerex.Solution.Mobile.App.Tests
                 return 0;
             });
             Do("show");
-        }
-
-        private static IEnumerable<Element> Under(Element element)
-        {
-            yield return element;
-            foreach (Element child in ((IElementController)element).LogicalChildren.ToList())
-                if (!(child is Page))
-                    foreach (Element inner in Under(child)) yield return inner;
         }
     }
 }
