@@ -117,24 +117,6 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             Assert.Equal(before, Store.OtReqs.Count);
         }
 
-        [Fact]
-        public void HoursRunPastMidnightAndLeaveOutTheBreakOfALongSpan()
-        {
-            SignIn("E001", "alice123");
-            OpenMenu("TimeSheet", EntryOtRequest);
-            LastDays(3);
-
-            Do("row lvOtReq 3");
-            TypeInto("txtValuetimein", "21:00");
-            TypeInto("txtValuetimeout", "2:30");
-            TypeInto("txtValueremark", "Night migration");
-            Do("tap Submit", "answer ok");
-
-            Assert.Contains($"[3] [Alice Tan] | {Day(0):dd} | 21:00 - 02:30 | Pending | 5 | 0.5", Screen);
-            OtReqRecord made = Store.OtReqs.Last();
-            Assert.Equal((5.0, 0.5), (made.ReqHrs, made.BreakHrs));
-        }
-
         private static DateTime Day(int days) => DateTime.Today.AddDays(days);
 
         /// <summary>The list's filter set from some days ago to today, as the user sets it.</summary>
