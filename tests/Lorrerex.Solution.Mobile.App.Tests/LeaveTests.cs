@@ -62,7 +62,7 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             Assert.Contains("lblUnit: \"2\"", Screen);
             Do("tap btnDetails", "pick pUnit@0 0.5");
             Assert.Contains("<0.5> | <AM>", Screen);
-            Up();
+            Do("up");
             Assert.Contains("lblUnit: \"1.5\"", Screen);
 
             Do("type txtReason Family visit", $"file {file}", "tap btnAttachment", "tap Upload Attachment", "answer ok", "tap Confirm", "answer ok");
@@ -223,16 +223,6 @@ namespace Lorrerex.Solution.Mobile.App.Tests
         private void Dates(DateTime start, DateTime end)
         {
             Do(Inv($"date dpStartDate {start:yyyy-MM-dd}"), Inv($"date dpEndDate {end:yyyy-MM-dd}"), Inv($"date dpEndDate {end:yyyy-MM-dd}"));
-        }
-
-        /// <summary>
-        /// The navigation bar's back arrow, which pops the page (the phone's back button is
-        /// consumed by 002's BaseContentPage).
-        /// </summary>
-        private void Up()
-        {
-            Phone.OnUi(() => Phone.VisiblePage.Navigation.PopAsync());
-            Do("show");
         }
 
         /// <summary>
