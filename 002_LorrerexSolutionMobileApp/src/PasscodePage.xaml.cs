@@ -214,10 +214,15 @@ namespace Lorrerex.Solution.Mobile.App
 						}
 					else
 						{
-						AppSetting.PasscodeAttemptCount++;
+						//attempts count only while the sign-out after failed attempts is on
+						if ( AppSetting.PasscodeAttempt == "1" )
+							AppSetting.PasscodeAttemptCount++;
 						if ( AppSetting.PasscodeAttemptCount == 5 )
 							{
 							lblMessage.Text = "Wrong passcode attempt 5 times. Please relogin to App.";
+							//start the next lock afresh, also after a failed fingerprint
+							AppSetting.PasscodeAttemptCount = 0;
+							AppSetting.SkipAuth = "";
 							AppSetting.AuthToken = "";
 							Application.Current.MainPage = new SignIn ();
 							}

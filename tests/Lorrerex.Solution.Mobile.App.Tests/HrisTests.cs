@@ -112,6 +112,21 @@ namespace Lorrerex.Solution.Mobile.App.Tests
         }
 
         [Fact]
+        public void ASecondTickedActionActsOnTheRowsTickedThenOnly()
+        {
+            SignIn("E004", "dina123");
+            OpenMenu("Hris", 2);
+            Do("tap imgCheck@0", "tap btnApprove", "answer ok");
+            Assert.DoesNotContain("btnReject", Screen);
+
+            Do("tap imgCheck@1", "tap btnReject");
+            Assert.Contains("dialog: alert \"Alert\": Record rejected. [OK]", Screen);
+            Do("answer ok");
+            Assert.Contains("[1] EmpNo :  | E003 | Chandra Kumar | Rejected | FL01 | Total Amount:  | 800\n", Screen);
+            Assert.Equal(("A", "R"), (Store.Loans.Single(l => l.RecordId == "FL0002").Status, Store.Loans.Single(l => l.RecordId == "FL0003").Status));
+        }
+
+        [Fact]
         public void ASwipeActsOnTheSwipedLoanOnly()
         {
             SignIn("E004", "dina123");

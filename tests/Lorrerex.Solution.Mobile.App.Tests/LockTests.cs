@@ -73,17 +73,37 @@ namespace Lorrerex.Solution.Mobile.App.Tests
         }
 
         [Fact]
-        public void FifthWrongPasscodeSignsOut()
+        public void FifthWrongPasscodeSignsOutEachTimeAndTheLockIsOnAgainAfterSigningIn()
+        {
+            Do("tab Settings", "tap optBioAuth");
+            Enter("1234");
+            Enter("1234");
+            Do("finger fail", "sleep", "resume", "wait 1500");
+
+            for (int i = 0; i < 5; i++) Enter("9999");
+            Assert.Contains("page: SignIn", Screen);
+            Assert.Equal("", AppSetting.AuthToken);
+
+            SignIn("E001", "alice123");
+            Do("sleep", "resume", "wait 1500");
+            Assert.Contains("page: PasscodePage", Screen);
+            for (int i = 0; i < 5; i++) Enter("9999");
+            Assert.Contains("page: SignIn", Screen);
+        }
+
+        [Fact]
+        public void WithTheSignOutSwitchOffWrongPasscodesKeepTheLock()
         {
             Do("tab Settings", "tap optPasscode");
             Enter("1234");
             Enter("1234");
-            Do("sleep", "resume");
+            Do("tap optPasscodeAttempt", "sleep", "resume");
 
             for (int i = 0; i < 5; i++) Enter("9999");
-
-            Assert.Contains("page: SignIn", Screen);
-            Assert.Equal("", AppSetting.AuthToken);
+            Assert.Contains("page: PasscodePage", Screen);
+            Assert.Contains("lblMessage: \"Wrong passcode.\"", Screen);
+            Enter("1234");
+            Assert.Contains("MainTab", Screen);
         }
 
         private void Enter(string code)

@@ -218,10 +218,14 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             OpenMenu("TimeSheet", ClockInOut);
             Do("tap btnSubmit");
             Assert.Contains("dialog: alert \"Error\": Please input temperature.", Screen);
-            Do("answer ok", "pick ddlInOut Out");
+            Do("answer ok", "pick ddlInOut Lunch Out");
             Assert.DoesNotContain("ddlEmpTemp1", Screen);
+            Do("tap btnSubmit");
+            Assert.Contains("dialog: alert \"Success\": Record submitted.", Screen);
+            Assert.Equal(("E001", "L_Out"), (Store.Journals.Last().EmpNo, Store.Journals.Last().InOut));
+            scans++;
 
-            Do("tab Logout", "tap btnSignOut", "answer Confirm");
+            Do("answer ok", "tab Logout", "tap btnSignOut", "answer Confirm");
             SignIn("E004", "dina123");
             OpenMenu("TimeSheet", ClockInOut);
             Do("tap btnSubmit");

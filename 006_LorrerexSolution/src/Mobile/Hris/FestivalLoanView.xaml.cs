@@ -537,6 +537,8 @@ namespace Lorrerex.Solution.Mobile.Hris
                 _festivalLoanGroups = t.festivalLoans.ToGroup<FestivalLoanItem, FestivalLoanGroupItem>();
 
                 lvFestivalLoan.ItemsSource = _festivalLoanGroups;
+                // The reloaded rows come unticked, so the selection starts empty again.
+                checkedItem = new List<FestivalLoanActionRequestItem>();
 
                 this.BindCount();
             }

@@ -705,9 +705,9 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
 						}
 					}
 
-					// Under SafeEntry "2", an "Out" entry never needs a temperature, even if the
-					// pickers are visible.
-					if (SafeEntryValue.Equals("2") && scan.InOut.Equals("Out"))
+					// Under SafeEntry "2", only an "In" entry needs a temperature, as only "In"
+					// shows the pickers.
+					if (SafeEntryValue.Equals("2") && !scan.InOut.Equals("In"))
 						isTempNeeded = false;
 
 					if (isTempNeeded)
