@@ -16,10 +16,12 @@ namespace Stubs
     {
         /// <summary>The commands, for help texts.</summary>
         public const string CommandHelp =
-@"show                      print the screen
-type NAME TEXT            type into an Entry/Editor/SearchBar (TEXT may be empty)
+@"NAME: a control's x:Name; for one without: its ClassId, a button's text or image file, or the text of the Label
+      just before it (""in quotes"" where it has spaces); printed under the first of these
+show                      print the screen
+type NAME TEXT            type into an Entry/Editor/SearchBar key by key (TEXT may be empty)
 enter NAME                press the keyboard's done/search key on it
-tap NAME|TEXT             tap a Button, ImageButton, toolbar item or tappable view (NAME@ROW: inside list row ROW)
+tap NAME|TEXT             tap a Button, ImageButton, toolbar item or tappable view by NAME or text (NAME@ROW: in row ROW)
 pick NAME INDEX|TEXT      choose in a Picker or segmented control
 date NAME yyyy-MM-dd      set a DatePicker
 time NAME HH:mm           set a TimePicker
@@ -65,7 +67,12 @@ quit                      leave the app (it goes to the background, its properti
                     EnsureUsable(input, name);
                     if (input.IsReadOnly) throw new CommandException(name + " is read-only");
                     if (input.MaxLength >= 0 && text.Length > input.MaxLength) text = text.Substring(0, input.MaxLength);
-                    Focus(input, () => input.Text = text);
+                    Focus(input, () =>
+                    {
+                        // As the keyboard does: the field cleared, then one key at a time, each seen by the page.
+                        input.Text = "";
+                        foreach (char key in text) input.Text += key;
+                    });
                     return null;
                 }
                 case "enter":
@@ -312,18 +319,43 @@ quit                      leave the app (it goes to the background, its properti
             return element as T ?? throw new CommandException($"{name} is a {element.GetType().Name}, not {what}");
         }
 
-        /// <summary>By x:Name on the visible pages, innermost first; NAME@ROW looks inside list row ROW.</summary>
+        /// <summary>
+        /// By x:Name on the visible pages, innermost first, else a shown control without one by one of its Keys;
+        /// NAME@ROW looks inside list row ROW.
+        /// </summary>
         private Element FindElement(string name)
         {
             int at = name.LastIndexOf('@');
-            if (at > 0 && int.TryParse(name.Substring(at + 1), out int row)) return FindInRow(name.Substring(0, at), row);
+            if (at > 0 && int.TryParse(name.Substring(at + 1), out int row)) return FindInRow(Unquote(name.Substring(0, at)), row);
+            name = Unquote(name);
             foreach (var page in LookupPages())
             {
                 foreach (var (element, elementName, _) in Walk(page))
                     if (elementName == name) return element;
                 if (NameScope.GetNameScope(page)?.FindByName(name) is Element registered) return registered;
             }
+            foreach (var page in LookupPages())
+                foreach (var (element, elementName, shown) in Walk(page))
+                    if (shown && elementName == null && Keys(element).Contains(name)) return element;
             return null;
+        }
+
+        /// <summary>
+        /// What reaches a control that has no x:Name, the printed one first: its ClassId; a button's text, or its image
+        /// file's name where it shows only an image; the text of the Label just before it in its layout. None for
+        /// other elements.
+        /// </summary>
+        internal static IEnumerable<string> Keys(Element element)
+        {
+            if (!(element is InputView || element is Picker || element is DatePicker || element is TimePicker ||
+                  element is Switch || element is CheckBox || element is Button || element is ImageButton)) yield break;
+            if (!string.IsNullOrEmpty(element.ClassId)) yield return element.ClassId;
+            if (element is Button button)
+                yield return string.IsNullOrEmpty(button.Text) ? (button.ImageSource as FileImageSource)?.File : button.Text;
+            if (element is ImageButton imageButton) yield return (imageButton.Source as FileImageSource)?.File;
+            if (element.Parent is Layout<View> layout && layout.Children.IndexOf((View)element) is int at && at > 0 &&
+                layout.Children[at - 1] is Label label && !string.IsNullOrWhiteSpace(LabelText(label)))
+                yield return LabelText(label).Trim();
         }
 
         /// <summary>A shown Button or toolbar item whose text is the given text.</summary>
@@ -348,8 +380,8 @@ quit                      leave the app (it goes to the background, its properti
                     Cell cell;
                     try { cell = RowAt(list, row).cell; }
                     catch (CommandException) { continue; }
-                    foreach (var (inner, innerName, _) in Walk(cell))
-                        if (innerName == name) return inner;
+                    foreach (var (inner, innerName, innerShown) in Walk(cell))
+                        if (innerName == name || innerShown && innerName == null && Keys(inner).Contains(name)) return inner;
                 }
             return null;
         }
@@ -436,10 +468,11 @@ quit                      leave the app (it goes to the background, its properti
             return found;
         }
 
+        /// <summary>The first word and the rest; a "quoted" first word (a key with spaces) runs to its closing quote.</summary>
         private static string Word(string text, out string rest)
         {
             text = text.Trim();
-            int space = text.IndexOf(' ');
+            int space = text.StartsWith("\"") && text.IndexOf('"', 1) > 0 ? text.IndexOf(' ', text.IndexOf('"', 1)) : text.IndexOf(' ');
             if (space < 0)
             {
                 rest = "";
@@ -448,6 +481,9 @@ quit                      leave the app (it goes to the background, its properti
             rest = text.Substring(space + 1).Trim();
             return text.Substring(0, space);
         }
+
+        private static string Unquote(string name) =>
+            name.Length > 1 && name.StartsWith("\"") && name.EndsWith("\"") ? name.Substring(1, name.Length - 2) : name;
 
         private static int Number(string text) =>
             int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out int n) ? n : throw new CommandException($"\"{text}\" is not a number");

@@ -15,7 +15,7 @@ namespace Stubs
         private const int MaxRows = 50;
 
         /// <summary>
-        /// page: the visible pages outermost first; tabs and toolbar; then each shown named control of the visible
+        /// page: the visible pages outermost first; tabs and toolbar; then each shown named (or keyed) control of the visible
         /// content pages, one a line ("name: value"), list rows below their list; then what happened on the device
         /// (shares, opened links, notifications, crashes) and the open dialogs.
         /// </summary>
@@ -77,13 +77,14 @@ namespace Stubs
             foreach (var (element, name, shown) in Walk(page))
             {
                 if (!shown) continue;
-                string value = Describe(element, name);
+                string key = name == null ? Keys(element).FirstOrDefault(k => k != null) : null;
+                string value = Describe(element, name ?? (key != null && key.Contains(' ') ? "\"" + key + "\"" : key));
                 if (value != null) sb.Append("  ").AppendLine(value);
                 if (element is ListView list && name != null) RenderRows(list, sb);
             }
         }
 
-        /// <summary>One control's line, or null for what is not shown (layouts, unnamed controls).</summary>
+        /// <summary>One control's line, or null for what is not shown (layouts, controls with neither name nor key).</summary>
         private static string Describe(Element element, string name)
         {
             if (element is Xamarin.Forms.Maps.Map map)

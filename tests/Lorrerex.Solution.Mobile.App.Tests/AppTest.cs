@@ -5,7 +5,6 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Hosting;
 using Stubs;
 using Stubs.Server;
-using Xamarin.Forms;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -92,34 +91,6 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             SignIn("E002", "bob123");
             TypeCode(Otp("E002"));
             return Do("tap btnLogin");
-        }
-
-        /// <summary>
-        /// Types key by key, as the keyboard does, into an Entry that the page builds in code
-        /// (it has a ClassId, no x:Name).
-        /// </summary>
-        protected void TypeInto(string classId, string keys)
-        {
-            Page page = Phone.VisiblePage;
-            Phone.OnUi(() =>
-            {
-                Entry entry = Under(page).OfType<Entry>().Single(e => e.ClassId == classId);
-                entry.Text = "";
-                foreach (char key in keys) entry.Text += key;
-                return 0;
-            });
-            Do("show");
-        }
-
-        /// <summary>
-        /// The element and all it holds, not entering other pages.
-        /// </summary>
-        protected static IEnumerable<Element> Under(Element element)
-        {
-            yield return element;
-            foreach (Element child in ((IElementController)element).LogicalChildren.ToList())
-                if (!(child is Page))
-                    foreach (Element inner in Under(child)) yield return inner;
         }
 
         /// <summary>

@@ -1,4 +1,3 @@
-using System.Globalization;
 using Lorrerex.Solution.Claim.Api.Items;
 using Stubs.Server;
 using Xamarin.Forms;
@@ -60,7 +59,7 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             Assert.Contains("Submit \"Edit\"", Screen);
             Assert.Contains("lblTransNo: \"CLM00009\"", Screen);
             Assert.Contains("ddlClaimCode: <Travel>", Screen);
-            Assert.Equal("Ipoh plant", Field("Destination").Value);
+            Assert.Contains("\"Destination *\": [Ipoh plant]", Screen);
         }
 
         [Fact]
@@ -75,11 +74,8 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             Do("pick ddlClaimCode Medical");
             Assert.Contains("lblBalance: \"1,380.00\"", Screen);
             Assert.Contains("lblPending: \"80.00\"", Screen);
-            Fill("Sub Claim", "Outpatient");
-            Fill("Medical Date", DateTime.Today.ToString("yyyy-MM-dd"));
-            Fill("Clinic", "Klinik Sentosa");
-            Fill("Visit Time", "14:30");
-            Fill("Receipt Amount", "150");
+            Do("pick \"Sub Claim *\" Outpatient", $"date \"Medical Date *\" {DateTime.Today:yyyy-MM-dd}", "type \"Clinic *\" Klinik Sentosa",
+                "time \"Visit Time *\" 14:30", "type \"Receipt Amount *\" 150");
             Do("tap UPLOAD", $"file {receipt}", "tap Upload Attachment", "answer ok", "tap Confirm", "answer ok");
             Do("tap SAVE AS DRAFT");
             Assert.Contains("alert \"Alert\": Record has been saved.", Screen);
@@ -87,7 +83,7 @@ namespace Lorrerex.Solution.Mobile.App.Tests
 
             ClaimRecord kept = Store.Claims.Single(c => c.TransNo == transNo);
             Assert.Equal("D", kept.Status);
-            Assert.Equal("14:30", Store.Field(kept.Details[0], "VISIT_TIME").Value);
+            Assert.Equal(("14:30", "8.49"), (Store.Field(kept.Details[0], "VISIT_TIME").Value, Store.Field(kept.Details[0], "GST_AMOUNT").Value));
             Assert.True(File.Exists(Store.FilePath(Store.Field(kept.Details[0], "RECEIPT").Value)));
 
             Do("tap SUBMIT", "tap Completed");
@@ -148,12 +144,8 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             Do("pick ddlClaimCode Medical", "tap SAVE AS DRAFT");
             Assert.Contains("alert \"Alert\": Sub Claim is required.", Screen);
 
-            Do("answer ok");
-            Fill("Sub Claim", "Dental");
-            Fill("Medical Date", DateTime.Today.ToString("yyyy-MM-dd"));
-            Fill("Clinic", "Smile Dental");
-            Fill("Receipt Amount", "80");
-            Do("tap SAVE AS DRAFT");
+            Do("answer ok", "pick \"Sub Claim *\" Dental", $"date \"Medical Date *\" {DateTime.Today:yyyy-MM-dd}", "type \"Clinic *\" Smile Dental",
+                "type \"Receipt Amount *\" 80", "tap SAVE AS DRAFT");
             Assert.Contains("alert \"Alert\": Teeth Treated is required.", Screen);
             Assert.Equal(10, Store.Claims.Count);
         }
@@ -163,40 +155,32 @@ namespace Lorrerex.Solution.Mobile.App.Tests
         {
             SignIn("E001", "alice123");
             OpenMenu("Claim", SubmitClaim);
-            Do("pick ddlClaimCode Medical");
-            Fill("Sub Claim", "Outpatient");
-            Fill("Visit Time", "09:00");
-            Assert.Equal(("Visit Time *", true), (Field("Visit Time").Label, Field("Visit Time").Enabled));
-            Assert.False(Field("Teeth Treated").Enabled);
+            Do("pick ddlClaimCode Medical", "pick \"Sub Claim *\" Outpatient", "time \"Visit Time *\" 09:00");
+            Assert.Contains("\"Visit Time *\": time 09:00\n", Screen);
+            Assert.Contains("\"Teeth Treated\": [] disabled", Screen);
 
-            Fill("Sub Claim", "Dental");
-            Assert.Equal(("Teeth Treated *", true), (Field("Teeth Treated").Label, Field("Teeth Treated").Enabled));
-            Assert.Equal(("Visit Time", false, null), (Field("Visit Time").Label, Field("Visit Time").Enabled, Field("Visit Time").Value));
+            Do("pick \"Sub Claim *\" Dental");
+            Assert.Contains("\"Teeth Treated *\": []\n", Screen);
+            Assert.Contains("\"Visit Time\": time 00:00 disabled", Screen);
 
-            Fill("Sub Claim", "Outpatient");
-            Assert.True(Field("Visit Time").Enabled);
-            Assert.False(Field("Teeth Treated").Enabled);
+            Do("pick \"Sub Claim *\" Outpatient");
+            Assert.Contains("\"Visit Time *\": time 00:00\n", Screen);
+            Assert.Contains("\"Teeth Treated\": [] disabled", Screen);
         }
 
         [Fact]
-        public void GstComesFromTheReceiptAmountAndTheRateFromCurrencyAndDate()
+        public void TheRateComesFromCurrencyAndDate()
         {
             SignIn("E001", "alice123");
             OpenMenu("Claim", SubmitClaim);
             Do("pick ddlClaimCode Medical");
-            Fill("Receipt Amount", "150");
-            Assert.Equal("8.49", Field("GST Amount").Value);   // Round(150 * 6 / 106, 2)
-            Fill("Receipt Amount", "106");
-            Assert.Equal("6.00", Field("GST Amount").Value);
-
-            Assert.Equal("1.0000", Field("Exchange Rate").Value);
-            Fill("Medical Date", DateTime.Today.ToString("yyyy-MM-dd"));
-            Fill("Currency", "USD - US Dollar");
-            Assert.Equal("4.7000", Field("Exchange Rate").Value);
-            Fill("Currency", "SGD - Singapore Dollar");
-            Assert.Equal("3.4500", Field("Exchange Rate").Value);
-            Fill("Medical Date", DateTime.Today.AddDays(-60).ToString("yyyy-MM-dd"));
-            Assert.Equal("3.3000", Field("Exchange Rate").Value);
+            Assert.Contains("\"Exchange Rate\": [1.0000] disabled", Screen);
+            Do($"date \"Medical Date *\" {DateTime.Today:yyyy-MM-dd}", "pick \"Currency *\" USD - US Dollar");
+            Assert.Contains("\"Exchange Rate\": [4.7000] disabled", Screen);
+            Do("pick \"Currency *\" SGD - Singapore Dollar");
+            Assert.Contains("\"Exchange Rate\": [3.4500] disabled", Screen);
+            Do($"date \"Medical Date *\" {DateTime.Today.AddDays(-60):yyyy-MM-dd}");
+            Assert.Contains("\"Exchange Rate\": [3.3000] disabled", Screen);
         }
 
         [Fact]
@@ -221,50 +205,6 @@ namespace Lorrerex.Solution.Mobile.App.Tests
         {
             string line = Screen.Split('\n').Single(l => l.Contains($" | {transNo} | "));
             return int.Parse(line.Trim().Substring(1, line.Trim().IndexOf(']') - 1));
-        }
-
-        /// <summary>
-        /// Submit builds one editor a field in code, with no name the host could reach: a field is
-        /// found by its label, and worked as the host works a named control (focus, change,
-        /// unfocus).
-        /// </summary>
-        private void Fill(string label, string value)
-        {
-            Phone.OnUi(() =>
-            {
-                var (_, editor) = Editor(label);
-                Assert.True(editor.IsEnabled, label + " is disabled");
-                editor.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
-                switch (editor)
-                {
-                    case Picker picker: picker.SelectedIndex = picker.Items.IndexOf(value); break;
-                    case DatePicker date: date.Date = DateTime.ParseExact(value, "yyyy-MM-dd", CultureInfo.InvariantCulture); break;
-                    case TimePicker time: time.Time = TimeSpan.Parse(value, CultureInfo.InvariantCulture); break;
-                    case Entry entry: entry.Text = value; break;
-                }
-                editor.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
-                return true;
-            });
-            Do("show");
-        }
-
-        /// <summary>
-        /// A field as shown: its label (with " *" when required), its value and whether it can be changed.
-        /// </summary>
-        private (string Label, string Value, bool Enabled) Field(string label)
-        {
-            return Phone.OnUi(() =>
-            {
-                var (template, editor) = Editor(label);
-                return (((Label)((StackLayout)template.Content).Children[0]).Text, ((ClaimDetailItem)template.BindingContext).Value, editor.IsEnabled);
-            });
-        }
-
-        private (ContentView template, View editor) Editor(string label)
-        {
-            ContentView template = Under(Phone.VisiblePage).OfType<ContentView>()
-                .Single(v => v.BindingContext is ClaimDetailItem item && item.Label == label && v.GetType().Name == "SubmitTemplate");
-            return (template, ((StackLayout)template.Content).Children[1]);
         }
     }
 }

@@ -150,7 +150,7 @@ namespace Lorrerex.Solution.Mobile.App.Tests
         }
 
         [Fact]
-        public void ApplyWithNoApproverPickedShowsTheAppsPromptAndSendsNothing()
+        public void ApplyWithNoApproverPickedShowsTheAppsPromptAndThePickedApproverGetsTheLeave()
         {
             SignInBob();
             OpenMenu("Leave", ApplyLeave);
@@ -159,6 +159,10 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             Do("type txtReason Rest", "tap btnSubmit");
             Assert.Contains("alert \"Alert\": Please select approver 1.", Screen);
             Assert.DoesNotContain(Store.Leaves, l => l.EmpNo == "E002");
+
+            Do("answer ok", "pick pAppr1 Dina Rahman", "tap btnSubmit", "tap btnOK");
+            Assert.Contains("Annual Leave | Pending | Rest | 1 Day(s)", Screen);
+            Assert.Equal(("P", "Dina Rahman"), (Store.Leaves.Last().Status, Store.Leaves.Last().Approver));
         }
 
         [Fact]

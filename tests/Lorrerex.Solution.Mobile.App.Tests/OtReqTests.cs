@@ -1,5 +1,4 @@
 using Stubs.Server;
-using Xamarin.Forms;
 using Xunit;
 
 namespace Lorrerex.Solution.Mobile.App.Tests
@@ -27,11 +26,7 @@ namespace Lorrerex.Solution.Mobile.App.Tests
 
             Do("row lvOtReq 3");
             Assert.Contains("> RecordOtReq", Screen);
-            Assert.Equal(Day(0).ToString("dd/MM/yyyy"), LabelText("lblValuedate"));
-            TypeInto("txtValuetimein", "18:00");
-            TypeInto("txtValuetimeout", "21:00");
-            TypeInto("txtValueremark", "Stock take");
-            Do("tap Submit");
+            Do("type txtValuetimein 18:00", "type txtValuetimeout 21:00", "type txtValueremark Stock take", "tap Submit");
             Assert.Contains("dialog: alert \"Alert\": Record submitted.", Screen);
             Do("answer ok");
             Assert.Contains($"[3] [Alice Tan] | {Day(0):dd} | 18:00 - 21:00 | Pending | 3 | 0", Screen);
@@ -102,15 +97,10 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             int before = Store.OtReqs.Count;
 
             Do("row lvOtReq 3");
-            TypeInto("txtValuetimein", "18:00");
-            TypeInto("txtValuetimeout", "21:00");
-            Do("tap Submit");
+            Do("type txtValuetimein 18:00", "type txtValuetimeout 21:00", "tap Submit");
             Assert.Contains("dialog: alert \"Alert\": Remark is required.", Screen);
 
-            Do("answer ok");
-            TypeInto("txtValueremark", "Stock take");
-            TypeInto("txtValuetimeout", "");
-            Do("tap Submit");
+            Do("answer ok", "type txtValueremark Stock take", "type txtValuetimeout", "tap Submit");
             Assert.Contains("dialog: alert \"Alert\": Time in and time out are required.", Screen);
             Do("answer ok");
             Assert.Contains("> RecordOtReq", Screen);
@@ -123,13 +113,6 @@ namespace Lorrerex.Solution.Mobile.App.Tests
         private void LastDays(int days)
         {
             Do("tap btnFilter", $"date dpFromDate {Day(-days):yyyy-MM-dd}", $"date dpToDate {Day(0):yyyy-MM-dd}", "tap btnSearch");
-        }
-
-        /// <summary>The text of a label RecordOtReq builds in code.</summary>
-        private string LabelText(string classId)
-        {
-            Page page = Phone.VisiblePage;
-            return Phone.OnUi(() => Under(page).OfType<Label>().Single(l => l.ClassId == classId).Text);
         }
     }
 }

@@ -1,7 +1,6 @@
 using System.Net.Http;
 using Lorrerex.Solution.TimeSheet.Api.Items;
 using Xamarin.Forms;
-using Xamarin.Forms.Internals;
 using Xunit;
 
 namespace Lorrerex.Solution.Mobile.App.Tests
@@ -71,7 +70,7 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             Assert.Contains("] 08:40 | In", Screen);
 
             int newestFirst = Store.Journals.Count(j => j.EmpNo == "E004" && j.DateTime > scan.DateTime);
-            TapInRow("lvJournalTime", newestFirst);
+            Do($"tap next.png@{newestFirst}");
             Assert.Contains("ViewJournalImage", Screen);
             Image photo = Phone.Find<Image>("imgPhoto");
             string url = Phone.OnUi(() => ((UriImageSource)photo.Source).Uri.ToString());
@@ -94,14 +93,14 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             Assert.Contains("valPendingCount: \"3\"", Screen);
             Assert.Contains("| 09:20 - 18:00 | Pending | 8.67 | -0.33", Screen);
 
-            TapImage("filter2.png");
+            Do("tap filter2.png");
             Assert.Contains("dialog: actions \"Filter by Status\"", Screen);
             Do("answer Approved");
             Assert.Contains("[0] Alice Tan | ", Screen);
             Assert.Contains("| 08:55 - 19:30 | Approved | 9 | +1.5", Screen);
             Assert.DoesNotContain("[1] ", Screen);
 
-            TapImage("task2.png");
+            Do("tap task2.png");
             Assert.Contains("valCount: \"3\"", Screen);
             Assert.DoesNotContain("Approved", Screen);
             Assert.DoesNotContain("Rejected", Screen);
@@ -119,9 +118,8 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             LastWeek();
             Do("row lvTimeSheet 4");
             Assert.Contains("> Record", Screen);
-            Assert.DoesNotContain("Save", ButtonTexts());
-            Page record = Phone.VisiblePage;
-            Assert.Empty(Phone.OnUi(() => Under(record).OfType<Entry>().ToList()));
+            Assert.DoesNotContain("Save: (Save)", Screen);
+            Assert.DoesNotContain("txtValue", Screen);
         }
 
         [Fact]
@@ -131,11 +129,10 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             OpenMenu("TimeSheet", TimeSheet);
             Do("row lvTimeSheet 0");
             Assert.Contains("NavigationPage > Record", Screen);
-            Assert.Equal("08:45", Field("txtValuetimein"));
-            Assert.Equal("", Field("txtValuetimeout"));
+            Assert.Contains("txtValuetimein: [08:45]", Screen);
+            Assert.Contains("txtValuetimeout: []", Screen);
 
-            TypeInto("txtValuetimeout", "1830");
-            TypeInto("txtValueempremark", "Forgot to clock out");
+            Do("type txtValuetimeout 1830", "type txtValueempremark Forgot to clock out");
             Picture();
             Do($"file {Path.Combine(DataFolder, "mc.png")}", "tap UPLOAD", "tap Upload Attachment", "answer ok", "tap Confirm");
             Assert.Contains("dialog: alert \"Success\": Attachment has been uploaded.", Screen);
@@ -242,13 +239,13 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             OpenMenu("TimeSheet", TimeSheet);
             LastWeek();
             Do("row lvTimeSheet 2");
-            Assert.Contains("Save", ButtonTexts());
-            TypeInto("txtValuetimein", "0915");
-            Assert.Equal("09:15", Field("txtValuetimein"));
-            TypeInto("txtValuetimeout", "25");
-            Assert.Equal("", Field("txtValuetimeout"));
-            TypeInto("txtValuetimeout", "1760");
-            Assert.Equal("", Field("txtValuetimeout"));
+            Assert.Contains("Save: (Save)", Screen);
+            Do("type txtValuetimein 0915");
+            Assert.Contains("txtValuetimein: [09:15]", Screen);
+            Do("type txtValuetimeout 25");
+            Assert.Contains("txtValuetimeout: []", Screen);
+            Do("type txtValuetimeout 1760");
+            Assert.Contains("txtValuetimeout: []", Screen);
 
             Do("tap Save");
             Assert.Contains("dialog: alert \"Alert\": Remark is required.", Screen);
@@ -276,13 +273,6 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             Do("tap btnFilter", $"date dpFromDate {DateTime.Today.AddDays(-7):yyyy-MM-dd}", $"date dpToDate {DateTime.Today:yyyy-MM-dd}", "tap btnSearch");
         }
 
-        /// <summary>The texts of the buttons on the visible page.</summary>
-        private List<string> ButtonTexts()
-        {
-            Page page = Phone.VisiblePage;
-            return Phone.OnUi(() => Under(page).OfType<Button>().Where(b => b.IsVisible).Select(b => b.Text).ToList());
-        }
-
         /// <summary>A small PNG in the data folder, as selfie.png and mc.png; its bytes.</summary>
         private byte[] Picture()
         {
@@ -290,40 +280,6 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             File.WriteAllBytes(Path.Combine(DataFolder, "selfie.png"), png);
             File.WriteAllBytes(Path.Combine(DataFolder, "mc.png"), png);
             return png;
-        }
-
-        /// <summary>
-        /// The text of an Entry that Record builds in code (it has a ClassId, no x:Name).
-        /// </summary>
-        private string Field(string classId)
-        {
-            Page page = Phone.VisiblePage;
-            return Phone.OnUi(() => Under(page).OfType<Entry>().Single(e => e.ClassId == classId).Text ?? "");
-        }
-
-        /// <summary>Taps the shown button that has only this icon (the list pages' Pending and status buttons).</summary>
-        private void TapImage(string file)
-        {
-            Page page = Phone.VisiblePage;
-            Phone.OnUi(() =>
-            {
-                Under(page).OfType<Button>().Single(b => b.IsVisible && (b.ImageSource as FileImageSource)?.File == file).SendClicked();
-                return 0;
-            });
-            Do("show");
-        }
-
-        /// <summary>Taps the button inside a list row (ViewJournal's next arrow).</summary>
-        private void TapInRow(string list, int row)
-        {
-            ListView view = Phone.Find<ListView>(list);
-            Phone.OnUi(() =>
-            {
-                var cell = (ViewCell)((ITemplatedItemsView<Cell>)view).TemplatedItems[row];
-                Under(cell.View).OfType<Button>().Single().SendClicked();
-                return 0;
-            });
-            Do("show");
         }
     }
 }
