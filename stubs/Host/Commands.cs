@@ -16,8 +16,8 @@ namespace Stubs
     {
         /// <summary>The commands, for help texts.</summary>
         public const string CommandHelp =
-@"NAME: a control's x:Name; for one without: its ClassId, a button's text or image file, or the text of the Label
-      just before it (""in quotes"" where it has spaces); printed under the first of these
+@"NAME: a control's x:Name; for one without: its ClassId, a button's or tappable image's text or image file, or the
+      text of the Label just before it (""in quotes"" where it has spaces); printed under the first of these
 show                      print the screen
 type NAME TEXT            type into an Entry/Editor/SearchBar key by key (TEXT may be empty)
 enter NAME                press the keyboard's done/search key on it
@@ -94,7 +94,7 @@ quit                      leave the app (it goes to the background, its properti
                     {
                         EnsureUsable(picker, name);
                         int index = Choose(picker.Items.ToList(), choice, name);
-                        Focus(picker, () => picker.SelectedIndex = index);
+                        ChooseAfterFocus(picker, () => picker.SelectedIndex = index);
                     }
                     else if (element is Segments segments)
                     {
@@ -113,7 +113,7 @@ quit                      leave the app (it goes to the background, its properti
                         throw new CommandException("date wants yyyy-MM-dd");
                     if (date < picker.MinimumDate.Date || date > picker.MaximumDate.Date)
                         throw new CommandException($"{name} takes dates from {picker.MinimumDate:yyyy-MM-dd} to {picker.MaximumDate:yyyy-MM-dd}");
-                    Focus(picker, () => picker.Date = date);
+                    ChooseAfterFocus(picker, () => picker.Date = date);
                     return null;
                 }
                 case "time":
@@ -123,7 +123,7 @@ quit                      leave the app (it goes to the background, its properti
                     EnsureUsable(picker, name);
                     if (!TimeSpan.TryParseExact(value, @"hh\:mm", CultureInfo.InvariantCulture, out var time))
                         throw new CommandException("time wants HH:mm");
-                    Focus(picker, () => picker.Time = time);
+                    ChooseAfterFocus(picker, () => picker.Time = time);
                     return null;
                 }
                 case "check":
@@ -342,20 +342,36 @@ quit                      leave the app (it goes to the background, its properti
 
         /// <summary>
         /// What reaches a control that has no x:Name, the printed one first: its ClassId; a button's text, or its image
-        /// file's name where it shows only an image; the text of the Label just before it in its layout. None for
-        /// other elements.
+        /// file's name where it shows only an image; a tappable image's file name; the text of the Label just before it
+        /// in its layout (for a Label, only where that one is a caption, not a value itself). None for other elements.
         /// </summary>
         internal static IEnumerable<string> Keys(Element element)
         {
-            if (!(element is InputView || element is Picker || element is DatePicker || element is TimePicker ||
-                  element is Switch || element is CheckBox || element is Button || element is ImageButton)) yield break;
+            bool tappableImage = element is Image image && image.GestureRecognizers.OfType<TapGestureRecognizer>().Any();
+            if (!(element is InputView || element is Picker || element is DatePicker || element is TimePicker || element is Label ||
+                  element is Switch || element is CheckBox || element is Button || element is ImageButton || tappableImage)) yield break;
             if (!string.IsNullOrEmpty(element.ClassId)) yield return element.ClassId;
             if (element is Button button)
                 yield return string.IsNullOrEmpty(button.Text) ? (button.ImageSource as FileImageSource)?.File : button.Text;
             if (element is ImageButton imageButton) yield return (imageButton.Source as FileImageSource)?.File;
-            if (element.Parent is Layout<View> layout && layout.Children.IndexOf((View)element) is int at && at > 0 &&
-                layout.Children[at - 1] is Label label && !string.IsNullOrWhiteSpace(LabelText(label)))
-                yield return LabelText(label).Trim();
+            if (tappableImage) yield return (((Image)element).Source as FileImageSource)?.File;
+            if (Caption(element) is Label caption) yield return LabelText(caption).Trim();
+        }
+
+        private static Label Caption(Element element)
+        {
+            if (!(element.Parent is Layout<View> layout) || !(layout.Children.IndexOf((View)element) is int at && at > 0) ||
+                !(layout.Children[at - 1] is Label label) || string.IsNullOrWhiteSpace(LabelText(label))) return null;
+            if (element is Label && (!string.IsNullOrEmpty(label.ClassId) || IsNamed(label) || Caption(label) != null)) return null;
+            return label;
+        }
+
+        private static bool IsNamed(Element element)
+        {
+            for (var e = element; e != null; e = e.Parent)
+                if (NameScope.GetNameScope(e) is NameScope scope &&
+                    s_nameScopeValues?.GetValue(scope) is Dictionary<object, string> values && values.ContainsKey(element)) return true;
+            return false;
         }
 
         /// <summary>A shown Button or toolbar item whose text is the given text.</summary>
@@ -401,11 +417,14 @@ quit                      leave the app (it goes to the background, its properti
                     foreach (var pair in values) names[pair.Key] = pair.Value;
                 if (element is VisualElement ve && !ve.IsVisible) shown = false;
                 names.TryGetValue(element, out var name);
+                // A list's header shows above its rows, its footer below.
+                if (element is ListView headed && headed.HeaderElement != null) Visit(headed.HeaderElement, shown);
                 result.Add((element, name, shown));
                 IEnumerable<Element> children = ((IElementController)element).LogicalChildren;
                 if (element is ViewCell cell && cell.View != null) children = new[] { cell.View };
                 foreach (var child in children.ToList())
                     if (!(child is Page)) Visit(child, shown);
+                if (element is ListView footed && footed.FooterElement != null) Visit(footed.FooterElement, shown);
             }
             Visit(root, true);
             return result;
@@ -453,6 +472,20 @@ quit                      leave the app (it goes to the background, its properti
             element.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
             change();
             element.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
+        }
+
+        /// <summary>
+        /// What a picker does: it takes the focus and stays open while the user chooses, so the app goes idle before
+        /// the change; then it lets go. Run does the rest after the idle.
+        /// </summary>
+        private void ChooseAfterFocus(VisualElement element, Action change)
+        {
+            element.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
+            _afterIdle = () =>
+            {
+                change();
+                element.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
+            };
         }
 
         /// <summary>An item by its text (first), else by its index.</summary>

@@ -40,6 +40,7 @@ namespace Stubs
         private bool _sleeping;
         private bool _disposed;
         private string _lastShare, _lastUri;
+        private Action _afterIdle;
 
         public PhoneHost(string dataFolder)
         {
@@ -143,6 +144,14 @@ namespace Stubs
             {
                 if (IsWait(command, out int milliseconds)) Thread.Sleep(milliseconds);
                 else note = _loop.Invoke(() => Execute(command));
+                if (_afterIdle != null)
+                {
+                    // The rest of a picker's step, once the app has gone idle after the focus (ChooseAfterFocus).
+                    var then = _afterIdle;
+                    _afterIdle = null;
+                    WaitIdle(IdleCap);
+                    _loop.Invoke(then);
+                }
             }
             catch (CommandException e)
             {

@@ -40,7 +40,7 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             Assert.Contains("Record \"Record\"", Screen);
             Assert.Contains("Sub Claim | Outpatient", Screen);
             Assert.Contains("Clinic | Klinik Harmoni", Screen);
-            Assert.Equal("Approved", Phone.OnUi(() => Phone.Find<Label>("valStatus").Text));
+            Assert.Contains("valStatus: \"Approved\"", Screen);
         }
 
         [Fact]
@@ -77,9 +77,12 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             Do("pick \"Sub Claim *\" Outpatient", $"date \"Medical Date *\" {DateTime.Today:yyyy-MM-dd}", "type \"Clinic *\" Klinik Sentosa",
                 "time \"Visit Time *\" 14:30", "type \"Receipt Amount *\" 150");
             Do("tap UPLOAD", $"file {receipt}", "tap Upload Attachment", "answer ok", "tap Confirm", "answer ok");
+            Assert.Contains("\"GST Amount\": \"8.49\"", Screen);
             Do("tap SAVE AS DRAFT");
             Assert.Contains("alert \"Alert\": Record has been saved.", Screen);
-            Do("answer ok");
+            Do("answer ok", "tap attach.png");
+            Assert.Contains("\"Visit Time *\": \"14:30\"", Screen);
+            Assert.Matches("opened: http://127.0.0.1:\\d+/files/\\w+_receipt.pdf", Screen);
 
             ClaimRecord kept = Store.Claims.Single(c => c.TransNo == transNo);
             Assert.Equal("D", kept.Status);
@@ -109,7 +112,9 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             Assert.Contains("alert \"Alert\": Record approved.", Screen);
             Do("answer ok", "swipe lvClaim 0 REJECT", "type txtReason Not a business trip", "tap btnAction");
             Assert.Contains("alert \"Alert\": 1 claim(s) rejected.", Screen);
-            Do("answer ok", "row lvClaim 0", "tap btnApprove", "answer ok");
+            Do("answer ok", "row lvClaim 0");
+            Assert.Contains("valApprover: \"Bob Lim\"", Screen);
+            Do("tap btnApprove", "answer ok");
             Assert.Contains("(no rows)", Screen);
 
             Assert.Equal("A", Claim("CLM00002").Status);

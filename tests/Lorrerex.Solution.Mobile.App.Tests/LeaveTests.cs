@@ -218,15 +218,9 @@ namespace Lorrerex.Solution.Mobile.App.Tests
         /// </summary>
         private static DateTime Monday() => Enumerable.Range(15, 7).Select(Day).First(d => d.DayOfWeek == DayOfWeek.Monday);
 
-        /// <summary>
-        /// Apply's date pickers call the server on every property change. The host focuses,
-        /// changes and unfocuses a picker at once, so the call made on focus (with the old dates)
-        /// can come back after the one made on the change; on a phone the picker's dialog is open
-        /// in between. Setting the end date once more leaves only calls with the same dates.
-        /// </summary>
         private void Dates(DateTime start, DateTime end)
         {
-            Do(Inv($"date dpStartDate {start:yyyy-MM-dd}"), Inv($"date dpEndDate {end:yyyy-MM-dd}"), Inv($"date dpEndDate {end:yyyy-MM-dd}"));
+            Do(Inv($"date dpStartDate {start:yyyy-MM-dd}"), Inv($"date dpEndDate {end:yyyy-MM-dd}"));
         }
 
         /// <summary>

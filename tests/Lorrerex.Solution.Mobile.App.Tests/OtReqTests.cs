@@ -33,7 +33,10 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             OtReqRecord made = Store.OtReqs.Last();
             Assert.Equal(("E001", Day(0), 3.0, 0.0, "Stock take", "P", "E002"), (made.EmpNo, made.Date, made.ReqHrs, made.BreakHrs, made.Remark, made.Status, made.CurrentApprover));
 
-            Do("row lvOtReq 0", "tap Withdraw");
+            Do("row lvOtReq 0");
+            Assert.Contains("lblValuestatus: \"Pending\"", Screen);
+            Assert.Contains("\"lblValuereq hrs\": \"2\"", Screen);
+            Do("tap Withdraw");
             Assert.Contains("dialog: alert \"Alert\": Record withdrawn.", Screen);
             Do("answer ok");
             Assert.Contains($"[0] [Alice Tan] | {Day(-3):dd} | 18:00 - 20:00 | Withdraw | 2 | 0", Screen);
@@ -66,6 +69,9 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             Assert.Contains($"[Alice Tan] | {Day(-3):dd} | 18:00 - 20:00 | Approved", Screen);
             Do($"date dpDate {Day(-2):yyyy-MM-dd}");
             Assert.Contains($"[Chandra Kumar] | {Day(-2):dd} | 18:00 - 21:00 | Rejected", Screen);
+            int chandra = Screen.Split('\n').Where(l => l.StartsWith("    [")).ToList().FindIndex(l => l.Contains("[Chandra Kumar]"));
+            Do($"row lvOtReq {chandra}");
+            Assert.Contains("txtValuesupremark: [No budget left]", Screen);
             OtReqRecord rejected = Store.OtReqs.Single(r => r.EmpNo == "E003" && r.Date == Day(-2));
             Assert.Equal(("R", "No budget left", "E002"), (rejected.Status, rejected.SupRemark, rejected.ApprovedBy));
         }

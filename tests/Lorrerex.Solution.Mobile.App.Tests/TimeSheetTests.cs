@@ -129,6 +129,7 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             OpenMenu("TimeSheet", TimeSheet);
             Do("row lvTimeSheet 0");
             Assert.Contains("NavigationPage > Record", Screen);
+            Assert.Contains("lblValuestatus: \"Pending\"", Screen);
             Assert.Contains("txtValuetimein: [08:45]", Screen);
             Assert.Contains("txtValuetimeout: []", Screen);
 
