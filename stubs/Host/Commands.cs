@@ -94,7 +94,7 @@ quit                      leave the app (it goes to the background, its properti
                     {
                         EnsureUsable(picker, name);
                         int index = Choose(picker.Items.ToList(), choice, name);
-                        ChooseAfterFocus(picker, () => picker.SelectedIndex = index);
+                        Focus(picker, () => picker.SelectedIndex = index, afterIdle: true);
                     }
                     else if (element is Segments segments)
                     {
@@ -113,7 +113,7 @@ quit                      leave the app (it goes to the background, its properti
                         throw new CommandException("date wants yyyy-MM-dd");
                     if (date < picker.MinimumDate.Date || date > picker.MaximumDate.Date)
                         throw new CommandException($"{name} takes dates from {picker.MinimumDate:yyyy-MM-dd} to {picker.MaximumDate:yyyy-MM-dd}");
-                    ChooseAfterFocus(picker, () => picker.Date = date);
+                    Focus(picker, () => picker.Date = date, afterIdle: true);
                     return null;
                 }
                 case "time":
@@ -123,7 +123,7 @@ quit                      leave the app (it goes to the background, its properti
                     EnsureUsable(picker, name);
                     if (!TimeSpan.TryParseExact(value, @"hh\:mm", CultureInfo.InvariantCulture, out var time))
                         throw new CommandException("time wants HH:mm");
-                    ChooseAfterFocus(picker, () => picker.Time = time);
+                    Focus(picker, () => picker.Time = time, afterIdle: true);
                     return null;
                 }
                 case "check":
@@ -466,26 +466,20 @@ quit                      leave the app (it goes to the background, its properti
 
         // ---- small helpers ----
 
-        /// <summary>What a platform control does when the user works it: it takes the focus, changes, and lets go.</summary>
-        private static void Focus(VisualElement element, Action change)
-        {
-            element.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
-            change();
-            element.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
-        }
-
         /// <summary>
-        /// What a picker does: it takes the focus and stays open while the user chooses, so the app goes idle before
-        /// the change; then it lets go. Run does the rest after the idle.
+        /// What a platform control does when the user works it: it takes the focus, changes, and lets go. A picker
+        /// (afterIdle) stays open while the user chooses, so the app goes idle first; Run does the rest after the idle.
         /// </summary>
-        private void ChooseAfterFocus(VisualElement element, Action change)
+        private void Focus(VisualElement element, Action change, bool afterIdle = false)
         {
             element.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, true);
-            _afterIdle = () =>
+            Action rest = () =>
             {
                 change();
                 element.SetValueFromRenderer(VisualElement.IsFocusedPropertyKey, false);
             };
+            if (afterIdle) _afterIdle = rest;
+            else rest();
         }
 
         /// <summary>An item by its text (first), else by its index.</summary>

@@ -146,7 +146,7 @@ namespace Stubs
                 else note = _loop.Invoke(() => Execute(command));
                 if (_afterIdle != null)
                 {
-                    // The rest of a picker's step, once the app has gone idle after the focus (ChooseAfterFocus).
+                    // The rest of a picker's step, once the app has gone idle after the focus (Focus).
                     var then = _afterIdle;
                     _afterIdle = null;
                     WaitIdle(IdleCap);
