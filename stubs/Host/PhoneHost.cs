@@ -39,7 +39,6 @@ namespace Stubs
         private bool _syncPending;
         private bool _sleeping;
         private bool _disposed;
-        private string _lastShare, _lastUri;
         private Action _afterIdle;
 
         public PhoneHost(string dataFolder)

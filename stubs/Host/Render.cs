@@ -39,16 +39,9 @@ namespace Stubs
             foreach (var page in path.Where(p => !(p is NavigationPage || p is FlyoutPage || p is IPageContainer<Page>)))
                 RenderControls(page, sb);
 
-            if (DeviceState.LastShare != _lastShare)
-            {
-                _lastShare = DeviceState.LastShare;
-                if (_lastShare != null) sb.AppendLine("share: " + Fmt.Flat(_lastShare));
-            }
-            if (DeviceState.LastUri != _lastUri)
-            {
-                _lastUri = DeviceState.LastUri;
-                if (_lastUri != null) sb.AppendLine("opened: " + _lastUri);
-            }
+            if (DeviceState.LastShare != null) sb.AppendLine("share: " + Fmt.Flat(DeviceState.LastShare));
+            if (DeviceState.LastUri != null) sb.AppendLine("opened: " + DeviceState.LastUri);
+            DeviceState.LastShare = DeviceState.LastUri = null;
             lock (_news)
             {
                 foreach (var line in _news) sb.AppendLine(line);

@@ -30,10 +30,10 @@ namespace Stubs
         /// <summary>The Wi-Fi network name (`ssid NAME`); null = no Wi-Fi.</summary>
         public static string Ssid { get; set; }
 
-        /// <summary>The text of the last share sheet the app opened.</summary>
+        /// <summary>The text of the last share sheet the app opened, until the host has shown it.</summary>
         public static string LastShare { get; set; }
 
-        /// <summary>The last address the app asked the phone to open (Device.OpenUri).</summary>
+        /// <summary>The last address the app asked the phone to open (Device.OpenUri), until the host has shown it.</summary>
         public static string LastUri { get; set; }
 
         /// <summary>Back to a new phone's state, keeping nothing from a previous run.</summary>

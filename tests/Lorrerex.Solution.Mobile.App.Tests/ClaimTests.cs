@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Lorrerex.Solution.Claim.Api.Items;
 using Stubs.Server;
 using Xamarin.Forms;
@@ -82,7 +83,7 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             Assert.Contains("alert \"Alert\": Record has been saved.", Screen);
             Do("answer ok", "tap attach.png");
             Assert.Contains("\"Visit Time *\": \"14:30\"", Screen);
-            Assert.Matches("opened: http://127.0.0.1:\\d+/files/\\w+_receipt.pdf", Screen);
+            string opened = Assert.Single(Regex.Matches(Screen, "opened: http://127.0.0.1:\\d+/files/\\w+_receipt.pdf")).Value;
 
             ClaimRecord kept = Store.Claims.Single(c => c.TransNo == transNo);
             Assert.Equal("D", kept.Status);
@@ -93,6 +94,10 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             Assert.Contains("View \"View Claim\"", Screen);
             Assert.Contains($"Medical | Pending | {transNo} | 150.00", Screen);
             Assert.Equal("P", kept.Status);
+
+            Do($"row lvClaim {Row(transNo)}", "tap attach.png@9");
+            Assert.Contains(opened, Screen);
+            Assert.DoesNotContain("opened:", Do("page"));
             Assert.Empty(Phone.Errors);
         }
 
