@@ -231,8 +231,9 @@ namespace Lorrerex.Solution.Mobile.App
                 optBioAuth.IsEnabled = false;
             }
 
+            IsFirstTime = true;
             optSaveSignIn.IsToggled = (Helpers.AppSetting.SaveSignIn == "1");
-            // These assignments happen while the constructor holds IsFirstTime true, so no handler
+            // These assignments happen while IsFirstTime is held true, so no handler
             // reacts to them.
             optPasscode.IsToggled = (Helpers.AppSetting.PassCodeAuth == "1");
             optPasscodeAttempt.IsToggled = (Helpers.AppSetting.PasscodeAttempt == "1");
@@ -242,6 +243,7 @@ namespace Lorrerex.Solution.Mobile.App
             txtMinuteToCheck.Text = Helpers.AppSetting.WakeUpMinute.ToString();
 
             ibtnChangePasscode.IsVisible = optPasscode.IsToggled;
+            IsFirstTime = false;
 
             try
             {
