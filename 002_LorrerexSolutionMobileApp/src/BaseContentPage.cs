@@ -283,9 +283,9 @@ namespace Lorrerex.Solution.Mobile.App
             if (this.FindByName<AbsoluteLayout>("alContent") != null)
             {
                 AbsoluteLayout alContent = this.FindByName<AbsoluteLayout>("alContent");
-                // The overlay is looked up by name before it is added, so that repeated
+                // The overlay is looked up by its ClassId before it is added, so that repeated
                 // appearances do not stack more overlays.
-                if (this.FindByName<StackLayout>("stackLoading") == null)
+                if (!alContent.Children.Any(c => c.ClassId == "stackLoading"))
                 {
                     var stackLoading = new StackLayout
                     {
