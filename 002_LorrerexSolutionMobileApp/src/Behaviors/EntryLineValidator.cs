@@ -62,7 +62,7 @@ namespace Lorrerex.Solution.Mobile.App.Behaviors
             {
                 text = e.OldTextValue;
             }
-            if (DecimalPoints > 0)
+            if (DecimalPoints > 0 && !string.IsNullOrEmpty(text))
             {
                 // Only the part after the first '.' is counted; with DecimalPoints 2, "1.234" is
                 // rejected and "1.23" kept.
