@@ -58,7 +58,7 @@ namespace Lorrerex.Solution.Mobile.App.Behaviors
                 text = e.OldTextValue;
             }
             // DecimalPoints 0 rejects any text with a digit after a '.'.
-            var b = text.Split('.');
+            var b = (text ?? string.Empty).Split('.');
             if (b.Length > 1 && b[1].Length > DecimalPoints)
             {
                 text = e.OldTextValue;
