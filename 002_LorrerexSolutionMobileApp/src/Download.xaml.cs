@@ -29,7 +29,7 @@ namespace Lorrerex.Solution.Mobile.App
             string src = string.Empty;
             if (_isUrl)
             {
-                if (_data.Contains("http://"))
+                if (_data.Contains("http://") || _data.Contains("https://"))
                 {
                     src = _data;
                 }
