@@ -56,6 +56,10 @@ namespace Lorrerex.Solution.Mobile.App
         {
             // Each keystroke filters the full loaded list, not the previous result, and
             // upper-cases both sides so matching ignores case.
+            if (_emps == null)
+            {
+                return;
+            }
             var searched = _emps.Where<EmpItem>(s => s.EmpName.ToUpper().Contains(searchBar.Text.ToUpper()));
             lvView.ItemsSource = searched;
         }
