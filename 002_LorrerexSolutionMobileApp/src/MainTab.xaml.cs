@@ -53,7 +53,7 @@ namespace Lorrerex.Solution.Mobile.App
             try
             {   
                 await SetLanguage();
-                Redirect();
+                await Redirect();
             }
             catch (Exception e)
             {
@@ -89,7 +89,7 @@ namespace Lorrerex.Solution.Mobile.App
             }
         }
 
-        private async void Redirect()
+        private async Task Redirect()
         {
             if (_showDashboard)
             {
