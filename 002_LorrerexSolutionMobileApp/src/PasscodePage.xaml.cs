@@ -165,7 +165,10 @@ namespace Lorrerex.Solution.Mobile.App
 						await Navigation.PopModalAsync ();
 						}
 					else
+						{
+						txtValue.Text = "";
 						lblMessage.Text = "Wrong passcode.";
+						}
 					}
 				//if it is from change passcode
 				else if (Mode == 3)
@@ -182,6 +185,7 @@ namespace Lorrerex.Solution.Mobile.App
 							}
 						else
 							{
+							txtValue.Text = "";
 							lblMessage.Text = "Wrong passcode.";
 							}
 						}
@@ -201,7 +205,10 @@ namespace Lorrerex.Solution.Mobile.App
 						await Navigation.PopModalAsync ();
 						}
 					else
+						{
+						txtValue.Text = "";
 						lblMessage.Text = "Wrong passcode.";
+						}
 					}
 				else
 					{
