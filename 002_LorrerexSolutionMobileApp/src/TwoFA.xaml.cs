@@ -201,13 +201,19 @@ namespace Lorrerex.Solution.Mobile.App
             if (!string.IsNullOrEmpty(AppSetting.OtpEndTime))
                 end = TimeSpan.Parse(AppSetting.OtpEndTime);
 
+            // Day that the time-of-day spans count from; an end past midnight is measured from the
+            // day it was set on.
+            DateTime day = DateTime.Today;
+            if (end - n > TimeSpan.FromDays(1))
+                day = day.AddDays(-1);
+
             AppSetting.OtpEndTime = end.ToString();
 
             // Runs every second. Returning true keeps ticking; returning false stops the timer,
             // shows the resend button and clears the stored end time.
             Device.StartTimer(TimeSpan.FromSeconds(1), () =>
             {
-                TimeSpan x = new TimeSpan(DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
+                TimeSpan x = (DateTime.Today - day) + new TimeSpan(DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
                 lblTimer.Text = (end - x).TotalSeconds.ToString();
                 if (x < end)
                 {
