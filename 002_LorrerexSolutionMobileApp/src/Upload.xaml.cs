@@ -19,6 +19,7 @@ namespace Lorrerex.Solution.Mobile.App
     public partial class Upload : BaseContentPage
     {
         MultipartFormDataContent DataContent;
+        Func<MultipartFormDataContent> newDataContent;
         string uploadContentExtension;
         public string Prefix;
         public string EmpNo;
@@ -45,8 +46,8 @@ namespace Lorrerex.Solution.Mobile.App
         {
             try
             {
-                // SkipAuth is held at "1" while the camera is open and cleared after a photo is
-                // taken.
+                // SkipAuth is held at "1" while the camera is open and cleared when the handler
+                // finishes.
                 AppSetting.SkipAuth = "1";
                 await CrossMedia.Current.Initialize();
                 if (!CrossMedia.Current.IsCameraAvailable || !CrossMedia.Current.IsPickPhotoSupported)
@@ -74,16 +75,22 @@ namespace Lorrerex.Solution.Mobile.App
                 // The upload part opens its own stream from the file, apart from the preview
                 // stream, and replaces any earlier selection, so Confirm sends only the latest
                 // photo or file.
-                DataContent = new MultipartFormDataContent
+                newDataContent = () => new MultipartFormDataContent
                 {
                     { new StreamContent(file.GetStream()), "\"file\"", "\"" + file.Path + "\"" }
                 };
+                DataContent = newDataContent();
+                uploadContentExtension = null;
                 AppSetting.SkipAuth = "";
             }
 
             catch (Exception ex)
             {
                 await DisplayAlert("Alert", ex.Message, "OK");
+            }
+            finally
+            {
+                AppSetting.SkipAuth = "";
             }
         }
 
@@ -96,10 +103,11 @@ namespace Lorrerex.Solution.Mobile.App
                 if (file == null)
                     return;
 
-                DataContent = new MultipartFormDataContent
+                newDataContent = () => new MultipartFormDataContent
                 {
                     { new StreamContent(file.GetStream()), "\"file\"", "\"" + file.FilePath + "\"" }
                 };
+                DataContent = newDataContent();
                 // FileName reaches the server through the credential part; only this picker path
                 // sets it.
                 uploadContentExtension = file.FileName;
@@ -109,7 +117,10 @@ namespace Lorrerex.Solution.Mobile.App
             {
                 await DisplayAlert("Alert", ex.Message.ToString(), "OK");
             }
-            AppSetting.SkipAuth = "";
+            finally
+            {
+                AppSetting.SkipAuth = "";
+            }
         }
 
         async void btnConfirm_Clicked(object sender, EventArgs e)
@@ -164,6 +175,8 @@ namespace Lorrerex.Solution.Mobile.App
             StringContent content = new StringContent(JsonConvert.SerializeObject(request), Encoding.UTF8, "application/json");
             // The credential part is added only at send time, so it carries the auth token and
             // sign-in current at the moment Confirm is pressed.
+            DataContent.Dispose();
+            DataContent = newDataContent();
             DataContent.Add(content, "credential");
             var result = JsonConvert.DeserializeObject(await BaseService.UploadFoto("Upload", "UploadFile", DataContent));
             // The JSON is parsed loosely first and then mapped to UploadResponse.
