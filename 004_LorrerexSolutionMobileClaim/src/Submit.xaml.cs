@@ -191,10 +191,18 @@ namespace Lorrerex.Solution.Mobile.Claim
          // RECEIPT_AMOUNT * 0.06 and a receipt of 150, the result 9 is shown as 9.00.
          gstFormula = gstFormula.Replace("RECEIPT_AMOUNT", detailReceiptAmount.Value);
 
-         Expression ex = new Expression(gstFormula);
-         var gstAmount = ex.Evaluate().ToDouble();
+         try
+         {
+            Expression ex = new Expression(gstFormula);
+            var gstAmount = ex.Evaluate().ToDouble();
 
-         detailGstAmount.Value = gstAmount.ToString("#,##0.00");
+            detailGstAmount.Value = gstAmount.ToString("#,##0.00");
+         }
+         catch (System.Exception)
+         {
+            // An amount the formula can't read leaves no GST, not the last amount's.
+            detailGstAmount.Value = null;
+         }
       }
 
       private void btnEdit_Clicked(object sender, EventArgs e)
@@ -242,8 +250,15 @@ namespace Lorrerex.Solution.Mobile.Claim
          // This awaits the server while the page stays interactive. If the date or currency
          // changes again before the reply arrives, the later reply can be overwritten by an
          // earlier one.
-         var response = await GetExchangeRate(receiptDate.Value, currencyCode.Value);
-         exchangeRate.Value = response.ExchangeRate;
+         try
+         {
+            var response = await GetExchangeRate(receiptDate.Value, currencyCode.Value);
+            exchangeRate.Value = response.ExchangeRate;
+         }
+         catch (System.Exception ex)
+         {
+            await DisplayAlert("Alert", ex.Message, "OK");
+         }
       }
 
       #endregion
