@@ -146,26 +146,28 @@ namespace Lorrerex.Solution.Mobile.Claim
                         IsEnabled = template.Editable,
                     };
                     datePicker.SetBinding(DatePickerNullable.NullableDateProperty, "Value", BindingMode.TwoWay);
-                    // In edit mode Value must already be in dd/MM/yyyy form; ParseExact throws
-                    // FormatException on any other text, including an empty value, and
-                    // ArgumentNullException on null.
+                    // In edit mode a non-empty Value must already be in dd/MM/yyyy form; ParseExact
+                    // throws FormatException on any other text. An empty or null value is left unset.
                     if (_onEdit)
                     {
-                        datePicker.Format = "dd/MM/yyyy";
                         // Parsing and reformatting normalizes the text, e.g. "5/3/2024" would fail
                         // while "05/03/2024" passes through unchanged.
-                        datePicker.NullableDate = DateTime.ParseExact
-                           (
-                               template.Value,
-                               "dd/MM/yyyy",
-                               CultureInfo.InvariantCulture
-                           ).ToString("dd/MM/yyyy");
-                        datePicker.Date = DateTime.ParseExact
-                            (
-                                template.Value,
-                                "dd/MM/yyyy",
-                                CultureInfo.InvariantCulture
-                            );
+                        if (!string.IsNullOrEmpty(template.Value))
+                        {
+                            datePicker.Format = "dd/MM/yyyy";
+                            datePicker.NullableDate = DateTime.ParseExact
+                               (
+                                   template.Value,
+                                   "dd/MM/yyyy",
+                                   CultureInfo.InvariantCulture
+                               ).ToString("dd/MM/yyyy");
+                            datePicker.Date = DateTime.ParseExact
+                                (
+                                    template.Value,
+                                    "dd/MM/yyyy",
+                                    CultureInfo.InvariantCulture
+                                );
+                        }
                     }
 
                     // The future-date cap applies only when both the flag is set and the field is
