@@ -653,6 +653,7 @@ namespace Lorrerex.Solution.Mobile.Claim
                 // grouped list always describe the same response; any earlier check selection in
                 // the rows is lost.
                 _claim = response.Claims;
+                _selectedTransNos = new List<string>();
                 _claimGroups = response.Claims.ToGroup<ClaimItem, ClaimGroupItem>();
                 lvClaim.ItemsSource = _claimGroups;
                 BindCount();
