@@ -102,10 +102,9 @@ namespace Lorrerex.Solution.Mobile.Hris
 			lblEmpNo.Text = _festivalLoan.EmpNo;
 			lblEmpName.Text = _festivalLoan.EmpName;
 			lblLoanCode.Text = _festivalLoan.AllowCode;
-			// StartDate and EndDate are read through .Value, so a loan without either date throws
-			// here.
-			lblStartDate.Text = _festivalLoan.StartDate.Value.ToString("dd/MMM/yyyy");
-			lblEndDate.Text = _festivalLoan.EndDate.Value.ToString("dd/MMM/yyyy");
+			// A missing StartDate or EndDate leaves its label empty.
+			lblStartDate.Text = _festivalLoan.StartDate?.ToString("dd/MMM/yyyy");
+			lblEndDate.Text = _festivalLoan.EndDate?.ToString("dd/MMM/yyyy");
 			lblMonths.Text = _festivalLoan.RepaymentTimes.ToString();
 			lblLoanAmount.Text = _festivalLoan.TotalAmount.ToString();
 			lblInterest.Text = _festivalLoan.InterestAmount.ToString();
