@@ -85,8 +85,10 @@ namespace Lorrerex.Solution.Mobile.Hris
                 // The handler is attached after BindData has set the starting amount, so that
                 // first assignment does not fire it. BindData works out the starting plan itself.
                 txtLoanInput.TextChanged += (sender, e) => {
-                    // An empty entry counts as zero, so clearing the field shows a zero plan.
-                    var val = Convert.ToDecimal(string.IsNullOrEmpty(txtLoanInput.Text) ? "0" : txtLoanInput.Text);
+                    // An empty entry counts as zero, so clearing the field shows a zero plan; text that is
+                    // not a number leaves the plan as it was.
+                    decimal val;
+                    if (!decimal.TryParse(string.IsNullOrEmpty(txtLoanInput.Text) ? "0" : txtLoanInput.Text, out val)) { return; }
                     if(val > Convert.ToDecimal(_initApplyResponse.MaxLoanAmount))
                     {
                         DisplayAlert("Alert", "Max loan allowed is " + _initApplyResponse.MaxLoanAmount, "OK");
