@@ -120,7 +120,7 @@ namespace Lorrerex.Solution.Mobile.Hris
 
             var slInbox = new StackLayout();
             slInbox.SetDynamicResource(VisualElement.StyleProperty, "stackBubbleButton");
-            Grid.SetColumn(slInbox, 2);
+            Grid.SetColumn(slInbox, 1);
             slInbox.IsVisible = false;
 
             var alInbox = new AbsoluteLayout();
@@ -152,7 +152,7 @@ namespace Lorrerex.Solution.Mobile.Hris
             grdTopBar.Children.Add(slInbox);
 
             slFilterBtn = new StackLayout();
-            Grid.SetColumn(slFilterBtn, 3);
+            Grid.SetColumn(slFilterBtn, 2);
             slFilterBtn.IsVisible = false;
 
             var alFilter = new AbsoluteLayout { HorizontalOptions = LayoutOptions.End };
