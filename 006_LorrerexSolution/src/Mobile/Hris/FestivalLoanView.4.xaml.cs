@@ -80,7 +80,7 @@ namespace Lorrerex.Solution.Mobile.Hris
 
                 if (imgCheck != null)
                 {
-                    var item = imgCheck.BindingContext as Expando;
+                    dynamic item = imgCheck.BindingContext as Expando;
 
                     if ((item as IDictionary<string, dynamic>).ContainsKey("LbEmpNo"))
                     {
