@@ -99,6 +99,7 @@ namespace Lorrerex.Solution.Mobile.Leave
                 slApprover.IsVisible = true;
                 slSelfSelect.IsVisible = false;
                 slSelfSelect.Children.Clear();
+                lblSelectType.Text = "";
                 // The self-select area is cleared before it is rebuilt, so calling this again
                 // after a leave code or date change does not stack duplicate pickers.
                 if (applyPage.Controls["SelfSelect"].Visible || applyPage.Controls["Cdo"].Visible)
@@ -206,8 +207,8 @@ namespace Lorrerex.Solution.Mobile.Leave
             {
                 IsLoading = true;
                 var reponse = await DoSubmit();
-                // Loading is only cleared on the normal path. An exception from DoSubmit goes
-                // straight to the alert and skips this line.
+                // Loading is cleared here on the normal path. An exception from DoSubmit goes
+                // to the catch block, which clears it before the alert.
                 IsLoading = false;
                 if (!reponse.Result.Ok)
                 {
@@ -220,6 +221,7 @@ namespace Lorrerex.Solution.Mobile.Leave
             }
             catch (Exception ex)
             {
+                IsLoading = false;
                 await DisplayAlert("Alert", ex.Message, "OK");
             }
         }
