@@ -284,6 +284,9 @@ namespace Lorrerex.Solution.Mobile.Leave
 
         async void StartDate_SelectedIndexChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
+            if (e.PropertyName != Xamarin.Forms.DatePicker.DateProperty.PropertyName)
+                return;
+
             IsLoading = true;
             OnChangeStartDate = true;
 
@@ -299,6 +302,9 @@ namespace Lorrerex.Solution.Mobile.Leave
 
         async void EndDate_SelectedIndexChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
+            if (e.PropertyName != Xamarin.Forms.DatePicker.DateProperty.PropertyName)
+                return;
+
             IsLoading = true;
             OnChangeEndDate = true;
 
