@@ -152,6 +152,7 @@ namespace Lorrerex.Solution.Mobile.Leave
             {
                 AuthToken = BaseApp.AuthToken,
                 Current = BaseApp.SignIn.Current,
+                EmpNo = empNo,
                 Year = year,
                 Month = month,
                 LeaveCode = leaveCode,
