@@ -86,11 +86,19 @@ namespace Lorrerex.Solution.Mobile.PaySlip
                 return;
             }
 
-            byte[] byts;
-            byts = Convert.FromBase64String(paySlipData);
-            // The name uses day and month then the cycle, e.g. 5 March with cycle "2" gives
-            // "PaySlip_05032.pdf".
-            SaveBinary("PaySlip_" + DateTime.Now.ToString("ddMM") + cycle1 + ".pdf", byts);
+            try
+            {
+                byte[] byts;
+                byts = Convert.FromBase64String(paySlipData);
+                // The name uses day and month then the cycle, e.g. 5 March with cycle "2" gives
+                // "PaySlip_05032.pdf".
+                SaveBinary("PaySlip_" + DateTime.Now.ToString("ddMM") + cycle1 + ".pdf", byts);
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("Alert", "The payslip could not be downloaded.", "OK");
+                return;
+            }
 
             await DisplayAlert("Alert", "A copy of the selected payslip is downloaded into your device. You may delete it after reading for your security.", "OK");
         }
