@@ -82,9 +82,9 @@ namespace Lorrerex.Solution.Shared.Entities
         public string Selected
         {
             get { return this._selected; }
-            // Marks ISACTIVE, not SELECTED, as changed. A change to Selected alone is recorded
-            // under ISACTIVE.
-            set { Set("ISACTIVE"); this._selected = value; }
+            // Marks SELECTED as changed. A change to Selected alone is recorded
+            // under SELECTED.
+            set { Set("SELECTED"); this._selected = value; }
         }
 
         [Field("GROUP_CODE")]
