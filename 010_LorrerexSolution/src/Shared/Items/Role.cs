@@ -65,10 +65,9 @@ namespace Lorrerex.Solution.Shared.Items
         /// </summary>
         public string GetRoleLevel(string role, string flow = null)
         {
-            // GivenRole returns null when UserRoles is null, and Any() on null throws, so call
-            // this only after UserRoles is set.
+            // GivenRole returns null when UserRoles is null, which yields an empty string here.
             IEnumerable<RoleItem> roles = this.GivenRole(role, flow);
-            if (roles.Any<RoleItem>())
+            if (roles != null && roles.Any<RoleItem>())
             {
                 return roles.ElementAt(0).Level;
             }
