@@ -645,7 +645,8 @@ namespace Lorrerex.Solution.Shared
             {"P", "Pending"},
             {"A", "Completed"},
             {"C", "Cancelled"},
-            {"G", "Progress"}
+            {"G", "Progress"},
+            {"E", "Error"}
         };
     }
 }
