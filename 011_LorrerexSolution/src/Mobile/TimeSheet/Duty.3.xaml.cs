@@ -49,6 +49,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
                 };
 
                 stackListGroup.SetDynamicResource(StackLayout.StyleProperty, "stackListGroup");
+                stackListGroup.SetBinding(Element.ClassIdProperty, "DutyPlanID");
 
                 ViewCell cell = new ViewCell { View = stackListGroup };
 
@@ -76,7 +77,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
 
         public void ChangeShift_Clicked(object sender, EventArgs e)
         {
-            StackLayout layout = (StackLayout)((ViewCell)((MenuItem)sender).BindingContext).View;
+            StackLayout layout = (StackLayout)((ViewCell)((MenuItem)sender).CommandParameter).View;
             // First throws when no entry matches. Convert.ToInt32 turns a null ClassId into 0, so
             // the lookup then needs a plan with id 0.
             DutyEmployee dutyEmployee =
@@ -84,7 +85,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
                     ((DutyEmployee)x).DutyPlanID == Convert.ToInt32(layout.ClassId));
         }
         
-        protected override void OnAppearing()
+        protected override async void OnAppearing()
         {
             
             base.OnAppearing();
@@ -97,15 +98,22 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
             this.lblEmpNo.Text = $"({CurrentEmployee.EmpNo})";
 
             // Shifts are fetched only while the picker is empty, so coming back to the page does
-            // not reload them. The call waits synchronously on the request.
+            // not reload them. The request is awaited, so the page stays responsive.
             if (this.ddlShift.Items.Count == 0)
             {
-                var shiftData = ApiHelper.GetResultByHttpClient(
-                    $"api/DutyPlan/getShifts?employeeNo={this.CurrentEmployee.EmpNo}").GetAwaiter().GetResult();
+                try
+                {
+                    var shiftData = await ApiHelper.GetResultByHttpClient(
+                        $"api/DutyPlan/getShifts?employeeNo={this.CurrentEmployee.EmpNo}");
 
-                this.ddlShift.ItemsSource = shiftData.Select(p => p.ShortNameEn).ToList();
-                // First throws if the service returns no shifts.
-                this.ddlShift.CurrentItem = this.ddlShift.ItemsSource.Cast<string>().First();
+                    this.ddlShift.ItemsSource = shiftData.Select(p => p.ShortNameEn).ToList();
+                    // First throws if the service returns no shifts.
+                    this.ddlShift.CurrentItem = this.ddlShift.ItemsSource.Cast<string>().First();
+                }
+                catch (Exception)
+                {
+                    // The picker stays empty, so the shifts are requested again on the next appearance.
+                }
             }
         }
 
@@ -116,7 +124,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
 
         private async void Edit_clicked(object sender, EventArgs e)
         {
-            StackLayout layout = (StackLayout)((ViewCell)((MenuItem)sender).BindingContext).View;
+            StackLayout layout = (StackLayout)((ViewCell)((MenuItem)sender).CommandParameter).View;
             // This uses the same ClassId lookup as ChangeShift_Clicked. It throws if the list has
             // no matching entry or its items are not DutyEmployee.
             DutyEmployee dutyEmployee =
