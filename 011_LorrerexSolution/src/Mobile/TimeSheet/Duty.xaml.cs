@@ -132,7 +132,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
             StackLayout layout = (StackLayout)sender;
             var lblId = layout.FindByName<Label>("lblId");
             var imgCheck = layout.FindByName<Button>("imgCheck");
-            if (lblId != null && imgCheck != null)
+            if (lblId != null && imgCheck != null && imgCheck.IsVisible)
             {
                 if (imgCheck.Image.ToTrim().Contain("checked_none.png"))
                 {
@@ -342,6 +342,8 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
                 // The list is replaced rather than updated, so select-all and CheckIt always work
                 // on the latest load.
                 this._calendar = calendar.Calendars;
+                this.Ids.Clear();
+                this.imgCheckAll.Image = "checked_none.png";
                 this._calendarGroup = calendar.Calendars.ToGroup<CalendarItem, CalendarGroupItem>();
 
                 if (!EditBackDate)
@@ -375,6 +377,12 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
             if (!this.Ids.Any())
             {
                 await DisplayAlert("Alert", "Please select at least one record.", "OK");
+                return;
+            }
+
+            if (!(this.ddlWorkGroup.SelectedItem is OptionItem) || !(this.ddlShift.SelectedItem is OptionItem))
+            {
+                await DisplayAlert("Alert", "Please select a work group and shift.", "OK");
                 return;
             }
 
