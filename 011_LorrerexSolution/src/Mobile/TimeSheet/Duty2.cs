@@ -263,6 +263,12 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
                 return;
             }
 
+            if (ddlWorkGroup.SelectedItem == null || ddlShift.SelectedItem == null)
+            {
+                await DisplayAlert("Alert", "Please select a work group and shift.", "OK");
+                return;
+            }
+
             var itms = new List<CalendarItem>();
 
             foreach (var id in Ids)
@@ -313,6 +319,8 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
                 // This replaces the collection rather than refilling it, so check-all and CheckIt
                 // always work on the rows of the date just loaded.
                 _calendar = calendar.Calendars;
+                Ids.Clear();
+                imgCheckAll.Image = "checked_none.png";
 
                 lvCalendar.ItemsSource = _calendar;
 
