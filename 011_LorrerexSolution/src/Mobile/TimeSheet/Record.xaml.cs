@@ -558,8 +558,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
             adjust.AdjustItem.File = "";
             adjust.AdjustItem.DeleteFile = true;
             AdjustResponse response = await DoDeleteFile(adjust);
-            // On failure, the loading state and the controls are left as they are, and no alert is
-            // shown.
+            // On failure, the controls are left as they are and the server's message is shown.
             if (response.Result.Success)
             {
                 foreach (var control in slDetails.Children)
@@ -583,6 +582,11 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
 
                 IsLoading = false;
                 await DisplayAlert("Alert", "File has been deleted.", "OK");
+            }
+            else
+            {
+                IsLoading = false;
+                await DisplayAlert("Alert", response.Result.Message, "OK");
             }
 
 
@@ -701,7 +705,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
         {
             try
             {
-                Task job = Adjust();
+                await Adjust();
                 OnSucceeded(_timesheet);
                 await DisplayAlert("Alert", "Record saved.", "OK");
                 await Navigation.PopAsync();
@@ -718,14 +722,16 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
             adjust.AdjustItem.Id = _timesheet.Id;
             adjust.AuthToken = BaseApp.AuthToken;
             adjust.Current = BaseApp.SignIn.Current;
-            await DoAdjust(adjust);
+            AdjustResponse response = await DoAdjust(adjust);
+            if (!response.Result.Success)
+                throw new Exception(response.Result.Message);
         }
 
         public async Task OnApprove()
         {
             try
             {
-                Task adjust = Adjust();
+                await Adjust();
                 await DoAction("Approve", new List<int> { _timesheet.Id.Value }, "");
                 OnSucceeded(_timesheet);
                 await DisplayAlert("Alert", "Record approved.", "OK");
