@@ -332,8 +332,8 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
                 var value = itm.Value.ToTrim();
 
                 // In hours-duration mode, the time-in/out columns are hidden and each "_HRS"
-                // column gets separate hour and minute boxes. These are seeded with the same value
-                // and laid out side by side.
+                // column gets separate hour and minute boxes: the decimal hours are split into
+                // whole hours and the remaining minutes (1.5 gives 1 and 30), laid out side by side.
                 if (IsHoursDuration)
                 {
                     if (column == "TIMEIN" || column == "TIMEOUT")
@@ -349,10 +349,11 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
                             Style = Application.Current.Resources["entryLabel"] as Style
                         };
 
+                        var minutes = itm.Value.ToTrim().ToDoubleNull() is double hrs ? (int)Math.Round(hrs * 60) : (int?)null;
                         var txtHour = new Entry
                         {
                             ClassId = "txtHour" + text,
-                            Text = itm.Value.ToTrim(),
+                            Text = (minutes / 60).ToString(),
                             IsEnabled = !itm.Disabled,
                             WidthRequest = 50
                         };
@@ -363,7 +364,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
                         var txtMin = new Entry
                         {
                             ClassId = "txtMin" + text,
-                            Text = itm.Value.ToTrim(),
+                            Text = (minutes % 60).ToString(),
                             IsEnabled = !itm.Disabled,
                             WidthRequest = 50
                         };
