@@ -26,6 +26,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
         private ScanRequest _request = new ScanRequest();
         private string _path;
         private MultipartFormDataContent _content = new MultipartFormDataContent();
+        private MediaFile _mediaFile;
 
         public ScanCamera(ScanRequest request)
         {
@@ -106,8 +107,10 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
             // upload part do not share a stream position.
             imgEmp.Source = ImageSource.FromStream(() => mediaFile.GetStream());
 
-            // Each tap appends a new "file" part to the same _content without removing the earlier
-            // one, so retaking the photo leaves every captured image in the upload.
+            // Each tap starts a new _content holding only the latest "file" part, so retaking the
+            // photo keeps just the last captured image in the upload.
+            _mediaFile = mediaFile;
+            _content = new MultipartFormDataContent();
             StreamContent _streamContent = new StreamContent(mediaFile.GetStream());
             _content.Add(_streamContent, "\"file\"", "\"" + mediaFile.Path + "\"");
 
@@ -163,13 +166,14 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
                 await this.DisplayAlert("Success", $"Record submitted.", "OK");
                 await this.Navigation.PushAsync(new ViewJournal2(true));
 
-                // These reset only after navigation. Any earlier return or exception leaves
-                // PhotoTaken set and keeps the parts already added to _content.
+                // These reset after navigation. Any earlier return or exception leaves
+                // PhotoTaken set, so Submit can be tapped again; ScanImage rebuilds _content each time.
                 this.PhotoTaken = false;
                 this.IsLoading = false;
             }
             catch (Exception ex)
             {
+                this.IsLoading = false;
                 await this.DisplayAlert("Alert", ex.Message, "OK");
             }
         }
@@ -202,8 +206,9 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
 
             var res = JsonConvert.SerializeObject(req);
             StringContent content = new StringContent(res, Encoding.UTF8, "application/json");
-            // Parts accumulate in the shared _content, so a second call after a failed upload
-            // sends "credential" again beside the earlier parts.
+            // Each call builds a fresh _content with one "file" part and one "credential" part.
+            _content = new MultipartFormDataContent();
+            _content.Add(new StreamContent(_mediaFile.GetStream()), "\"file\"", "\"" + _mediaFile.Path + "\"");
             _content.Add(content, "credential");
 
             var response = await this.BaseService.UploadFoto("Journal", "InsertImage", _content);
