@@ -45,8 +45,9 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
             ((ViewModel.ViewModel)BindingContext).ListViewData.Filter.FromDate = DateTime.Now.Date;
             ((ViewModel.ViewModel)BindingContext).ListViewData.Filter.ToDate = DateTime.Now.Date;
 
-            // "data" was captured before any rebinding, so after a mode switch the date filter and
-            // reload act on the previous list data, not on the new binding context set above.
+            // "data" is refreshed from the current binding context, so after a mode switch the
+            // date filter and reload act on the new list data set above.
+            data = ((ViewModel.ViewModel)BindingContext).ListViewData;
             data.FilterByDate();
             loadData(data);
         }
