@@ -175,6 +175,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
                 {
                     await BindData();
                     imgCheckAll.Image = "checked_none.png";
+                    Ids.Clear();
                     slApprove.IsVisible = false;
 
                 });
@@ -356,6 +357,8 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
             btnEmp.IsVisible = false;
             slFilter.IsVisible = false;
             slData.IsVisible = true;
+            StartDate = null;
+            EndDate = null;
 
             await BindData();
         }
