@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Linq;
 using System.Threading.Tasks;
 using Lorrerex.Solution.Mobile.App.Converter;
 using Lorrerex.Solution.Mobile.App.CustomRenderer;
@@ -127,6 +128,11 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
                 + Translation.ViewPendingDate);
                 await Shared.Shared.DisplayAlert(Translation.LabelError, Translation.ViewPendingDate, Translation.ButtonOK);
             }
+            finally
+            {
+                if (Navigation.ModalStack.Contains(loading))
+                    await Navigation.PopModalAsync(false);
+            }
         }
 
         async Task LoadListViewAsync_with_filter()
@@ -148,7 +154,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
 
         async Task LoadDateAsync()
         {
-            await Task.Factory.StartNew(async () =>
+            await await Task.Factory.StartNew(async () =>
             {
 
                 TimeSheetModel model = new TimeSheetModel
@@ -167,9 +173,9 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
                 {
                     DateTime pendingDate = (DateTime)item.ObDisplayDate;
 
-                    // This replaces min whenever the entry is later, so the loop ends holding the
-                    // latest date. For 3, 7 and 5 May it gives 7 May.
-                    if (DateTime.Compare(min, pendingDate) == -1)
+                    // This replaces min whenever the entry is earlier, so the loop ends holding the
+                    // earliest date. For 3, 7 and 5 May it gives 3 May.
+                    if (DateTime.Compare(min, pendingDate) == 1)
                     {
                         min = pendingDate;
                     }
@@ -399,28 +405,28 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
                     return;
                 }
 
+                // Only the first selected entry's employee is checked, so the
+                // special-flexitime rule is judged on that one employee.
+                StaffModel staffModel = await timeSheetManager.GetStaffAccess(Convert.ToInt32(listSelectedItemServer[0].EmployeeID));
+
+                if (staffModel.StaffCategoryDescription == "SPECIAL FLEXITIME")
+                {
+                    List<TimeSheetModel> listSpecialFlexiApprove = await timeSheetManager.GetSpecialFlexiMarkIn(Convert.ToInt32(listSelectedItemServer[0].EmployeeID));
+                    // For this type ID the approval ends with an error alert before the
+                    // server is called. The finally block still runs.
+                    if (listSpecialFlexiApprove[0].TimeSheetTypeID == 9104) // if MarkIn
+                    {
+                        await DisplayAlert(Translation.LabelError, Translation.MsgApprovalMarkout + Translation.MsgApprovalMarkout, Translation.ButtonOK);
+                        return;
+                    }
+                }
+
                 var resultMessage = await timeSheetManager.ObApproveAsync(result, iam.AccountModel.AccessToken); //resultMessage
 
                 // "OBSERVEREXTENDED" is treated as success and reloads the list. Any other reply
                 // is shown as the result text.
                 if (resultMessage == "OBSERVEREXTENDED")
                 {
-                    // Only the first selected entry's employee is checked, so the
-                    // special-flexitime rule is judged on that one employee.
-                    StaffModel staffModel = await timeSheetManager.GetStaffAccess(Convert.ToInt32(listSelectedItemServer[0].EmployeeID));
-
-                    if (staffModel.StaffCategoryDescription == "SPECIAL FLEXITIME")
-                    {
-                        List<TimeSheetModel> listSpecialFlexiApprove = await timeSheetManager.GetSpecialFlexiMarkIn(Convert.ToInt32(listSelectedItemServer[0].EmployeeID));
-                        // For this type ID the approval ends with an error alert before the
-                        // success text is set. The finally block still runs.
-                        if (listSpecialFlexiApprove[0].TimeSheetTypeID == 9104) // if MarkIn
-                        {
-                            await DisplayAlert(Translation.LabelError, Translation.MsgApprovalMarkout + Translation.MsgApprovalMarkout, Translation.ButtonOK);
-                            return;
-                        }
-                    }
-
                     Result = Translation.ResultSuccess;
                     await GetByDate();
                 }
@@ -492,9 +498,9 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
                 // to Translation.Record with no space before it.
                 valResult.Text = count + (!String.IsNullOrEmpty(text) ? ' ' + text : Translation.Record);
 
-                // The message and data area show only when the count is zero; any rows hide them
-                // both.
-                valResult.IsVisible = slData.IsVisible = count > 0 ? false : true;
+                // The message shows only when the count is zero; the data area always shows.
+                valResult.IsVisible = count > 0 ? false : true;
+                slData.IsVisible = true;
 
                 await Task.CompletedTask;
 
@@ -526,11 +532,10 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
                     stackStatus.IsVisible = false;  //reject_tag
                 }
 
-                // The message stays up for 3.5 seconds and is then hidden along with the data
-                // area.
+                // The message stays up for 3.5 seconds and is then hidden.
                 await Task.Delay(3500);
 
-                valResult.IsVisible = slData.IsVisible = false;
+                valResult.IsVisible = false;
             }
         }
 
