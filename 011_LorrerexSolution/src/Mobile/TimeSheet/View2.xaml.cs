@@ -115,6 +115,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
                     dpDate.Date = date.ToDateTime();
                     await BindData();
                     imgCheckAll.Image = "checked_none.png";
+                    Ids.Clear();
                     slApprove.IsVisible = false;
                 };
                 Navigation.PushAsync(page);
