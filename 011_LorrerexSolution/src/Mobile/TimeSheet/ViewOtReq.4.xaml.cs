@@ -28,7 +28,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
                 // cells. REQ_HRS must read "hh:mm": "00:00" hides the layout, while a value
                 // without a colon or a null item throws and is only logged.
                 OtReqApproveData current = ((sender as ViewCell).NameScope.FindByName("slCheck") as StackLayout).BindingContext as OtReqApproveData;
-                (((sender as ViewCell).Parent as ListView).Parent as StackLayout).IsVisible = !(current.REQ_HRS.Split(':')[0] == "00" && current.REQ_HRS.Split(':')[1] == "00");
+                (sender as ViewCell).View.IsVisible = !(current.REQ_HRS.Split(':')[0] == "00" && current.REQ_HRS.Split(':')[1] == "00");
             }
             catch (Exception ex)
             {
