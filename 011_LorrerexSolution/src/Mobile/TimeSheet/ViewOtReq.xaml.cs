@@ -341,9 +341,8 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
         }
         private async void btnPending_Clicked(object sender, EventArgs e)
         {
-            // Here the label gets the word "Pending" rather than the code "P" used by the status
-            // filter.
-            lblStatus.Text = "Pending";
+            // The label gets the code "P" used by the status filter.
+            lblStatus.Text = "P";
             await BindData();
         }
         /// <summary>
@@ -530,11 +529,10 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
                 // always gets one.
                 foreach (var itm in otreq.OtReq)
                 {
-                    // This calls Status.Equals, so a null Status throws here and BindData shows
-                    // that error as an alert.
-                    if (itm.Status.Equals("Approved") || itm.Status.Equals("Pending") || itm.Id == null)
+                    // A null or blank Status is treated as pending, as the cell code does.
+                    if (string.IsNullOrEmpty(itm.Status) || itm.Status.Equals("Approved") || itm.Status.Equals("Pending") || itm.Id == null)
                     {
-                        if ((itm.Status.Equals("Pending") && SignIn.Current.Role.Equals("sup") && itm.CurrentApprover == SignIn.EmpNo) || SignIn.Current.Role.Equals("hr"))
+                        if (((string.IsNullOrEmpty(itm.Status) || itm.Status.Equals("Pending")) && SignIn.Current.Role.Equals("sup") && itm.CurrentApprover == SignIn.EmpNo) || SignIn.Current.Role.Equals("hr"))
                         {
                             itm.CheckBoxVisible = true;
                             itm.CheckBoxImageSource = "checked_none.png";
@@ -547,8 +545,9 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
                 // This runs after the checkbox pass, so hr users see the same filtered list.
                 if(IsInbox) otreq.OtReq = otreq.OtReq.Where(x => x.CurrentApprover == SignIn.EmpNo).ToList().ToObservableCollection();
                 // _otReq feeds the totals and _otReqGroup feeds the list. Both are replaced, not
-                // merged, so a selection made before the reload points at items that are no longer
-                // shown.
+                // merged, so a selection made before the reload is cleared with them.
+                Ids.Clear();
+                CheckIt();
                 _otReq = otreq.OtReq;
                 _otReqGroup = otreq.OtReq.ToGroup<OtReqItem, OtReqGroupItem>();
                 lvOtReq.ItemsSource = _otReqGroup;
