@@ -105,16 +105,20 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
                 ButtonGroupItem group = metaData.Groups[index];
                 // A "No Change" entry with Id int.MinValue is put at the front of the group's
                 // activity list so that it appears first in the picker. Because it is inserted
-                // into the cached list, each tap on the same group adds another such entry.
-                group.Activities.Insert(0, new ActivityData(){
-                    Id = int.MinValue,
-                    Name = "No Change",
-                    Path = "No Change",
-                    GroupId = group.GroupId,
-                    UniqueGroupId = group.UniqueGroupId
-                });
+                // into the cached list, it is added only when the list does not already start with it.
+                if (group.Activities.Count == 0 || group.Activities[0].Id != int.MinValue)
+                {
+                    group.Activities.Insert(0, new ActivityData(){
+                        Id = int.MinValue,
+                        Name = "No Change",
+                        Path = "No Change",
+                        GroupId = group.GroupId,
+                        UniqueGroupId = group.UniqueGroupId
+                    });
+                }
                 // The picker items are cleared before the list is assigned as ItemsSource, and the
                 // popup becomes visible only when metadata is already cached.
+                this.ppWorkType.ItemsSource = null;
                 this.ppWorkType.Items.Clear();
                 this.ppWorkType.ItemsSource = group.Activities;
                 this.listPopup.IsVisible = true;
