@@ -277,19 +277,26 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
 
         public async Task BindPeriod()
         {
-            var lists = await GetPeriods();
-            foreach (var option in lists.Periods.Options)
+            try
             {
-                pFromPeriod.Items.Add(option.Value);
-                pToPeriod.Items.Add(option.Value);
-            }
+                var lists = await GetPeriods();
+                foreach (var option in lists.Periods.Options)
+                {
+                    pFromPeriod.Items.Add(option.Value);
+                    pToPeriod.Items.Add(option.Value);
+                }
 
-            // The server defaults apply only when InitControls has not already chosen a period, so
-            // the inbox full-year range is kept.
-            if (pFromPeriod.SelectedItem == null)
-                pFromPeriod.SelectedItem = lists.FromPeriod;
-            if (pToPeriod.SelectedItem == null)
-                pToPeriod.SelectedItem = lists.ToPeriod;
+                // The server defaults apply only when InitControls has not already chosen a period, so
+                // the inbox full-year range is kept.
+                if (pFromPeriod.SelectedItem == null)
+                    pFromPeriod.SelectedItem = lists.FromPeriod;
+                if (pToPeriod.SelectedItem == null)
+                    pToPeriod.SelectedItem = lists.ToPeriod;
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert("Alert", ex.Message, "OK");
+            }
 
             
         }
@@ -314,6 +321,8 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
                 // The field is replaced by the response's collection rather than refilled, so
                 // ItemsSource is reassigned and BindCount reads the new list.
                 _weeklySheet = weeklysheet.WeeklySheet;
+                if (!string.IsNullOrEmpty(lblStatus.Text) && lblStatus.Text != "All")
+                    _weeklySheet = new ObservableCollection<WeeklySheetItem>(_weeklySheet.Where(t => t.Status == lblStatus.Text));
                 lvWeeklySheet.ItemsSource = _weeklySheet;
                 BindCount();
             }
