@@ -46,7 +46,11 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
 			// from a day's details, only the flag is cleared and the list is not reloaded.
 			if (OnFirstLoad) {
 				InitControls ();
-                await BindPeriod ();
+                try {
+                    await BindPeriod ();
+                } catch (Exception ex) {
+                    await DisplayAlert ("Alert", ex.Message, "OK");
+                }
                 await BindData ();
 				OnFirstLoad = false;
 			} else {
@@ -187,6 +191,8 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
 
 				var weeklysheet = await GetWeeklySheet (prm);
 				_weeklySheet = weeklysheet.WeeklySheet;
+				if (!string.IsNullOrEmpty (lblStatus.Text) && lblStatus.Text != "All")
+					_weeklySheet = new ObservableCollection<Solution.TimeSheet.Api.Items.WeeklySheetItem> (_weeklySheet.Where (t => t.Status == lblStatus.Text));
 
 				// The collection is replaced on every load, so the list must be pointed at the new
 				// instance.
