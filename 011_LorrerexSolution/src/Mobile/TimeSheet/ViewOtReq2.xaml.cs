@@ -311,7 +311,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
 
 		private async void btnPending_Clicked(object sender, EventArgs e)
 		{
-			lblStatus.Text = "Pending";
+			lblStatus.Text = "P";
 			await BindData();
 		}
 
@@ -515,12 +515,12 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
 
 				foreach (var itm in otreq.OtReq)
 				{
-					// Approved, Pending and unsaved (no Id) rows get a checkbox only for HR, or
+					// Approved, Pending (a blank Status counts as pending) and unsaved (no Id) rows get a checkbox only for HR, or
 					// for a supervisor who is the current approver of a pending row; all other
 					// statuses keep a visible checkbox.
-					if (itm.Status.Equals("Approved") || itm.Status.Equals("Pending") || !itm.Id.HasValue)
+					if (string.IsNullOrEmpty(itm.Status) || itm.Status.Equals("Approved") || itm.Status.Equals("Pending") || !itm.Id.HasValue)
 					{
-						if ((itm.Status.Equals("Pending") && BaseApp.SignIn.Current.Role.Equals("sup") && itm.CurrentApprover == BaseApp.SignIn.EmpNo)
+						if (((string.IsNullOrEmpty(itm.Status) || itm.Status.Equals("Pending")) && BaseApp.SignIn.Current.Role.Equals("sup") && itm.CurrentApprover == BaseApp.SignIn.EmpNo)
 								|| BaseApp.SignIn.Current.Role.Equals("hr"))
 						{
 							itm.CheckBoxVisible = true;
@@ -545,7 +545,10 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
 						.ToList().ToObservableCollection();
 				}
 				// _otReq keeps the flat list for counting, while the grouped copy feeds the list
-				// view; both must be replaced together so BindCount matches what is shown.
+				// view; both must be replaced together so BindCount matches what is shown. A selection
+				// made before the reload is cleared with them.
+				Ids.Clear();
+				CheckIt();
 				_otReq = otreq.OtReq;
 				_otReqGroup = otreq.OtReq.ToGroup<OtReqItem, OtReqGroupItem>();
 				lvOtReq.ItemsSource = _otReqGroup;
