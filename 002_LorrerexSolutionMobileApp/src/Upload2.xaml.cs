@@ -35,6 +35,7 @@ namespace Lorrerex.Solution.Mobile.App
         /// The pick, photo and upload handlers all share this one multipart body.
         /// </summary>
         MultipartFormDataContent DataContent = new MultipartFormDataContent();
+        Func<MultipartFormDataContent> newDataContent;
 
         public Upload2(string prefix, string empNo, string code)
         {
@@ -134,8 +135,11 @@ namespace Lorrerex.Solution.Mobile.App
 
                 // A new body for each pick, so a previously picked file is not sent along with
                 // this one.
-                DataContent = new MultipartFormDataContent();
-                DataContent.Add(new StreamContent(file.GetStream()), "\"file\"", "\"" + file.FilePath + "\"");
+                newDataContent = () => new MultipartFormDataContent
+                {
+                    { new StreamContent(file.GetStream()), "\"file\"", "\"" + file.FilePath + "\"" }
+                };
+                DataContent = newDataContent();
 
                 AppSetting.SkipAuth = "";
 
@@ -283,8 +287,12 @@ namespace Lorrerex.Solution.Mobile.App
 
             imgPhoto.IsVisible = true;
 
-            var filestreamcontent = new StreamContent(file.GetStream());
-            DataContent.Add(filestreamcontent, "\"file\"", "\"" + file.Path + "\"");
+            // A new body for each photo, so an earlier pick or photo is not sent along with it.
+            newDataContent = () => new MultipartFormDataContent
+            {
+                { new StreamContent(file.GetStream()), "\"file\"", "\"" + file.Path + "\"" }
+            };
+            DataContent = newDataContent();
 
             AppSetting.SkipAuth = "";
         }
@@ -386,7 +394,9 @@ namespace Lorrerex.Solution.Mobile.App
 
             StringContent jsonContent = new StringContent(json, Encoding.UTF8, "application/json");
             // The request JSON travels as a second multipart part named credential, alongside the
-            // file part.
+            // file part. Each upload starts from a fresh body, so a retry sends one of each.
+            if (newDataContent != null)
+                DataContent = newDataContent();
             DataContent.Add(jsonContent, "credential");
 
             var content = await BaseService.UploadFoto("Upload", "UploadFile", DataContent);
