@@ -37,6 +37,9 @@ namespace Lorrerex.Solution.Mobile.Leave
                 var response = IsInbox ? await GetInbox(prm) : await GetLeave(prm);
 
                 _leaves = response.Leaves;
+                // A reload shows every row unchecked, so the selection starts empty too.
+                Ids.Clear();
+                CheckIt();
                 // _leaves keeps the flat list while the grouped copy feeds the list view; both
                 // come from the same response, so they stay in step.
                 _leaveGroups = response.Leaves.ToGroup<LeaveItem, LeaveGroupItem>();
