@@ -76,8 +76,8 @@ namespace Lorrerex.Solution.Mobile.App
         {
             try
             {
-                // SkipAuth is set to "1" before the camera opens and cleared only after the upload
-                // response is parsed. An early return or an exception leaves it at "1".
+                // SkipAuth is set to "1" before the camera opens and cleared when the handler
+                // finishes.
                 AppSetting.SkipAuth = "1";
                 await CrossMedia.Current.Initialize();
 
@@ -141,6 +141,10 @@ namespace Lorrerex.Solution.Mobile.App
             {
                 await DisplayAlert("Alert", ex.Message, "OK");
             }
+            finally
+            {
+                AppSetting.SkipAuth = "";
+            }
         }
 
         private async void PickPhoto_Clicked(object sender, EventArgs e)
@@ -199,6 +203,10 @@ namespace Lorrerex.Solution.Mobile.App
             catch (Exception ex)
             {
                 await DisplayAlert("Alert", ex.Message, "OK");
+            }
+            finally
+            {
+                AppSetting.SkipAuth = "";
             }
         }
 
