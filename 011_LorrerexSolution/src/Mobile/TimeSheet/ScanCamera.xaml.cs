@@ -61,8 +61,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
 
         private async void TakePhoto_Clicked(object sender, EventArgs e)  
         {
-            // SkipAuth stays "1" on every early return below and is cleared only after a photo is
-            // actually captured.
+            // SkipAuth is "1" while the camera is open and cleared on every way out.
             AppSetting.SkipAuth = "1";
 
             await CrossMedia.Current.Initialize();
@@ -70,6 +69,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
             if (!CrossMedia.Current.IsCameraAvailable || !CrossMedia.Current.IsPickPhotoSupported)
             {
                 await this.DisplayAlert("Alert", "Device unsupported.", "OK");
+                AppSetting.SkipAuth = "";
                 return;
             }
 
@@ -80,6 +80,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
             {
 
                 await this.DisplayAlert("Alert", $"{"Camera service"} permission(s) are required.", "OK");
+                AppSetting.SkipAuth = "";
                 return;
             }
 
@@ -87,6 +88,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
             if (status != PermissionStatus.Granted)
             {
                 await this.DisplayAlert("Alert", $"{"Storage service"} permission(s) are required.", "OK");
+                AppSetting.SkipAuth = "";
                 return;
             }
 
@@ -96,7 +98,10 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
 
             var mediaFile = await CrossMedia.Current.TakePhotoAsync(cameraOptions);
             if (mediaFile == null)
+            {
+                AppSetting.SkipAuth = "";
                 return;
+            }
 
             // The stored name starts at the first "IMG" in the path. If the path has no "IMG",
             // IndexOf returns -1 and Substring throws.
