@@ -163,6 +163,10 @@ namespace Lorrerex.Solution.Mobile.App
             {
                 await DisplayAlert("Alert", ex.Message, "OK");
             }
+            finally
+            {
+                AppSetting.SkipAuth = "";
+            }
         }
 
         async void btnConfirm_Clicked(object sender, EventArgs e)
@@ -214,6 +218,7 @@ namespace Lorrerex.Solution.Mobile.App
             if (!CrossMedia.Current.IsCameraAvailable || !CrossMedia.Current.IsPickPhotoSupported)
             {
                 await DisplayAlert("Alert", "Device unsupported.", "OK");
+                AppSetting.SkipAuth = "";
                 return;
             }
 
@@ -265,7 +270,10 @@ namespace Lorrerex.Solution.Mobile.App
             var file = await CrossMedia.Current.TakePhotoAsync(mediaOptions);
 
             if (file == null)
+            {
+                AppSetting.SkipAuth = "";
                 return;
+            }
 
             // Check if this is rotated
             byte[] image = ReadToEnd(file.GetStream());
