@@ -113,8 +113,10 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             Assert.Contains("Chandra Kumar | ", Screen);
             Assert.Contains("Dina Rahman | ", Screen);
 
-            Do("tap imgCheck@0", "tap btnApprove");
+            // A tick cut by a reload is dropped: only the claim ticked since is approved.
+            Do("tap imgCheck@2", "refresh lvClaim", "tap imgCheck@0", "tap btnApprove");
             Assert.Contains("alert \"Alert\": Record approved.", Screen);
+            Assert.Equal("P", Claim("CLM00010").Status);
             Do("answer ok", "swipe lvClaim 0 REJECT", "type txtReason Not a business trip", "tap btnAction");
             Assert.Contains("alert \"Alert\": 1 claim(s) rejected.", Screen);
             Do("answer ok", "row lvClaim 0");

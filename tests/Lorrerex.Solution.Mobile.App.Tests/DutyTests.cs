@@ -18,6 +18,9 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             SignIn("E004", "dina123");
             OpenMenu("TimeSheet", HrDutyRoster);
             Assert.Contains("> Duty2 \"Duty Roster (Date)\"", Screen);
+            Do($"date dpDate {Day(1):yyyy-MM-dd}", "tap imgCheck@2", "tap btnSave");
+            Assert.Contains("dialog: alert \"Alert\": Please select a work group and shift.", Screen);
+            Do("answer ok");
             Do($"date dpDate {Day(1):yyyy-MM-dd}", "pick ddlWorkGroup WG2 Plant", "pick ddlShift NIGHT (21:00 - 06:00)", "tap imgCheck@2", "tap btnSave");
             Assert.Contains("dialog: alert \"Alert\": Record saved.", Screen);
             Do("answer ok");
@@ -48,6 +51,11 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             Assert.Contains("error: imgCheck@1 is not visible", Screen);
             Do("tap imgCheck@2");
             Assert.DoesNotContain("error:", Screen);
+            Do("tap btnSave");
+            Assert.Contains("dialog: alert \"Alert\": Please select a work group and shift.", Screen);
+            Do("answer ok", "pick ddlShift NIGHT (21:00 - 06:00)", "tap imgCheck@2", "tap lblTiming@0", "tap btnSave", "answer ok");
+            Assert.Equal(("WG2", "NIGHT"), Duty("E001", 1));
+            Assert.Equal(("WG1", "DAY"), Duty("E001", -1));
 
             Store.OtReqTokens["CalEditBackDate"] = "1";
             Do("tap btnDuty2", "answer Confirm");

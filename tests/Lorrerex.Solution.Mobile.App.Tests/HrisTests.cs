@@ -63,6 +63,11 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             Do("type txtLoanInput 1000");
             Assert.Contains("lblMonthly: \"166.66\"", Screen);
             Assert.Contains("lblBalance: \"0.04\"", Screen);
+            // A key that makes no number leaves the plan as it was.
+            Do("type txtLoanInput 1000a");
+            Assert.Empty(Phone.Errors);
+            Assert.Contains("lblMonthly: \"166.66\"", Screen);
+            Assert.Contains("lblBalance: \"0.04\"", Screen);
             // 100.03 / 6 rounds down to 16.67: 0.01 over on the last.
             Do("type txtLoanInput 100.03");
             Assert.Contains("lblMonthly: \"16.67\"", Screen);

@@ -90,8 +90,10 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             Do("swipe lvLeave 0 CHECK");
             Assert.Contains(Inv($"Chandra Kumar | Medical Leave | 1 | {Day(9):dd/MM/yyyy ddd}"), Screen);
             Assert.Contains(Inv($"Chandra Kumar | Medical Leave | 1 | {Day(10):dd/MM/yyyy ddd}"), Screen);
-            Do("tap btnClose", "tap imgCheck@0", "tap btnApprove");
+            // A tick cut by a reload is dropped: only the leave ticked since is approved.
+            Do("tap btnClose", "tap imgCheck@1", "refresh lvLeave", "tap imgCheck@0", "tap btnApprove");
             Assert.Contains("alert \"Alert\": Record approved.", Screen);
+            Assert.Equal("P", Leave(6).Status);
             Do("answer ok");
             Assert.DoesNotContain("Alice Tan", Screen);
 
@@ -154,6 +156,9 @@ namespace Lorrerex.Solution.Mobile.App.Tests
         {
             SignInBob();
             OpenMenu("Leave", ApplyLeave);
+            // Submitting before a leave type is picked fails in the app; its alert leaves the page usable.
+            Do("tap btnSubmit", "answer ok");
+            Assert.DoesNotContain("(loading)", Screen);
             Do("pick ddlLeave Annual Leave");
             Dates(Monday(), Monday());
             Do("type txtReason Rest", "tap btnSubmit");
@@ -173,6 +178,10 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             OpenMenu("Leave", ApplyLeave);
             Do("pick ddlLeave Annual Leave");
             Dates(saturday, saturday.AddDays(2));
+            Assert.Contains("lblUnit: \"1\"", Screen);
+            // Opening the start date's picker and keeping its day leaves the end date be.
+            Do(Inv($"date dpStartDate {saturday:yyyy-MM-dd}"));
+            Assert.Contains(Inv($"dpEndDate: date {saturday.AddDays(2):yyyy-MM-dd}"), Screen);
             Assert.Contains("lblUnit: \"1\"", Screen);
 
             Dates(saturday, saturday);

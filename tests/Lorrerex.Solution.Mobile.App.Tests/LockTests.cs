@@ -16,6 +16,8 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             Do("tab Settings", "tap optPasscode");
             Assert.Contains("PasscodePage", Screen);
             Enter("1234");
+            Enter("5678");
+            Assert.Contains("lblMessage: \"Wrong passcode.\"", Screen);
             Enter("1234");
             Assert.Contains("optPasscode: switch on", Screen);
 
@@ -104,6 +106,30 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             Assert.Contains("lblMessage: \"Wrong passcode.\"", Screen);
             Enter("1234");
             Assert.Contains("MainTab", Screen);
+        }
+
+        [Fact]
+        public void CancellingTheCameraKeepsTheLockAndARefusedUploadIsRefusedAgain()
+        {
+            string file = Path.Combine(DataFolder, "tool.exe");
+            File.WriteAllText(file, "not allowed");
+            Do("tab Settings", "tap optPasscode");
+            Enter("1234");
+            Enter("1234");
+            Do("tab Modules");
+            OpenMenu("Leave", 1);
+
+            Do("pick ddlLeave Annual Leave", "tap btnAttachment", $"file {file}", "tap Upload Attachment", "answer ok", "tap Confirm");
+            Assert.Contains("File type exe is not allowed.", Screen);
+            Do("answer ok", "tap Confirm");
+            Assert.Contains("File type exe is not allowed.", Screen);
+
+            Do("answer ok", "photo", "tap Take Photo", "sleep", "resume");
+            Assert.Contains("page: PasscodePage", Screen);
+            Enter("1234");
+            Assert.Contains("MainTab", Screen);
+            Do("tab Profile", "photo", "tap btnTakePhoto", "sleep", "resume");
+            Assert.Contains("page: PasscodePage", Screen);
         }
 
         private void Enter(string code)

@@ -77,6 +77,19 @@ namespace Lorrerex.Solution.Mobile.App.Tests
         }
 
         [Fact]
+        public void ARefreshUnticksTheRowsAndApproveTakesOnlyTheOnesTickedAfter()
+        {
+            SignInBob();
+            OpenMenu("TimeSheet", SupApproveOtRequest);
+            LastDays(7);
+            Do("tap imgCheck@0", "refresh lvOtReq", "tap imgCheck@2", "tap btnApprove");
+            Assert.Contains("dialog: alert \"Alert\": Record approved.", Screen);
+            Do("answer ok");
+            Assert.Equal("A", Store.OtReqs.Single(r => r.EmpNo == "E004" && r.Date == Day(-1)).Status);
+            Assert.Equal("P", Store.OtReqs.Single(r => r.EmpNo == "E001" && r.Date == Day(-3)).Status);
+        }
+
+        [Fact]
         public void HrDeletesARequestFromHerInboxAndTheDateListShowsItDeleted()
         {
             SignIn("E004", "dina123");

@@ -54,6 +54,8 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             Assert.Contains("lblSubCategory: \"INS\"", Screen);
 
             byte[] picture = Picture();
+            File.WriteAllBytes(Path.Combine(DataFolder, "blurred.png"), picture.Concat(new byte[] { 0 }).ToArray());
+            Do($"photo {Path.Combine(DataFolder, "blurred.png")}", "tap btnTakePhoto");
             Do($"photo {Path.Combine(DataFolder, "selfie.png")}", "tap btnTakePhoto", "tap btnSubmit");
             Assert.Contains("dialog: alert \"Success\": Record submitted.", Screen);
             Do("answer ok");
@@ -190,6 +192,19 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             SignIn("E001", "alice123");
             OpenMenu("TimeSheet", TimeSheet);
             Assert.Contains("| 08:45 - --:-- | Approved", Screen);
+        }
+
+        [Fact]
+        public void ApprovingInTheDetailsUnticksTheListSoApproveTakesOnlyTheRowsTickedAfter()
+        {
+            SignInBob();
+            OpenMenu("TimeSheet", ApproveTimeSheet);
+            Do("tap imgCheck@0", "row lvTimeSheet 1", "tap APPROVE");
+            Assert.Contains("dialog: alert \"Alert\": Record approved.", Screen);
+            Do("answer ok", "tap imgCheck@1", "tap btnApprove", "answer ok");
+
+            var today = Store.TimeSheets.Where(t => t.Date == DateTime.Today).ToDictionary(t => t.EmpNo);
+            Assert.Equal(("Pending", "Approved", "Approved"), (today["E001"].Status, today["E003"].Status, today["E004"].Status));
         }
 
         [Fact]

@@ -33,6 +33,10 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             Assert.Contains("> ViewWeek2 \"Weekly Sheet (Date)\"", Screen);
             var week = Store.TimeSheets.Where(t => t.EmpNo == "E001" && Period(t.Date.Value) == Period(-1)).ToList();
             Assert.Contains($"[0] Alice Tan | {Week(Period(-1))} | Pending | {week.Sum(t => t.NormalHours):0.##}", Screen);
+            Do("tap filter2.png", "answer Approved");
+            Assert.DoesNotContain("[0] ", Screen);
+            Do("tap filter2.png", "answer Pending");
+            Assert.Contains($"[0] Alice Tan | {Week(Period(-1))} | Pending", Screen);
 
             Do("row lvWeeklySheet 0");
             Assert.Contains("> View\n", Screen);
