@@ -160,11 +160,11 @@ namespace Lorrerex.Solution.Mobile.App
                     return;
                 }
 
-                var AuthType = 1;
+                var AuthType = AuthenType.Passcode;
                 // The fingerprint setting switches the PasscodePage mode from 1 to 4.
                 if (AppSetting.TouchIdAuth == "1")
                 {
-                    AuthType = 4;
+                    AuthType = AuthenType.TouchID;
                 }
                 this.MainPage = new PasscodePage(AuthType, false);
             }

@@ -11,16 +11,16 @@ namespace Lorrerex.Solution.Mobile.App
 	[XamlCompilation (XamlCompilationOptions.Compile)]
 	public partial class PasscodePage : BaseContentPage
 		{
-		public int Mode = 1; //Default=1 ,SetPasscode=2 ,ChangePasscode=3 ,TouchID=4
+		public int Mode = AuthenType.Passcode; //Default=1 ,SetPasscode=2 ,ChangePasscode=3 ,TouchID=4
 		public bool IsOnTouchID;
 		private List<string> _showText = new List<string> { "Enter Passcode" };
-		private List<string> _showMode2Text = new List<string> { "Enter New Passcode", "Re-enter Passcode" };
-		private List<string> _showMode3Text = new List<string> { "Enter Old Passcode", "Enter New Passcode", "Re-enter Passcode" };
+		private List<string> _setPasscodePrompts = new List<string> { "Enter New Passcode", "Re-enter Passcode" };
+		private List<string> _changePasscodePrompts = new List<string> { "Enter Old Passcode", "Enter New Passcode", "Re-enter Passcode" };
 		private string _currentLable = "";
 		private string _previousEnteredCode = "";
 		private int _reEnterCount;
 
-		public PasscodePage ( int _mode = 1 , bool _isOnTouchID = false )
+		public PasscodePage ( int _mode = AuthenType.Passcode , bool _isOnTouchID = false )
 			{
 			InitializeComponent ();
 			Mode = _mode;
@@ -85,14 +85,14 @@ namespace Lorrerex.Solution.Mobile.App
 
 		private async void btnCancel_Clicked ( object sender , EventArgs e )
 			{
-			if ( Mode == 2 )
+			if ( Mode == PasscodeMode.Set )
 				{
 				if ( IsOnTouchID )
 					AppSetting.TouchIdAuth = "";
 				AppSetting.PassCodeAuth = "";
 				await Navigation.PopModalAsync ();
 				}
-			else if ( Mode == 3 )
+			else if ( Mode == PasscodeMode.Change )
 				{
 				await Navigation.PopModalAsync ();
 				}
@@ -106,7 +106,7 @@ namespace Lorrerex.Solution.Mobile.App
 		private void btnDelete_Clicked ( object sender , EventArgs e )
 			{
 			//remove leter from textbox
-			if ( !_showText.Contains ( txtValue.Text.Trim () ) && !_showMode3Text.Contains ( txtValue.Text.Trim () ) && !_showMode2Text.Contains ( txtValue.Text.Trim () ) && !String.IsNullOrEmpty ( txtValue.Text.Trim () ) )
+			if ( !_showText.Contains ( txtValue.Text.Trim () ) && !_changePasscodePrompts.Contains ( txtValue.Text.Trim () ) && !_setPasscodePrompts.Contains ( txtValue.Text.Trim () ) && !String.IsNullOrEmpty ( txtValue.Text.Trim () ) )
 				if ( txtValue.Text.Trim ().Length == 1 )
 					txtValue.Text = "";
 				else
@@ -122,7 +122,7 @@ namespace Lorrerex.Solution.Mobile.App
 			{
 			lblMessage.Text = "";
 			//check if it si default lebal just clear this fird
-			if ( _showText.Contains ( txtValue.Text.Trim () ) || _showMode3Text.Contains ( txtValue.Text.Trim () ) || _showMode2Text.Contains ( txtValue.Text.Trim () ) )
+			if ( _showText.Contains ( txtValue.Text.Trim () ) || _changePasscodePrompts.Contains ( txtValue.Text.Trim () ) || _setPasscodePrompts.Contains ( txtValue.Text.Trim () ) )
 				txtValue.Text = "";
 			txtValue.IsPassword = true;
 
@@ -134,14 +134,14 @@ namespace Lorrerex.Solution.Mobile.App
 		private async void SubmitPasscode ()
 			{
 			//if empty show error message
-			if ( String.IsNullOrEmpty ( txtValue.Text.Trim () ) || _showMode3Text.Contains ( txtValue.Text.Trim () ) || _showText.Contains ( txtValue.Text.Trim () ) || _showMode2Text.Contains ( txtValue.Text.Trim () ) )
+			if ( String.IsNullOrEmpty ( txtValue.Text.Trim () ) || _changePasscodePrompts.Contains ( txtValue.Text.Trim () ) || _showText.Contains ( txtValue.Text.Trim () ) || _setPasscodePrompts.Contains ( txtValue.Text.Trim () ) )
 				{
 				lblMessage.Text = "Please enter passcode.";
 				}
 			else
 				{
 				//if it is from set passcode
-				if (Mode == 2)
+				if (Mode == PasscodeMode.Set)
 					{
 					//firstly re-enter passcode
 					if ( _reEnterCount == 0 )
@@ -149,7 +149,7 @@ namespace Lorrerex.Solution.Mobile.App
 						//save entered code
 						_previousEnteredCode = txtValue.Text.Trim ();
 						_reEnterCount++;
-						_currentLable = _showMode2Text[1];
+						_currentLable = _setPasscodePrompts[1];
 						txtValue.Text = _currentLable;
 						txtValue.IsPassword = false;
 						}
@@ -171,7 +171,7 @@ namespace Lorrerex.Solution.Mobile.App
 						}
 					}
 				//if it is from change passcode
-				else if (Mode == 3)
+				else if (Mode == PasscodeMode.Change)
 					{
 					//firstly check old passcode
 					if ( _reEnterCount == 0 )
@@ -179,7 +179,7 @@ namespace Lorrerex.Solution.Mobile.App
 						if ( AppSetting.Passcode == txtValue.Text.Trim () )
 							{
 							_reEnterCount++;
-							_currentLable = _showMode3Text[1];
+							_currentLable = _changePasscodePrompts[1];
 							txtValue.Text = _currentLable;
 							txtValue.IsPassword = false;
 							}
@@ -194,7 +194,7 @@ namespace Lorrerex.Solution.Mobile.App
 						//save entered code
 						_previousEnteredCode = txtValue.Text.Trim ();
 						_reEnterCount++;
-						_currentLable = _showMode3Text[2];
+						_currentLable = _changePasscodePrompts[2];
 						txtValue.Text = _currentLable;
 						txtValue.IsPassword = false;
 						}
@@ -253,13 +253,13 @@ namespace Lorrerex.Solution.Mobile.App
 			{
 			AppSetting.AuthResult = "";
 			//for repasscode system
-			if ( Mode == 2 )
-				_currentLable = _showMode2Text[0];
+			if ( Mode == PasscodeMode.Set )
+				_currentLable = _setPasscodePrompts[0];
 			//for change passcode
-			else if ( Mode == 3 )
-				_currentLable = _showMode3Text[0];
+			else if ( Mode == PasscodeMode.Change )
+				_currentLable = _changePasscodePrompts[0];
 			//for touchid
-			else if ( Mode == 4 )
+			else if ( Mode == AuthenType.TouchID )
 				{
 				AppSetting.SkipAuth = "1";
 				AppSetting.AuthResult = "";

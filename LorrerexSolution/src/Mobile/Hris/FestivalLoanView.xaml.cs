@@ -297,7 +297,7 @@ namespace Lorrerex.Solution.Mobile.Hris
             var r = await this.DoAction("Approve", this.checkedItem, "");
             // A result status of 1 is treated as success. Any other status shows the server's
             // message.
-            if (r.Result.Status == 1)
+            if (r.Result.Status == (int)StatusCode.Success)
             {
                 await this.DisplayAlert("Alert", "Record approved.", "OK");
             }
