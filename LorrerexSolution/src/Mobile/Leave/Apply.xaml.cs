@@ -117,11 +117,11 @@ namespace Lorrerex.Solution.Mobile.Leave
             if (OnFirstLoad)
             {
                 InitControls();
-                // Order matters: BindEmp fills lblEmpNo, which FillDllLeave needs through EmpNo
+                // Order matters: BindEmp fills lblEmpNo, which FillDdlLeave needs through EmpNo
                 // and returns early without; BindControls and BindDetails then use the chosen
                 // leave code.
                 await BindEmp();
-                await FillDllLeave();
+                await FillDdlLeave();
                 await GetEmpData();
 
                 await BindControls();
@@ -152,7 +152,7 @@ namespace Lorrerex.Solution.Mobile.Leave
             // only rebuilds the leave list, balances and details for that employee.
             empSearchpage.ItemTapped += async (selectedEmpNo, re) =>
             {
-                await FillDllLeave();
+                await FillDdlLeave();
                 await BindControls();
                 await BindDetails();
             };
@@ -266,7 +266,7 @@ namespace Lorrerex.Solution.Mobile.Leave
 
         async void ddlLeave_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // The picker raises this while FillDllLeave sets ItemsSource and SelectedIndex during
+            // The picker raises this while FillDdlLeave sets ItemsSource and SelectedIndex during
             // the first load; skipping it then keeps BindControls and BindDetails from running
             // twice before OnAppearing's own calls.
             if (OnFirstLoad)
@@ -463,7 +463,7 @@ namespace Lorrerex.Solution.Mobile.Leave
             }
         }
 
-        public async System.Threading.Tasks.Task FillDllLeave()
+        public async System.Threading.Tasks.Task FillDdlLeave()
         {
             if (string.IsNullOrEmpty(EmpNo))
                 return;
@@ -513,7 +513,7 @@ namespace Lorrerex.Solution.Mobile.Leave
                 else if (!string.IsNullOrEmpty(_empNo))
                 {
                     // A requested employee number not found in the list leaves both labels
-                    // unchanged, so FillDllLeave then finds EmpNo empty and does nothing.
+                    // unchanged, so FillDdlLeave then finds EmpNo empty and does nothing.
                     emps = emps.Where(e => e.EmpNo == _empNo).ToList();
                     if (emps.Any())
                     {

@@ -58,7 +58,7 @@ namespace Lorrerex.Solution.Mobile.Leave
                 // Status and leave type are filled before the period because setting the period
                 // pickers raises their change events, and BindCalendar reads all filters.
                 FillStatus();
-                await FillDllLeave();
+                await FillDdlLeave();
                 await FillPeriod();
                 await BindCalendar();
                 
@@ -152,7 +152,7 @@ namespace Lorrerex.Solution.Mobile.Leave
 
 
 
-        public async Task FillDllLeave()
+        public async Task FillDdlLeave()
         {
             try
             {

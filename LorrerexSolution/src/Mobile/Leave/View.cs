@@ -89,10 +89,10 @@ namespace Lorrerex.Solution.Mobile.Leave
             if (OnFirstLoad)
             {
                 InitControls();
-                // BindEmp must run first: it fills lblEmpNo, which FillDllLeave reads outside the
+                // BindEmp must run first: it fills lblEmpNo, which FillDdlLeave reads outside the
                 // inbox, and BindData lists against the chosen filters.
                 await BindEmp();
-                await FillDllLeave();
+                await FillDdlLeave();
                 await BindData();
                 OnFirstLoad = false;
             }
@@ -271,7 +271,7 @@ namespace Lorrerex.Solution.Mobile.Leave
                 // view.
                 if (BaseApp.SignIn.Current.Role == "emp") lblStatus.Text = "Pending";
                 await BindEmp();
-                await FillDllLeave();
+                await FillDdlLeave();
                 await BindData();
                 IsLoading = false;
             };
@@ -608,7 +608,7 @@ namespace Lorrerex.Solution.Mobile.Leave
             }
         }
 
-        public async Task FillDllLeave()
+        public async Task FillDdlLeave()
         {
             // The inbox loads leave types for the signed-in user; otherwise for the employee
             // chosen in the filter.

@@ -82,9 +82,9 @@ namespace Lorrerex.Solution.Mobile.Purchase
             {
                 InitControls();
                 await BindEmp();
-                FillDllPeriod();
-                await FillDllRequestType();
-                FillDllStatus();
+                FillDdlPeriod();
+                await FillDdlRequestType();
+                FillDdlStatus();
                 await BindData();
                 OnFirstLoad=false;
             }
@@ -253,8 +253,8 @@ namespace Lorrerex.Solution.Mobile.Purchase
         }
         #endregion
 
-        #region FillDllPeriod()
-        public void FillDllPeriod()
+        #region FillDdlPeriod()
+        public void FillDdlPeriod()
         {
             int year = DateTime.Now.Year;
             // The loop adds the previous year and then the current year. For a current year Y, the
@@ -265,7 +265,7 @@ namespace Lorrerex.Solution.Mobile.Purchase
             }
             ddlPeriodYear.SelectedItem=year.ToString().Trim();
         }
-        #endregion FillDllPeriod()
+        #endregion FillDdlPeriod()
         
         #region lvPurchase_OnBindingContextChanged()
         /// <summary>
@@ -406,8 +406,8 @@ namespace Lorrerex.Solution.Mobile.Purchase
             return res;
         }
         #endregion Withdraw()
-        #region FillDllStatus()
-        public void FillDllStatus()
+        #region FillDdlStatus()
+        public void FillDdlStatus()
         {
             ObservableCollection<OptionItem> coll = new ObservableCollection<OptionItem>();
 
@@ -436,9 +436,9 @@ namespace Lorrerex.Solution.Mobile.Purchase
             ddlStatus.SelectedIndex = 0;
 
         }
-        #endregion FillDllStatus()
-        #region FillDllRequestType()
-        public async Task FillDllRequestType()
+        #endregion FillDdlStatus()
+        #region FillDdlRequestType()
+        public async Task FillDdlRequestType()
         {
             PurchaseGetReqTypesResponse res = await GetRequestTypes();
             ObservableCollection<OptionItem> coll = new ObservableCollection<OptionItem>();
@@ -458,7 +458,7 @@ namespace Lorrerex.Solution.Mobile.Purchase
             ddlRequestType.ItemsSource=coll;
             ddlRequestType.SelectedIndex = 0;
         }
-        #endregion FillDllRequestType()
+        #endregion FillDdlRequestType()
         #region GetRequestTypes()
         public async Task<PurchaseGetReqTypesResponse> GetRequestTypes()
         {

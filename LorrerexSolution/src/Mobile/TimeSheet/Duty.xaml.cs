@@ -56,7 +56,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
                 // then the employee, then groups, then calendar data that depends on all of them.
                 await this.InitControls();
                 await this.BindEmp();
-                await this.FillDllWorkGroup();
+                await this.FillDdlWorkGroup();
                 await this.BindData();
                 this.IsLoading = false;
                 this.OnFirstLoad = false;
@@ -64,7 +64,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
             else
             {
                 // Refreshes the work groups for whichever employee EmpSearch wrote into lblEmpNo.
-                await this.FillDllWorkGroup();
+                await this.FillDdlWorkGroup();
                 if (this.OnDetails) { this.OnDetails = false; }
             }
         }
@@ -72,7 +72,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
         private async void ddlWorkGroup_SelectedIndexChanged(object sender, EventArgs e)
         {
             this.IsLoading = true;
-            await this.FillDllShift();
+            await this.FillDdlShift();
             this.IsLoading = false;
         }
 
@@ -257,7 +257,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
             }
         }
 
-        public async Task FillDllWorkGroup()
+        public async Task FillDdlWorkGroup()
         {
             // Without an employee there is nothing to look up, so the picker stays as it is.
             if (string.IsNullOrEmpty(EmpNo)) return;
@@ -273,7 +273,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
             }
         }
 
-        public async Task FillDllShift()
+        public async Task FillDdlShift()
         {
             if (string.IsNullOrEmpty(EmpNo)) return;
             // Shifts depend on the chosen work group, so nothing loads until one is selected.

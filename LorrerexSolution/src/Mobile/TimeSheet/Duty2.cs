@@ -30,7 +30,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
     {
         public string WorkGroup
         {
-            // This is empty when no work group is selected, and FillDllShift then skips loading
+            // This is empty when no work group is selected, and FillDdlShift then skips loading
             // shifts.
             get { return ddlWorkGroup.SelectedItem != null ? ((OptionItem)ddlWorkGroup.SelectedItem).Value : string.Empty; }
         }
@@ -56,7 +56,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
 
                 // The work group list is filled before data is bound. Setting its SelectedIndex
                 // raises SelectedIndexChanged, which loads the shift list.
-                await FillDllWorkGroup();
+                await FillDdlWorkGroup();
                 await BindData();
 
                 OnFirstLoad = false;
@@ -83,7 +83,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
         {
             IsLoading = true;
 
-            await FillDllShift();
+            await FillDdlShift();
 
             IsLoading = false;
         }
@@ -223,7 +223,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
             IsLoading = false;
         }
 
-        public async Task FillDllWorkGroup()
+        public async Task FillDdlWorkGroup()
         {
             try
             {
@@ -237,7 +237,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
             }
         }
 
-        public async Task FillDllShift()
+        public async Task FillDdlShift()
         {
             // Shifts are fetched per work group, so nothing is requested until one is chosen.
             if (string.IsNullOrEmpty(WorkGroup)) return;
