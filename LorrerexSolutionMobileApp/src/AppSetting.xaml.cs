@@ -23,7 +23,7 @@ namespace Lorrerex.Solution.Mobile.App
         /// While true, the Toggled handlers return at once, so switches can be set from stored
         /// settings without being read as user changes.
         /// </summary>
-        public bool IsFirstTime { get; set; }
+        public bool SuppressToggled { get; set; }
         public bool OnPassCodePage { get; set; } 
 
         #endregion
@@ -40,13 +40,13 @@ namespace Lorrerex.Solution.Mobile.App
             if (OnPassCodePage)
             {
                 // This fixes the toggled event being called after you save the code
-                IsFirstTime = true;
+                SuppressToggled = true;
 
                 // Stored flags use "1" for on and "" for off.
                 optBioAuth.IsToggled = (Helpers.AppSetting.TouchIdAuth == "1");
                 optPasscode.IsToggled = (Helpers.AppSetting.PassCodeAuth == "1");
 
-                IsFirstTime = false;
+                SuppressToggled = false;
 
                 // Cleared so a later OnAppearing does not re-read the switches again.
                 OnPassCodePage = false;
@@ -55,16 +55,16 @@ namespace Lorrerex.Solution.Mobile.App
         public AppSettingPage()
         {
             InitializeComponent();
-            IsFirstTime = true;
+            SuppressToggled = true;
 
             InitControls();
-            IsFirstTime = false;
+            SuppressToggled = false;
         }
         #endregion
 
         private async void optSaveSignIn_Toggled(object sender, ToggledEventArgs e)
         {
-            if (IsFirstTime) return;
+            if (SuppressToggled) return;
 
             if (await DisplayAlert("Alert", "Proceed to logout?", "Confirm", "Cancel"))
             {
@@ -81,7 +81,7 @@ namespace Lorrerex.Solution.Mobile.App
         private void optPasscode_Toggled(object sender, ToggledEventArgs e)
         {
 
-            if (IsFirstTime) return;
+            if (SuppressToggled) return;
 
             // Any passcode change clears SkipAuth and AuthResult, so the unlock state is worked
             // out again.
@@ -124,15 +124,15 @@ namespace Lorrerex.Solution.Mobile.App
 
         private void optBioAuth_Toggled(object sender, ToggledEventArgs e)
         {
-            if (IsFirstTime) return;
+            if (SuppressToggled) return;
 
             // The guard stops optPasscode_Toggled from running here. Without it, that handler
             // would open a second PasscodePage.
-            IsFirstTime = true;
+            SuppressToggled = true;
             // The passcode switch always follows the biometric switch, because biometric unlock
             // needs a passcode behind it.
             optPasscode.IsToggled = optBioAuth.IsToggled;
-            IsFirstTime = false;
+            SuppressToggled = false;
 
             if (!optBioAuth.IsToggled)
             {
@@ -231,9 +231,9 @@ namespace Lorrerex.Solution.Mobile.App
                 optBioAuth.IsEnabled = false;
             }
 
-            IsFirstTime = true;
+            SuppressToggled = true;
             optSaveSignIn.IsToggled = (Helpers.AppSetting.SaveSignIn == "1");
-            // These assignments happen while IsFirstTime is held true, so no handler
+            // These assignments happen while SuppressToggled is held true, so no handler
             // reacts to them.
             optPasscode.IsToggled = (Helpers.AppSetting.PassCodeAuth == "1");
             optPasscodeAttempt.IsToggled = (Helpers.AppSetting.PasscodeAttempt == "1");
@@ -243,7 +243,7 @@ namespace Lorrerex.Solution.Mobile.App
             txtMinuteToCheck.Text = Helpers.AppSetting.WakeUpMinute.ToString();
 
             ibtnChangePasscode.IsVisible = optPasscode.IsToggled;
-            IsFirstTime = false;
+            SuppressToggled = false;
 
             try
             {

@@ -137,20 +137,20 @@ namespace Lorrerex.Solution.Mobile.Claim
          // unchanged.
          if (visibles.Any() && invisibles.Any())
          {
-            foreach (var test in details)
+            foreach (var field in details)
             {
-               if (visibles.Any(o => o.Field == test.FieldName))
+               if (visibles.Any(o => o.Field == field.FieldName))
                {
-                  test.Editable = true;
-                  test.Mandatory = visibles.First(o => o.Field == test.FieldName).IsRequired.ToBoolean();
+                  field.Editable = true;
+                  field.Mandatory = visibles.First(o => o.Field == field.FieldName).IsRequired.ToBoolean();
                }
-               else if (invisibles.Any(o => o.Field == test.FieldName))
+               else if (invisibles.Any(o => o.Field == field.FieldName))
                {
-                  test.Editable = false;
-                  test.Mandatory = false;
+                  field.Editable = false;
+                  field.Mandatory = false;
                   // A hidden field's value is cleared, so input typed before switching sub-claim
                   // is not saved with the claim.
-                  test.Value = null;
+                  field.Value = null;
                }
             }
 

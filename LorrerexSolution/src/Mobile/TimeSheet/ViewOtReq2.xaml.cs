@@ -212,7 +212,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
 			Ids.Clear();
 			foreach (var group in _otReqGroup)
 			{
-				foreach (var leavereq in group)
+				foreach (var otReq in group)
 				{
 					if (toCheck)
 					{
@@ -221,45 +221,45 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
 							// A supervisor may only tick rejected requests, or pending ones where
 							// they are the current approver; HR may tick any rejected or pending
 							// request; other roles may tick everything.
-							if (leavereq.Status == Resource.ApprovalStatusText["R"] ||
-								(leavereq.Status == Resource.ApprovalStatusText["P"] && leavereq.CurrentApprover == BaseApp.SignIn.EmpNo))
+							if (otReq.Status == Resource.ApprovalStatusText["R"] ||
+								(otReq.Status == Resource.ApprovalStatusText["P"] && otReq.CurrentApprover == BaseApp.SignIn.EmpNo))
 							{
-								Ids.Add(leavereq.Id.ToInt());
-								leavereq.CheckBoxVisible = true;
-								leavereq.CheckBoxImageSource = "checked.png";
+								Ids.Add(otReq.Id.ToInt());
+								otReq.CheckBoxVisible = true;
+								otReq.CheckBoxImageSource = "checked.png";
 							}
 							else
 							{
-								leavereq.CheckBoxVisible = false;
-								leavereq.CheckBoxImageSource = "checked_none.png";
+								otReq.CheckBoxVisible = false;
+								otReq.CheckBoxImageSource = "checked_none.png";
 							}
 						}
 						else if (BaseApp.SignIn.Current.Role == "hr")
 						{
-							if (leavereq.Status == Resource.ApprovalStatusText["R"] ||
-								(leavereq.Status == Resource.ApprovalStatusText["P"]))
+							if (otReq.Status == Resource.ApprovalStatusText["R"] ||
+								(otReq.Status == Resource.ApprovalStatusText["P"]))
 							{
-								Ids.Add(leavereq.Id.ToInt());
-								leavereq.CheckBoxVisible = true;
-								leavereq.CheckBoxImageSource = "checked.png";
+								Ids.Add(otReq.Id.ToInt());
+								otReq.CheckBoxVisible = true;
+								otReq.CheckBoxImageSource = "checked.png";
 							}
 							else
 							{
-								leavereq.CheckBoxVisible = false;
-								leavereq.CheckBoxImageSource = "checked_none.png";
+								otReq.CheckBoxVisible = false;
+								otReq.CheckBoxImageSource = "checked_none.png";
 							}
 						}
 						else
 						{
-							Ids.Add(leavereq.Id.ToInt());
-							leavereq.CheckBoxVisible = true;
-							leavereq.CheckBoxImageSource = "checked.png";
+							Ids.Add(otReq.Id.ToInt());
+							otReq.CheckBoxVisible = true;
+							otReq.CheckBoxImageSource = "checked.png";
 						}
 					}
 					else
 					{
-						leavereq.CheckBoxVisible = false;
-						leavereq.CheckBoxImageSource = "checked_none.png";
+						otReq.CheckBoxVisible = false;
+						otReq.CheckBoxImageSource = "checked_none.png";
 					}
 				}
 			}
