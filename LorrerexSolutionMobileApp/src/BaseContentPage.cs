@@ -144,7 +144,6 @@ namespace Lorrerex.Solution.Mobile.App
             }
             catch (Exception ex)
             {
-                string msg = ex.Message + ex.StackTrace;
             }
         }
 

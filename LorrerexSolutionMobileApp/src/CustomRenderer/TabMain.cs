@@ -18,7 +18,6 @@ namespace Lorrerex.Solution.Mobile.App.CustomRenderer
         {
             base.OnCurrentPageChanged();
 
-            Application presendApp = Application.Current;
 
             // Returns the newly selected tab to its root page; the pop is not awaited.
             if (CurrentPage.Navigation != null && CurrentPage.Navigation.NavigationStack.Count > 0)

@@ -35,39 +35,37 @@ namespace Lorrerex.Solution.Mobile.Leave
                 // A null response leaves every control as it was before.
                 if (response == null) return;
 
-                var applyPage = response;
-
-                InitLabel(applyPage, "Emp", lblEmployee, slEmployee);
+                InitLabel(response, "Emp", lblEmployee, slEmployee);
                 InitLabel(response, "Leave", lblLeave, slLeave);
-                InitPicker(applyPage, "Relation", pRelation, lblRelation, slRelation);
-                InitPicker(applyPage, "Child", pChild, lblChild, slChild);
-                InitLabel(applyPage, "Date", lblDate, slDate);
-                InitDatePicker(applyPage, "StartDate", dpStartDate, lblDate, slDate);
-                InitDatePicker(applyPage, "EndDate", dpEndDate, lblDate, slDate);
-                InitLabel(applyPage, "Day", lblDuration, slDuration);
-                InitEntry(applyPage, "Reference", txtReference, lblReference, slReference);
-                InitEntry(applyPage, "Remark", txtReason, lblReason, slReason);
-                InitLabel(applyPage, "Approvers", lblApprover, valApprover, slApprover);
-                InitButton(applyPage, "Save", btnSubmit, slSubmit);
+                InitPicker(response, "Relation", pRelation, lblRelation, slRelation);
+                InitPicker(response, "Child", pChild, lblChild, slChild);
+                InitLabel(response, "Date", lblDate, slDate);
+                InitDatePicker(response, "StartDate", dpStartDate, lblDate, slDate);
+                InitDatePicker(response, "EndDate", dpEndDate, lblDate, slDate);
+                InitLabel(response, "Day", lblDuration, slDuration);
+                InitEntry(response, "Reference", txtReference, lblReference, slReference);
+                InitEntry(response, "Remark", txtReason, lblReason, slReason);
+                InitLabel(response, "Approvers", lblApprover, valApprover, slApprover);
+                InitButton(response, "Save", btnSubmit, slSubmit);
 
-                InitLabel(applyPage, "InputAttach", lblAttachFile, slAttachment);
+                InitLabel(response, "InputAttach", lblAttachFile, slAttachment);
                 // The attachment row starts hidden and cleared on every bind, and is shown again
                 // only when the server marks InputAttach visible. The attachment icon appears only
                 // when there is a file name.
                 slAttachment.IsVisible = false;
                 lblAttachFile.Text = "";
                 imgAttach.IsVisible = false;
-                if (applyPage.Controls["InputAttach"].Visible)
+                if (response.Controls["InputAttach"].Visible)
                 {
                     slAttachment.IsVisible = true;
-                    lblAttachFile.Text = applyPage.Controls["InputAttach"].Value.ToTrim();
+                    lblAttachFile.Text = response.Controls["InputAttach"].Value.ToTrim();
                     imgAttach.IsVisible = !string.IsNullOrEmpty(lblAttachFile.Text);
                 }
 
                 slDuration.IsVisible = true;
-                if (applyPage.Controls["Day"].Visible) lblDuration.Text = applyPage.Controls["Day"].Label;
+                if (response.Controls["Day"].Visible) lblDuration.Text = response.Controls["Day"].Label;
                 // When both Day and Hour are visible, the Hour label wins because it is set last.
-                if (applyPage.Controls["Hour"].Visible) lblDuration.Text = applyPage.Controls["Hour"].Label;
+                if (response.Controls["Hour"].Visible) lblDuration.Text = response.Controls["Hour"].Label;
 
                 lblYtd.Text = "";
                 lblBf.Text = "";
@@ -76,22 +74,22 @@ namespace Lorrerex.Solution.Mobile.Leave
                 lblBalance.Text = "";
                 // The figures are cleared first, so a response without entitlement does not leave
                 // balances from an earlier leave code on screen.
-                if (applyPage.Entitlement != null)
+                if (response.Entitlement != null)
                 {
-                    lblYtd.Text = applyPage.Entitlement.Total.ToTrim();
-                    lblBf.Text = applyPage.Entitlement.Bf.ToTrim();
-                    lblEnt.Text = applyPage.Entitlement.Entitle.ToTrim();
-                    lblTaken.Text = applyPage.Entitlement.Taken.ToTrim();
-                    lblBalance.Text = applyPage.Entitlement.Balance.ToTrim();
+                    lblYtd.Text = response.Entitlement.Total.ToTrim();
+                    lblBf.Text = response.Entitlement.Bf.ToTrim();
+                    lblEnt.Text = response.Entitlement.Entitle.ToTrim();
+                    lblTaken.Text = response.Entitlement.Taken.ToTrim();
+                    lblBalance.Text = response.Entitlement.Balance.ToTrim();
                 }
 
-                var hasLieu = applyPage.LieuBal.HasValue;
+                var hasLieu = response.LieuBal.HasValue;
                 imgLieu.IsVisible = hasLieu;
                 lblLieu.IsVisible = hasLieu;
                 // A "0" column width collapses the lieu column in the grid when there is no lieu
                 // balance, instead of leaving an empty gap.
                 LieuColWidth = hasLieu ? "*" : "0";
-                if (applyPage.LieuBal.HasValue) lblLieu.Text = applyPage.LieuBal.ToTrim();
+                if (response.LieuBal.HasValue) lblLieu.Text = response.LieuBal.ToTrim();
 
                 btnSubmit.Text = btnSubmit.Text.ToUpper();
 
@@ -102,15 +100,15 @@ namespace Lorrerex.Solution.Mobile.Leave
                 lblSelectType.Text = "";
                 // The self-select area is cleared before it is rebuilt, so calling this again
                 // after a leave code or date change does not stack duplicate pickers.
-                if (applyPage.Controls["SelfSelect"].Visible || applyPage.Controls["Cdo"].Visible)
+                if (response.Controls["SelfSelect"].Visible || response.Controls["Cdo"].Visible)
                 {
                     object value = null;
                     slSelfSelect.IsVisible = true; 
                     ObservableCollection<ApproversItem> items = new ObservableCollection<ApproversItem>();
-                    if (applyPage.Controls["Cdo"].Visible)
+                    if (response.Controls["Cdo"].Visible)
                     {
-                        lblSelectType.Text = applyPage.Controls["Cdo"].Value.ToTrim();
-                        value = applyPage.Controls["Cdo"].Value2;
+                        lblSelectType.Text = response.Controls["Cdo"].Value.ToTrim();
+                        value = response.Controls["Cdo"].Value2;
 
                         // Value2 carries the picker definitions as JSON text, which is turned into
                         // one picker per item below.
@@ -121,10 +119,10 @@ namespace Lorrerex.Solution.Mobile.Leave
                     // keeps the fixed approver line showing. Any other visible SelfSelect hides
                     // that line and appends its pickers after the cover duty ones, so cover duty
                     // stays first.
-                    if (applyPage.Controls["SelfSelect"].Visible && string.Compare(applyPage.Controls["SelfSelect"].Value.ToTrim(), "Cdo", true) != 0)
+                    if (response.Controls["SelfSelect"].Visible && string.Compare(response.Controls["SelfSelect"].Value.ToTrim(), "Cdo", true) != 0)
                     {
                         slApprover.IsVisible = false;
-                        value = applyPage.Controls["SelfSelect"].Value2;
+                        value = response.Controls["SelfSelect"].Value2;
                         var itms = JsonConvert.DeserializeObject<ObservableCollection<ApproversItem>>(value.ToTrim());
                         foreach (var i in itms)
                             items.Add(i);
@@ -156,17 +154,17 @@ namespace Lorrerex.Solution.Mobile.Leave
 
                 if (slApprover.IsVisible)
                 {
-                    lblApprover.Text = applyPage.Controls["Approvers"].Label;
-                    valApprover.Text = applyPage.Controls["Approvers"].Value.ToTrim();
+                    lblApprover.Text = response.Controls["Approvers"].Label;
+                    valApprover.Text = response.Controls["Approvers"].Value.ToTrim();
                 }
 
-                slCC.IsVisible = applyPage.Controls["Cc"].Visible;
+                slCC.IsVisible = response.Controls["Cc"].Visible;
                 // Cc label and checked state come from the server only on first load or a leave
                 // code change, so a date change keeps the user's own Cc choice.
                 if (OnFirstLoad || OnChangeLeaveCode)
                 {
-                    lblCC.Text = applyPage.Controls["Cc"].Label;
-                    chkCC.IsChecked = applyPage.Controls["Cc"].Value.ToBoolean();
+                    lblCC.Text = response.Controls["Cc"].Label;
+                    chkCC.IsChecked = response.Controls["Cc"].Value.ToBoolean();
                 }
             }
             catch (Exception ex)

@@ -64,8 +64,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
       {
         var param = new EmpParam();
 
-        var ep = await GetEmp(param);
-        var response = ep;
+        var response = await GetEmp(param);
 
         if (!response.Result.Ok)
         {
