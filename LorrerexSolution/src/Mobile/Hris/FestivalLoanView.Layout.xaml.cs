@@ -24,13 +24,13 @@ namespace Lorrerex.Solution.Mobile.Hris
         {
             var statusToColor = new Converter.StatusToColor();
             var stringToString = new StringToString();
-            var statusToVisibility = new StatusToVisibility();
+            var sizeToGridLength = new SizeToGridLength();
 
             Resources = new ResourceDictionary
             {
                 { "cnvInvert", statusToColor },
                 { "cnvInvertString", stringToString },
-                { "cnvInvertColWidth", statusToVisibility }
+                { "cnvInvertColWidth", sizeToGridLength }
             };
 
             alContent = new AbsoluteLayout();
@@ -101,15 +101,15 @@ namespace Lorrerex.Solution.Mobile.Hris
             grdTopBar.RowDefinitions.Add(new RowDefinition { Height = new GridLength(45) });
 
             var checkColumn = new ColumnDefinition();
-            checkColumn.SetBinding(ColumnDefinition.WidthProperty, new Binding("CheckColWidth", converter: statusToVisibility));
+            checkColumn.SetBinding(ColumnDefinition.WidthProperty, new Binding("CheckColWidth", converter: sizeToGridLength));
             grdTopBar.ColumnDefinitions.Add(checkColumn);
 
             var inboxColumn = new ColumnDefinition();
-            inboxColumn.SetBinding(ColumnDefinition.WidthProperty, new Binding("InboxColWidth", converter: statusToVisibility));
+            inboxColumn.SetBinding(ColumnDefinition.WidthProperty, new Binding("InboxColWidth", converter: sizeToGridLength));
             grdTopBar.ColumnDefinitions.Add(inboxColumn);
 
             var filterColumn = new ColumnDefinition();
-            filterColumn.SetBinding(ColumnDefinition.WidthProperty, new Binding("FilterColWidth", converter: statusToVisibility));
+            filterColumn.SetBinding(ColumnDefinition.WidthProperty, new Binding("FilterColWidth", converter: sizeToGridLength));
             grdTopBar.ColumnDefinitions.Add(filterColumn);
 
             imgCheckAll = new Button { Image = "checked_none.png" };

@@ -36,7 +36,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
             Resources.Add("cnvIcon", new StringToIcon());
             Resources.Add("cnvInvert", new StringToColor());
             Resources.Add("cnvInvertString", new StringToString());
-            Resources.Add("cnvInvertColWidth", new StatusToVisibility());
+            Resources.Add("cnvInvertColWidth", new SizeToGridLength());
 
             alContent = new AbsoluteLayout();
 

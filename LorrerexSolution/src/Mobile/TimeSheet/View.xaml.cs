@@ -671,7 +671,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
         /// </summary>
         private void InitializeComponent()
         {
-            var cnvInvertColWidth = new Lorrerex.Solution.Mobile.App.Converter.StatusToVisibility();
+            var cnvInvertColWidth = new Lorrerex.Solution.Mobile.App.Converter.SizeToGridLength();
             Resources = new ResourceDictionary();
             Resources.Add("cnvIcon", new Lorrerex.Solution.Mobile.TimeSheet.Converter.StringToIcon());
             Resources.Add("cnvInvert", new Lorrerex.Solution.Mobile.App.Converter.StringToColor());

@@ -29,7 +29,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
 
         private void InitializeComponent()
         {
-            var cnvInvertColWidth = new StatusToVisibility();
+            var cnvInvertColWidth = new SizeToGridLength();
             Resources = new ResourceDictionary
             {
                 { "cnvIcon", new Converter.StringToIcon() },

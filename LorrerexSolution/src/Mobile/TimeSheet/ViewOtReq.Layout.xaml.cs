@@ -25,7 +25,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
                 { "cnvIcon", new Converter.StringToIcon() },
                 { "cnvInvert", new AppConverter.StringToColor() },
                 { "cnvInvertString", new AppConverter.StringToString() },
-                { "cnvInvertColWidth", new AppConverter.StatusToVisibility() }
+                { "cnvInvertColWidth", new AppConverter.SizeToGridLength() }
             };
             var cnvInvertColWidth = (IValueConverter)Resources["cnvInvertColWidth"];
 

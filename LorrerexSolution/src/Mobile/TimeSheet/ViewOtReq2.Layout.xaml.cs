@@ -36,7 +36,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
     {
       // This one instance is stored in the resources and also passed straight to the three column
       // width bindings below, so both uses share the same converter.
-      var cnvInvertColWidth = new Lorrerex.Solution.Mobile.App.Converter.StatusToVisibility ();
+      var cnvInvertColWidth = new Lorrerex.Solution.Mobile.App.Converter.SizeToGridLength ();
       var resources = new ResourceDictionary ();
       resources.Add ( "cnvIcon", new Lorrerex.Solution.Mobile.TimeSheet.Converter.StringToIcon () );
       resources.Add ( "cnvInvert", new Lorrerex.Solution.Mobile.App.Converter.StringToColor () );

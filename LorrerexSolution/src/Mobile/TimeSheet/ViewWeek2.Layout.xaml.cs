@@ -29,7 +29,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
             var cnvIcon = new Converter.StringToIcon();
             var cnvInvert = new Lorrerex.Solution.Mobile.App.Converter.StringToColor();
             var cnvInvertString = new Lorrerex.Solution.Mobile.App.Converter.StringToString();
-            var cnvInvertColWidth = new Lorrerex.Solution.Mobile.App.Converter.StatusToVisibility();
+            var cnvInvertColWidth = new Lorrerex.Solution.Mobile.App.Converter.SizeToGridLength();
 
             var resources = new ResourceDictionary();
             Resources = resources;

@@ -9,7 +9,7 @@ namespace Lorrerex.Solution.Mobile.App.Converter
     /// Turns a size value into a grid row height: null gives zero, "*" gives one star, anything
     /// else is parsed as an absolute height.
     /// </summary>
-    public class StatusToVisibility : IValueConverter
+    public class SizeToGridLength : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
