@@ -132,8 +132,8 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
                 if (entry.Text.Replace(":", "").ToInt() == 0)
                 {
                     string replaced = entry.Text.Replace(":", "");
-                    bool isCross = replaced.ToTrim() != "0" && replaced.ToTrim() != "00" && replaced.ToTrim() != "000";
-                    if (isCross)
+                    bool isInvalidZero = replaced.ToTrim() != "0" && replaced.ToTrim() != "00" && replaced.ToTrim() != "000";
+                    if (isInvalidZero)
                         entry.Text = string.Empty;
                 }
 

@@ -148,8 +148,8 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
                 if (entry.Text.Replace(":", "").ToInt() == 0)
                 {
                     var hr = entry.Text.Replace(":", "");
-                    var isCross = hr.ToTrim() != "0" && hr.ToTrim() != "00" && hr.ToTrim() != "000";
-                    if (isCross) entry.Text = string.Empty;
+                    var isInvalidZero = hr.ToTrim() != "0" && hr.ToTrim() != "00" && hr.ToTrim() != "000";
+                    if (isInvalidZero) entry.Text = string.Empty;
                 }
 
                 // Auto-inserts separators as the user types digits: "123" becomes "12:3", and

@@ -81,8 +81,8 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
 				return;
 
 			var viewCell = (ViewCell)sender;
-			var mnu = (Solution.TimeSheet.Api.Items.WeeklySheetItem)viewCell.BindingContext;
-			if (mnu == null)
+			var sheet = (Solution.TimeSheet.Api.Items.WeeklySheetItem)viewCell.BindingContext;
+			if (sheet == null)
 				return;
 
 			viewCell.ContextActions.Clear ();
