@@ -32,7 +32,8 @@ namespace Lorrerex.Solution.Mobile.App
         public event EventHandler UploadSucceeded;
 
         /// <summary>
-        /// The pick, photo and upload handlers all share this one multipart body.
+        /// The multipart body the upload sends; newDataContent builds a fresh one holding the
+        /// latest picked file or photo.
         /// </summary>
         MultipartFormDataContent DataContent = new MultipartFormDataContent();
         Func<MultipartFormDataContent> newDataContent;

@@ -78,8 +78,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
         public void ChangeShift_Clicked(object sender, EventArgs e)
         {
             StackLayout layout = (StackLayout)((ViewCell)((MenuItem)sender).CommandParameter).View;
-            // First throws when no entry matches. Convert.ToInt32 turns a null ClassId into 0, so
-            // the lookup then needs a plan with id 0.
+            // First throws when no entry matches the DutyPlanID bound to the row's ClassId.
             DutyEmployee dutyEmployee =
                 (DutyEmployee)((ObservableCollection<object>)this.lvCalendar.ItemsSource).First(x =>
                     ((DutyEmployee)x).DutyPlanID == Convert.ToInt32(layout.ClassId));

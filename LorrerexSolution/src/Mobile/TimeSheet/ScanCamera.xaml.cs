@@ -112,12 +112,9 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
             // upload part do not share a stream position.
             imgEmp.Source = ImageSource.FromStream(() => mediaFile.GetStream());
 
-            // Each tap starts a new _content holding only the latest "file" part, so retaking the
-            // photo keeps just the last captured image in the upload.
+            // Only the latest photo is kept, so retaking it uploads just the last captured image;
+            // ScanImage builds the upload from it.
             _mediaFile = mediaFile;
-            _content = new MultipartFormDataContent();
-            StreamContent _streamContent = new StreamContent(mediaFile.GetStream());
-            _content.Add(_streamContent, "\"file\"", "\"" + mediaFile.Path + "\"");
 
             PhotoTaken = true;
 
