@@ -24,15 +24,15 @@ namespace Stubs.Server.Controllers
         }
 
         /// <summary>
-        /// The payslip of the cycle (the app sends it as Year) when the password is the employee's
-        /// payslip password; else IsPasswordCorrect false with the message to show.
+        /// The payslip of the cycle when the password is the employee's payslip password; else
+        /// IsPasswordCorrect false with the message to show.
         /// </summary>
         public PaySlipResponse ValidatePassword(PaySlipRequest request)
         {
             Session session = Auth(request);
             var query = request.PaySlipParam.Query;
             Employee emp = Owner(session, request, query.EmpNo);
-            string cycle = query.Year;
+            string cycle = query.Cycle;
             if (query.Password != emp.EPassword)
             {
                 return Ok(new PaySlipResponse { PaySlip = new PaySlipItem { msg = "Password is incorrect.<br/>Please key in your payslip password." } });

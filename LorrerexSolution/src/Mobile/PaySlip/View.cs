@@ -239,7 +239,7 @@ namespace Lorrerex.Solution.Mobile.PaySlip
         private async Task<PaySlipResponse> DoValidatePassword()
         {
             PaySlipParam param = new PaySlipParam() { Query = { EmpNo = BaseApp.SignIn.Current.EmpNo, Password = txtPassword.Text , 
-                Year = ddlCycle.SelectedItem.ToString()
+                Year = ddlYear.SelectedItem.ToString(), Cycle = ddlCycle.SelectedItem.ToString()
             } };
 
             PaySlipRequest request = new PaySlipRequest() { AuthToken = BaseApp.AuthToken, Current = BaseApp.SignIn.Current, PaySlipParam = param };
