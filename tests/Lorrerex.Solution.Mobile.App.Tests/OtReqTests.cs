@@ -126,6 +126,23 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             Assert.Equal(before, Store.OtReqs.Count);
         }
 
+        [Fact]
+        public void InHoursDurationModeTheApproversHoursAndMinutesAreTheOnesKept()
+        {
+            Store.OtReqTokens["HoursDuration"] = "1";
+            SignIn("E004", "dina123");
+            OpenMenu("TimeSheet", HrApproveOtRequest);
+            LastDays(7);
+            Do("row lvOtReq 0");
+            Assert.Contains("\"txtHourreq hrs\": [3]", Screen);
+            Assert.DoesNotContain("txtValuetimein", Screen);
+
+            Do("type \"txtHourreq hrs\" 2", "type \"txtMinreq hrs\" 30", "type \"txtMinbreak hrs\" 15", "tap APPROVE");
+            Assert.Contains("dialog: alert \"Alert\": Record approved.", Screen);
+            OtReqRecord approved = Store.OtReqs.Single(r => r.EmpNo == "E002");
+            Assert.Equal(("A", 2.5, 0.25), (approved.Status, approved.ReqHrs, approved.BreakHrs));
+        }
+
         private static DateTime Day(int days) => DateTime.Today.AddDays(days);
 
         /// <summary>The list's filter set from some days ago to today, as the user sets it.</summary>

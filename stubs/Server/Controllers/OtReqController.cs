@@ -95,7 +95,8 @@ namespace Stubs.Server.Controllers
         }
 
         /// <summary>
-        /// The approver's changes (times, his remark) and his approval at once.
+        /// The approver's changes (times, or hours in hours-duration mode, his remark) and his
+        /// approval at once.
         /// </summary>
         public AdjustOtReqResponse AdjustApprove(AdjustOtReqRequest request)
         {
@@ -109,6 +110,8 @@ namespace Stubs.Server.Controllers
             record.TimeOut = item.TimeOut ?? record.TimeOut;
             record.SupRemark = item.SupRemark ?? record.SupRemark;
             Store.OtReqHours(record);
+            record.ReqHrs = item.ReqHrs ?? record.ReqHrs;
+            record.BreakHrs = item.BreakHrs ?? record.BreakHrs;
             Decide(record, "A", session);
             return Ok(new AdjustOtReqResponse(), "Record approved.");
         }

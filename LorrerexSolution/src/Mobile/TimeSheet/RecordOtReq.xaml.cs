@@ -382,6 +382,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
                         
                         var horitonzal = new StackLayout
                         {
+                            ClassId = column,
                             Orientation = StackOrientation.Horizontal,
                             HorizontalOptions = LayoutOptions.FillAndExpand
                         };
@@ -852,6 +853,16 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
                     {
                         itm.AdjustOtReqItem.TimeOut = null;
                     }
+                }
+                else if (control is StackLayout durationBoxes && durationBoxes.ClassId != null)
+                {
+                    // Hours-duration mode: a column's hour and minute boxes go back as decimal
+                    // hours (1 and 30 give 1.5), and two empty boxes send null.
+                    var hour = ((Entry)durationBoxes.Children[0]).Text;
+                    var min = ((Entry)durationBoxes.Children[1]).Text;
+                    double? hours = string.IsNullOrEmpty(hour + min) ? (double?)null : hour.ToInt() + min.ToInt() / 60.0;
+                    if (durationBoxes.ClassId == "REQ_HRS") itm.AdjustOtReqItem.ReqHrs = hours;
+                    else if (durationBoxes.ClassId == "BK_HRS") itm.AdjustOtReqItem.BreakHrs = hours;
                 }
             }
 
