@@ -30,6 +30,13 @@ namespace Lorrerex.Solution.Mobile.App
 			{
 				var response = await DoChange();
 
+				if (!response.Result.Success)
+				{
+					await DisplayAlert("Alert", response.Result.Message, "OK");
+					IsLoading = false;
+					return;
+				}
+
 				// SignIn is replaced only after the server accepts the change, so a failed request
 				// keeps the old period and token.
 				BaseApp.SignIn = new Shared.Items.SignIn

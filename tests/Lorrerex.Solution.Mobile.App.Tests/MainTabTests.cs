@@ -47,6 +47,12 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             Do("answer ok", "tab Modules", "menu open");
             Assert.Contains("lblPeriod: \"Period: 202503\"", Screen);
             Assert.Contains(Store.Sessions.Values, s => s.Emp.EmpNo == "E001" && s.Period == "202503");
+
+            Store.Sessions.Clear();
+            Do("menu close", "tab Settings", "menu open", "row lvSettingMenu 0", "pick ddlYears 2025", "pick ddlMonths 04", "tap btnSubmit");
+            Assert.Contains("dialog: alert \"Alert\": Your session has expired. Please sign in again.", Screen);
+            Do("answer ok", "tab Modules", "menu open");
+            Assert.Contains("lblPeriod: \"Period: 202503\"", Screen);
         }
 
         [Fact]
