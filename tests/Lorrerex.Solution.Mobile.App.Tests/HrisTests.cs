@@ -145,5 +145,21 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             Assert.Equal("R", Store.Loans.Single(l => l.RecordId == "FL0003").Status);
             Assert.Equal("P", Store.Loans.Single(l => l.RecordId == "FL0002").Status);
         }
+
+        [Fact]
+        public void AnActionOnALoanAnotherOfficerHasProcessedShowsTheServersRefusal()
+        {
+            SignIn("E004", "dina123");
+            OpenMenu("Hris", 2);
+            Do("tap imgCheck@0");
+            Store.Loans.Single(l => l.RecordId == "FL0002").Status = "A";
+            Do("tap btnReject");
+            Assert.Contains("dialog: alert \"Alert\": The record has already been processed. [OK]", Screen);
+
+            Do("answer ok");
+            Store.Loans.Single(l => l.RecordId == "FL0003").Status = "R";
+            Do("swipe lvFestivalLoan 1 Reject");
+            Assert.Contains("dialog: alert \"Alert\": The record has already been processed. [OK]", Screen);
+        }
     }
 }

@@ -6,6 +6,7 @@ using Xamarin.Forms.Xaml;
 
 using Lorrerex.Solution.Hris.Api.Items;
 using Lorrerex.Solution.Hris.Api.Request;
+using Lorrerex.Solution.Hris.Api.Response;
 using Lorrerex.Solution.Mobile.App;
 
 namespace Lorrerex.Solution.Mobile.Hris
@@ -56,11 +57,11 @@ namespace Lorrerex.Solution.Mobile.Hris
 			var records = new List<FestivalLoanActionRequestItem>();
 			records.Add(new FestivalLoanActionRequestItem() { Action = _festivalLoan.Action, EmpNo = _festivalLoan.EmpNo, RecId = _festivalLoan.RecordId, Status = _festivalLoan.EStatus });
 
-			await DoAction("Approve", records, "");
+			var r = await DoAction("Approve", records, "");
 			// Subscribers receive the employee number as the sender, not this page.
 			OnSucceeded(_festivalLoan.EmpNo);
 
-			await DisplayAlert("Alert", "Record approved.", "OK");
+			await DisplayAlert("Alert", r.Result.Status == (int)StatusCode.Success ? "Record approved." : r.Result.Message, "OK");
 
 			IsLoading = false;
 
@@ -78,10 +79,10 @@ namespace Lorrerex.Solution.Mobile.Hris
 			var records = new List<FestivalLoanActionRequestItem>();
 			records.Add(new FestivalLoanActionRequestItem() { Action = _festivalLoan.Action, EmpNo = _festivalLoan.EmpNo, RecId = _festivalLoan.RecordId, Status = _festivalLoan.EStatus });
 
-			await DoAction("Reject", records, "");
+			var r = await DoAction("Reject", records, "");
 			OnSucceeded(_festivalLoan.EmpNo);
 
-			await DisplayAlert("Alert", "Record rejected.", "OK");
+			await DisplayAlert("Alert", r.Result.Status == (int)StatusCode.Success ? "Record rejected." : r.Result.Message, "OK");
 
 			IsLoading = false;
 

@@ -281,9 +281,9 @@ namespace Lorrerex.Solution.Mobile.Hris
             var mi = ((MenuItem)sender);
             var cs = (FestivalLoanItem)mi.CommandParameter;
 
-            await this.DoAction("Approve", new List<FestivalLoanActionRequestItem> { new FestivalLoanActionRequestItem { Action = cs.Action, EmpNo = cs.EmpNo, RecId = cs.RecordId, Status = cs.EStatus } }, "");
+            var r = await this.DoAction("Approve", new List<FestivalLoanActionRequestItem> { new FestivalLoanActionRequestItem { Action = cs.Action, EmpNo = cs.EmpNo, RecId = cs.RecordId, Status = cs.EStatus } }, "");
 
-            await this.DisplayAlert("Alert", "Record approved.", "OK");
+            await this.DisplayAlert("Alert", r.Result.Status == (int)StatusCode.Success ? "Record approved." : r.Result.Message, "OK");
 
             await this.BindData("");
 
@@ -322,9 +322,9 @@ namespace Lorrerex.Solution.Mobile.Hris
             var mi = ((MenuItem)sender);
             var cs = (FestivalLoanItem)mi.CommandParameter;
 
-            await this.DoAction("Reject", new List<FestivalLoanActionRequestItem> { new FestivalLoanActionRequestItem { Action = cs.Action, EmpNo = cs.EmpNo, RecId = cs.RecordId, Status = cs.EStatus } }, "");
+            var r = await this.DoAction("Reject", new List<FestivalLoanActionRequestItem> { new FestivalLoanActionRequestItem { Action = cs.Action, EmpNo = cs.EmpNo, RecId = cs.RecordId, Status = cs.EStatus } }, "");
 
-            await this.DisplayAlert("Alert", "Record rejected.", "OK");
+            await this.DisplayAlert("Alert", r.Result.Status == (int)StatusCode.Success ? "Record rejected." : r.Result.Message, "OK");
 
             await this.BindData("");
 
@@ -334,8 +334,8 @@ namespace Lorrerex.Solution.Mobile.Hris
         async void btnReject_Clicked(object sender, EventArgs e)
         {
             this.IsLoading = true;
-            await this.DoAction("Reject", this.checkedItem, "");
-            await this.DisplayAlert("Alert", "Record rejected.", "OK");
+            var r = await this.DoAction("Reject", this.checkedItem, "");
+            await this.DisplayAlert("Alert", r.Result.Status == (int)StatusCode.Success ? "Record rejected." : r.Result.Message, "OK");
             await this.BindData("");
             this.imgCheckAll.Image = "checked_none.png";
             slApprove.IsVisible = false;
