@@ -267,43 +267,54 @@ namespace Lorrerex.Solution.Mobile.App
                 CustomPhotoSize = 50
             };
 
-            AppSetting.SkipAuth = "1";
-            var file = await CrossMedia.Current.TakePhotoAsync(mediaOptions);
+            try
+            {
+                AppSetting.SkipAuth = "1";
+                var file = await CrossMedia.Current.TakePhotoAsync(mediaOptions);
 
-            if (file == null)
+                if (file == null)
+                {
+                    AppSetting.SkipAuth = "";
+                    return;
+                }
+
+                // Check if this is rotated
+                byte[] image = ReadToEnd(file.GetStream());
+
+                // The rotation check only changes the preview. The bytes uploaded below still come
+                // from the original photo file.
+                BaseResponse checkedImage = await CheckImageRotated(image);
+
+                // On success the server returns the image as base64 in Image, and that is shown
+                // instead of the file.
+                if (checkedImage.Result.Success)
+                {
+                    imgPhoto.Source = ImageSource.FromStream(() => { return new MemoryStream(Convert.FromBase64String(checkedImage.Image)); });
+                }
+                else
+                {
+                    imgPhoto.Source = ImageSource.FromStream(() => { return file.GetStream(); });
+                }
+
+                imgPhoto.IsVisible = true;
+
+                // A new body for each photo, so an earlier pick or photo is not sent along with it.
+                newDataContent = () => new MultipartFormDataContent
+                {
+                    { new StreamContent(file.GetStream()), "\"file\"", "\"" + file.Path + "\"" }
+                };
+                DataContent = newDataContent();
+
+                AppSetting.SkipAuth = "";
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert("Alert", ex.Message, "OK");
+            }
+            finally
             {
                 AppSetting.SkipAuth = "";
-                return;
             }
-
-            // Check if this is rotated
-            byte[] image = ReadToEnd(file.GetStream());
-
-            // The rotation check only changes the preview. The bytes uploaded below still come
-            // from the original photo file.
-            BaseResponse checkedImage = await CheckImageRotated(image);
-
-            // On success the server returns the image as base64 in Image, and that is shown
-            // instead of the file.
-            if (checkedImage.Result.Success)
-            {
-                imgPhoto.Source = ImageSource.FromStream(() => { return new MemoryStream(Convert.FromBase64String(checkedImage.Image)); });
-            }
-            else
-            {
-                imgPhoto.Source = ImageSource.FromStream(() => { return file.GetStream(); });
-            }
-
-            imgPhoto.IsVisible = true;
-
-            // A new body for each photo, so an earlier pick or photo is not sent along with it.
-            newDataContent = () => new MultipartFormDataContent
-            {
-                { new StreamContent(file.GetStream()), "\"file\"", "\"" + file.Path + "\"" }
-            };
-            DataContent = newDataContent();
-
-            AppSetting.SkipAuth = "";
         }
 
         /// <summary>

@@ -33,7 +33,8 @@ namespace Stubs.Server
         /// <summary>The attachment kept with a timesheet (its id → the uploaded file's name).</summary>
         public Dictionary<int, string> TimeSheetFiles { get; } = new Dictionary<int, string>();
 
-        private Dictionary<string, Dictionary<string, string>> _pageTokens;
+        /// <summary>The TimeSheet page tokens: Default, and an employee's own values by his number.</summary>
+        public Dictionary<string, Dictionary<string, string>> TimeSheetTokens { get; private set; }
 
         partial void InitTimeSheet()
         {
@@ -44,7 +45,7 @@ namespace Stubs.Server
             EmpShifts = seed["EmpShifts"].ToObject<Dictionary<string, ShiftItem>>();
             Jobs = seed["Jobs"].ToObject<List<JobSeed>>();
             JobNoFor = seed["JobNoFor"].ToObject<List<string>>();
-            _pageTokens = seed["PageTokens"].ToObject<Dictionary<string, Dictionary<string, string>>>();
+            TimeSheetTokens = seed["PageTokens"].ToObject<Dictionary<string, Dictionary<string, string>>>();
             foreach (JToken scan in seed["Journal"])
             {
                 LocationItem office = Locations.First(l => l.WifiId == (string)scan["WifiId"]);
@@ -71,8 +72,8 @@ namespace Stubs.Server
         /// </summary>
         public Dictionary<string, string> PageTokens(string empNo)
         {
-            var tokens = new Dictionary<string, string>(_pageTokens["Default"]);
-            if (empNo != null && _pageTokens.TryGetValue(empNo, out var own))
+            var tokens = new Dictionary<string, string>(TimeSheetTokens["Default"]);
+            if (empNo != null && TimeSheetTokens.TryGetValue(empNo, out var own))
                 foreach (var pair in own) tokens[pair.Key] = pair.Value;
             return tokens;
         }

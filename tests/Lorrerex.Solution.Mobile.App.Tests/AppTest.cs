@@ -103,6 +103,14 @@ namespace Lorrerex.Solution.Mobile.App.Tests
         }
 
         /// <summary>
+        /// The server gone, as when the phone loses its network.
+        /// </summary>
+        protected void StopServer()
+        {
+            _server.StopAsync().Wait();
+        }
+
+        /// <summary>
         /// The app started again on the same data folder, as after the phone closed it.
         /// </summary>
         protected string Restart()

@@ -37,6 +37,11 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             Assert.Contains("[0] Alice Tan | ", Screen);
             Assert.Contains($"In:{scan.DateTime:HH:mm}", Screen);
             Assert.Contains("In:08:45", Screen);
+
+            Do("up");
+            StopServer();
+            Do("tap btnSubmit");
+            Assert.Contains("dialog: alert \"Alert\": Connection refused", Screen);
         }
 
         [Fact]
@@ -149,6 +154,12 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             TimeSheetItem row = Store.TimeSheets.Single(t => t.EmpNo == "E001" && t.Date == DateTime.Today);
             Assert.Equal((new TimeSpan(18, 30, 0), "Forgot to clock out", "NM(9) OT(0.5)"), (row.TimeOut.Value, row.EmpRemark, row.HourText));
             Assert.EndsWith("_mc.png", Store.TimeSheetFiles[row.Id.Value]);
+
+            Store.TimeSheetTokens["Default"]["FilePick"] = "1";
+            Do("row lvTimeSheet 1", "tap UPLOAD");
+            StopServer();
+            Do($"photo {Path.Combine(DataFolder, "mc.png")}", "tap \"Take Photo\"");
+            Assert.Contains("dialog: alert \"Alert\": Connection refused", Screen);
         }
 
         [Fact]
@@ -246,6 +257,10 @@ namespace Lorrerex.Solution.Mobile.App.Tests
             Do("answer ok", "pick ddlInOut Out");
             Assert.DoesNotContain("ddlJobNo", Screen);
             Assert.Equal(scans, Store.Journals.Count);
+
+            StopServer();
+            Do("pick ddlInOut In", "pick ddlJobNo J200 Plant Works");
+            Assert.Contains("dialog: alert \"Alert\": Connection refused", Screen);
         }
 
         [Fact]

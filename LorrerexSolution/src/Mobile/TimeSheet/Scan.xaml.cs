@@ -94,35 +94,42 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
 
 		private async void ddlJobNo_SelectedIndexChanged(object sender, EventArgs e)
 		{
-			// Clearing Job No after a submit sets the index to -1, which skips reloading
-			// sub-categories.
-			if (ddlJobNo.SelectedIndex != -1)
+			try
 			{
-				if (hidSubCategory.Text == "1")
+				// Clearing Job No after a submit sets the index to -1, which skips reloading
+				// sub-categories.
+				if (ddlJobNo.SelectedIndex != -1)
 				{
-					var response = await GetSubCategory(((OptionItem)ddlJobNo.SelectedItem).Value.ToString());
-
-					ObservableCollection<OptionItem> ddlitems = new ObservableCollection<OptionItem>();
-					OptionItem op = new OptionItem();
-
-					// Index 0 is a placeholder with an empty value. Selecting it still counts as a
-					// selection in Submit.
-					op.Value = "";
-					op.Text = "Please Select";
-					ddlitems.Add(op);
-
-					foreach (KeyValuePair<string, string> pair in response.subCategories)
+					if (hidSubCategory.Text == "1")
 					{
-						op = new OptionItem();
+						var response = await GetSubCategory(((OptionItem)ddlJobNo.SelectedItem).Value.ToString());
 
-						op.Value = pair.Key.Trim();
-						op.Text = pair.Value.Trim();
+						ObservableCollection<OptionItem> ddlitems = new ObservableCollection<OptionItem>();
+						OptionItem op = new OptionItem();
+
+						// Index 0 is a placeholder with an empty value. Selecting it still counts as a
+						// selection in Submit.
+						op.Value = "";
+						op.Text = "Please Select";
 						ddlitems.Add(op);
-					}
 
-					ddlSubCategory.ItemsSource = ddlitems;
-					ddlSubCategory.SelectedIndex = 0;
+						foreach (KeyValuePair<string, string> pair in response.subCategories)
+						{
+							op = new OptionItem();
+
+							op.Value = pair.Key.Trim();
+							op.Text = pair.Value.Trim();
+							ddlitems.Add(op);
+						}
+
+						ddlSubCategory.ItemsSource = ddlitems;
+						ddlSubCategory.SelectedIndex = 0;
+					}
 				}
+			}
+			catch (Exception ex)
+			{
+				await DisplayAlert("Alert", ex.Message, "OK");
 			}
 		}
 
@@ -756,6 +763,7 @@ namespace Lorrerex.Solution.Mobile.TimeSheet
 			}
 			catch (Exception e)
 			{
+				await DisplayAlert("Alert", e.Message, "OK");
 			}
 
 		}
