@@ -6,13 +6,17 @@ namespace Lorrerex.Solution.Mobile.TimeSheet.Converter
 	{
 		public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
 		{
+			// The parameter must be a Label whose text is the marker to look for. The marker is
+			// kept in its ClassId on first use, because the Label's text is rewritten with the
+			// value below, and the Label shows only while the current value matches.
+			if (((Label)parameter).ClassId == null) ((Label)parameter).ClassId = ((Label)parameter).Text;
+			((Label)parameter).IsVisible = false;
+
 			if (!string.IsNullOrEmpty((string)value))
 			{
 				string d = (string)value;
 
-				// The parameter must be a Label whose text is the marker to look for; the same
-				// Label is then rewritten below, so its text stops being the marker after a match.
-				string pattern = ((Label)parameter).Text.Trim();
+				string pattern = ((Label)parameter).ClassId.Trim();
 
 
 
