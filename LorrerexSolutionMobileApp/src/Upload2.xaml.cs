@@ -274,7 +274,6 @@ namespace Lorrerex.Solution.Mobile.App
 
                 if (file == null)
                 {
-                    AppSetting.SkipAuth = "";
                     return;
                 }
 
@@ -304,8 +303,6 @@ namespace Lorrerex.Solution.Mobile.App
                     { new StreamContent(file.GetStream()), "\"file\"", "\"" + file.Path + "\"" }
                 };
                 DataContent = newDataContent();
-
-                AppSetting.SkipAuth = "";
             }
             catch (Exception ex)
             {
